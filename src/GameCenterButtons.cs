@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class GameCenterButtons : MonoBehaviour {
+	
+	[SerializeField]
+	private int buttonIndex;
+	
+	void Start () {
+	}
+	
+	
+}

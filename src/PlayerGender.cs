@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Uni marks content that fits either gender.
+/// </summary>
+public enum PlayerGender
+{
+    Male,
+    Female,
+    Uni
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// The purchase state of a shop item; New and Available both come before Bought.
+/// </summary>
+public enum ShopItemState
+{
+    Locked,
+    New,
+    Available,
+    Bought
+}

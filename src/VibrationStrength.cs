@@ -1,0 +1,9 @@
+/// <summary>
+/// None turns vibration off.
+/// </summary>
+public enum VibrationStrength
+{
+    None,
+    Medium,
+    Strong
+}
