@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using DarkTonic.MasterAudio;
 
 /// <summary>
 /// This maps game cue enums to Master Audio sound group and playlist names. Init must run before

@@ -50,5 +50,7 @@ public enum Customizable
     LowerlegLeftSkin,
     LowerlegRightSkin,
     FaceSkin,
-    Hand
+    Hand,
+    Body,
+    BeardOffsetHelper
 }

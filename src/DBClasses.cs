@@ -24,13 +24,13 @@ public class DBItem
     public DBItemType type { get; set; }
 
     /// <summary>
-    /// These typed objects are created lazily by GetItemType, and only the one that matches type is
-    /// ever created.
+    /// These typed objects are read from the item's child element of the same name, or created
+    /// lazily by GetItemType; only the one that matches type is used.
     /// </summary>
-    public DBItemPattern patternType {get; private set;}
-    public DBItemLevelObject levelObjectType {get; private set;}
-    public DBItemCustomizables customizableType {get; private set;}
-    public DBItemLevel levelType {get; private set;}
+    public DBItemPattern patternType {get; set;}
+    public DBItemLevelObject levelObjectType {get; set;}
+    public DBItemCustomizables customizableType {get; set;}
+    public DBItemLevel levelType {get; set;}
 
     /// <summary>
     /// Returns the same instance on every call for a given item, so settings stored on it persist.

@@ -60,3 +60,47 @@ public enum CountryCodeEurope
 	SanMarino   ,
 	Corsica     ,
 }
+/// <summary>
+/// Database category ids for the code that passes them as plain ints.
+/// </summary>
+public static class CATEGORY
+{
+	public const int WORLDS = (int)Common.DBCategoryIds.WorldMapLevel;
+}
+public static class ObjectCategory
+{
+	public const int LEVELOBJECT = 0;
+	public const int PROP = 3;
+}
+public enum ShopCategoryList
+{
+	Character = 2
+}
+/// <summary>
+/// The customization sub-categories whose items can't be taken off, numbered as the shop panels
+/// check them (5, 7, 8 and 10).
+/// </summary>
+public enum Subcategory
+{
+	UniHat = 5,
+	FemaleHat = 7,
+	MaleHat = 8,
+	Trinket = 10
+}
+/// <summary>
+/// The ShoppedItemClass.status of an item the player owns.
+/// </summary>
+public enum ItemStatus
+{
+	EQUIPPED = (int)ShopItemState.Bought
+}
+/// <summary>
+/// TYPE_BOAT and TYPE_SURF are compared with the current power-up (StateSwitcher.PowerUps), the
+/// mushroom with the upgraded item (GameController.Upgradeable.Boost).
+/// </summary>
+public enum BoosterType
+{
+	TYPE_MUSHROOM = (int)GameController.Upgradeable.Boost,
+	TYPE_BOAT = (int)StateSwitcher.PowerUps.Boat,
+	TYPE_SURF = (int)StateSwitcher.PowerUps.Surfing
+}

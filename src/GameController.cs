@@ -803,7 +803,7 @@ public class GameController : MonoBehaviour
 
 				currentSaveDataContainer.playerSaveData.sound[0] = 1;
 				currentSaveDataContainer.playerSaveData.sound[1] = 0.75f;
-				currentSaveDataContainer.playerSaveData.hapticsLevel = (int)VibrationStrength.Normal;
+				currentSaveDataContainer.playerSaveData.hapticsLevel = (int)VibrationStrength.Medium;
 
 				currentSaveDataContainer.playerSaveData.miniGameFirstRun = true;
 				currentSaveDataContainer.playerSaveData.miniGameFreeRuns = 0;

@@ -54,7 +54,7 @@ public class HoverScript : MonoBehaviour {
 		this.doHover = doHover;
 	}
 
-	public void Collect(bool collect){
+	public void Collect(bool collect = true){
 		collected = collect;
 	}
 

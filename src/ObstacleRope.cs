@@ -227,7 +227,7 @@ public class ObstacleRope : MonoBehaviour {
 		}
 
 		// if rope is ready - grab it and proceed to get dragged
-		if(state == RopeState.Idle && !shockwaved && GameController.Instance.stateSwitcher.currentPowerupID == (int)PowerupController.Powerup.Normal)
+		if(state == RopeState.Idle && !shockwaved && GameController.Instance.stateSwitcher.currentPowerupID == (int)StateSwitcher.PowerUps.Default)
 		{
 
 			// fetch player animator and set trigger for swing

@@ -19,7 +19,7 @@ public class ObstacleRopePiece : MonoBehaviour {
 	void OnTriggerEnter2D(Collider2D col){
 		// Rope pieces forward the hit to the parent ObstacleRope, which decides whether the catch
 		// succeeds.
-		if(col.CompareTag("Player") && stateSwitcher.currentPowerupID != (int)PowerupController.Powerup.Stone){
+		if(col.CompareTag("Player") && stateSwitcher.currentPowerupID != (int)StateSwitcher.PowerUps.Stone){
 			rope.Collision(transform);
 		}
 	}

@@ -36,7 +36,7 @@ public class Panel_CharacterCustomization : Panel_CustomizationBase
             // Hats and hair are seeded with the default items of both genders, so a no-hat and
             // default-hair entry exists for each.
             SeedDictionary(HatsObj,ItemScrollview, new int[] { 3012, 3001 }); //we want to show the default null items
-			SeedDictionary(HairObj, ItemScrollview, new int[]{defaultOutfit_male[(int)Customizable.HAIR],defaultOutfit_female[(int)Customizable.HAIR]});
+			SeedDictionary(HairObj, ItemScrollview, new int[]{defaultOutfit_male[GameController.Instance.SavedCustomizableToInt(Customizable.HairFront) - 1],defaultOutfit_female[GameController.Instance.SavedCustomizableToInt(Customizable.HairFront) - 1]});
 			//---------------and spawn them---------------
 			
 			SpawnItems(PlayerGender.Uni, true);

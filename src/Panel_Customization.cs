@@ -888,7 +888,7 @@ public class Panel_Customization : Panel_CustomizationBase
             if (si.status == (int)ShopItemState.InTryOn)
             {
                 PlayerGender myGender = playerGender;
-                Dictionary<Panel_CustomizationBase.Category, Dictionary<PlayerGender, List<Panel_CustomizationBase.SpawnedItem>>> tmpdic;
+                Dictionary<PlayerGender, List<Panel_CustomizationBase.SpawnedItem>> tmpdic;
                 List<Panel_CustomizationBase.SpawnedItem> list;
 
                 if (categories.TryGetValue(GetCategory(currentCategory), out tmpdic) && tmpdic.TryGetValue(PlayerGender.Uni, out list))
@@ -1372,7 +1372,7 @@ public class Panel_Customization : Panel_CustomizationBase
             }
             else
             {
-                PanelsController.Instance.FadeClosePanel(this);
+                PanelsController.Instance.FadeClosePanel(this, Color.black);
             }
         }
     }

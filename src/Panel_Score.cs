@@ -89,10 +89,10 @@ public class Panel_Score : Panel
 
     void Update()
     {
-        if (currentState != PanelState.OPENED)
+        if (currentState != States.Opened)
             return;
         // The first opened frame selects the gamepad default button and starts counting.
-        if (currentState == PanelState.OPENED  && scoreState == ScoreState.Intro)
+        if (currentState == States.Opened  && scoreState == ScoreState.Intro)
         {
             PanelsController.Instance.GamepadController.SelectElement(DefaultSelectedButton);
             PanelsController.Instance.GamepadController.RefreshHighlight();

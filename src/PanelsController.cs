@@ -566,7 +566,7 @@ public class PanelsController : MonoBehaviour {
                     Instance.Backstage.OpenBackStageFrom(Origin);
                     From.Deactivate();
                     // When coming from the main menu it stays in the stack under Backstage.
-                    if (Origin != Panel_Backstage.TransitionTarget.MainMenu)
+                    if (Origin != Panel_Backstage.TransitionTarget.Mainmenu)
                         RemoveFromStack(From);
                     AddToStack(Backstage);
                     break;

@@ -422,7 +422,7 @@ public class PlayerControl_Default : PlayerControl {
 		// Stop playing the guitar sound, unless there's another collision
 		if (!feetCollision
 			&& AudioController.Instance.guitarScrape
-			&& SpriteController.Instance.GetGuitarVariation() == SpriteController.GuitarVariationType.Default) {
+			&& SpriteController.Instance.GetGuitarVariation() == SpriteController.GuitarVariantionType.GuitarNeck) {
 			GameController.Instance.AudioController.FadeSound(SoundClip.GuitarScrape, 0, 0.6f);
 			// The scrape fades over 0.6 s and is stopped when the fade ends; a new guitar contact
 			// cancels this Invoke.
@@ -435,7 +435,7 @@ public class PlayerControl_Default : PlayerControl {
     /// Stops the guitar sound.
     /// </summary>
     private void StopGuitar() {
-		if (SpriteController.Instance.GetGuitarVariation() == SpriteController.GuitarVariationType.Default) {
+		if (SpriteController.Instance.GetGuitarVariation() == SpriteController.GuitarVariantionType.GuitarNeck) {
 			AudioController.Instance.StopSound(SoundClip.GuitarScrape);
 		}
 	}
@@ -874,7 +874,7 @@ public class PlayerControl_Default : PlayerControl {
 		}
 		// Get back on stage if player is in attic
 		if (GameController.Instance.ScrollController.useAttic) {
-			AudioController.Instance.PlayVocal(VocalClip.Death, volume:0.85f);
+			AudioController.Instance.PlayVocal(VocalClip.Death, percent:0.85f);
 			jumpCooldown = 2;
 			if (!stateSwitcher.HasShieldLayer()) {
 				stateSwitcher.SetInvincible();
@@ -1181,7 +1181,7 @@ public class PlayerControl_Default : PlayerControl {
 			}
 
 			MissionController.instance.SendInfo(new MissionInfo.MissionTouchInfo(MissionInfo.MissionTouchInfo.Target.Thrown));
-			AudioController.Instance.PlayVocal(VocalClip.Death, volume:0.85f);
+			AudioController.Instance.PlayVocal(VocalClip.Death, percent:0.85f);
 
 			// Ignore losing coins if player is playing the onboarding tutorial!
 			if (!TutorialController.Instance.IsActive()) {
@@ -1238,7 +1238,7 @@ public class PlayerControl_Default : PlayerControl {
 				if (other.CompareTag("Obstacle_Burger")) {
 					other.GetComponent<Burger>().OnTriggerEnter2D(myCollider);
 
-					if (SpriteController.Instance.GetBurgerVariation() == SpriteController.BurgerVariantionType.Default ||
+					if (SpriteController.Instance.GetBurgerVariation() == SpriteController.BurgerVariantionType.Burger ||
 						SpriteController.Instance.GetBurgerVariation() == SpriteController.BurgerVariantionType.Pizza) {
 						burgerWalk = true;
 					} else {
@@ -1286,7 +1286,7 @@ public class PlayerControl_Default : PlayerControl {
 				}
 
 				OnTopOf(other.gameObject);
-				if (SpriteController.Instance.GetGuitarVariation() == SpriteController.GuitarVariationType.Default) {
+				if (SpriteController.Instance.GetGuitarVariation() == SpriteController.GuitarVariantionType.GuitarNeck) {
 					CancelInvoke("StopGuitar");
 					AudioController.Instance.guitarScrape = true;
 					GameController.Instance.AudioController.FadeSound(SoundClip.GuitarScrape, 1, 0.1f);
@@ -1549,7 +1549,7 @@ public class PlayerControl_Default : PlayerControl {
 				Walk(false);
 				break;
 			case "Obstacle_GuitarNeck":
-				if (SpriteController.Instance.GetGuitarVariation() == SpriteController.GuitarVariationType.Default) {
+				if (SpriteController.Instance.GetGuitarVariation() == SpriteController.GuitarVariantionType.GuitarNeck) {
 					GameController.Instance.AudioController.FadeSound(SoundClip.GuitarScrape, 0, 0.6f);
 				}
 				Walk(false);

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using DarkTonic.MasterAudio;
 
 /// <summary>
 /// Surfboard power-up: the player rides a crowd wave, climbing while jump is held and sinking once
@@ -219,7 +220,7 @@ public class PlayerControl_Surfboard : PlayerControl_Powerup
     {
         if (!feetCollision
             && AudioController.Instance.guitarScrape
-            && SpriteController.Instance.GetGuitarVariation() == AudioController.GuitarVariation.Normal)
+            && SpriteController.Instance.GetGuitarVariation() == SpriteController.GuitarVariantionType.GuitarNeck)
         {
             // The guitar scrape fades over 0.6 s and StopGuitar then stops it; grinding a guitar
             // neck again cancels that pending stop.
@@ -232,7 +233,7 @@ public class PlayerControl_Surfboard : PlayerControl_Powerup
     void StopGuitar()
     {
         // The variation is checked again because it may have changed during the 0.6 s fade.
-        if (SpriteController.Instance.GetGuitarVariation() == AudioController.GuitarVariation.Normal)
+        if (SpriteController.Instance.GetGuitarVariation() == SpriteController.GuitarVariantionType.GuitarNeck)
         {
             AudioController.Instance.StopSound(SoundClip.GuitarScrape);
         }
@@ -333,7 +334,7 @@ public class PlayerControl_Surfboard : PlayerControl_Powerup
                     HOFController.instance.SendInfo(new HOFInfo.HOFGrindingInfo(HOFInfo.HOFGrindingInfo.Target.Guitar));
                     MissionController.instance.SendInfo(new MissionInfo.MissionTouchInfo(MissionInfo.MissionTouchInfo.Target.GuitarNeck));
                 }
-                if (SpriteController.Instance.GetGuitarVariation() == AudioController.GuitarVariation.Normal)
+                if (SpriteController.Instance.GetGuitarVariation() == SpriteController.GuitarVariantionType.GuitarNeck)
                 {
                     AudioController.Instance.guitarScrape = true;
                     CancelInvoke("StopGuitar");

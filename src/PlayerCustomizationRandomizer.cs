@@ -134,7 +134,7 @@ class PlayerCustomizationRandomizer
             SeedDic();
         }
 
-        int unisex = (int)PlayerGender.UNISEX;
+        int unisex = (int)PlayerGender.Uni;
         // Without a gender argument, saved value 0 is used as the gender.
         int genderI = (int)(playerGender != null ? playerGender : (PlayerGender)GameController.Instance.GetCustomizationValues()[0]);
 

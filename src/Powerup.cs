@@ -280,11 +280,11 @@ public class Powerup : SerializeLevelObject
     public override void Deserialize(List<object> objects)
     {
         // The value arrives as a boxed int. Visuals are applied only while a game is running and
-        // the power is not None; otherwise SetPower does that later.
+        // the power is not Default; otherwise SetPower does that later.
         powerup = (StateSwitcher.PowerUps)(int)objects[0];
         if (GameController.Instance && 
             GameController.Instance.GetGameStarted() &&
-            powerup != StateSwitcher.PowerUps.None)
+            powerup != StateSwitcher.PowerUps.Default)
         {
             SetPower(powerup);
 

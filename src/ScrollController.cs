@@ -189,7 +189,7 @@ public class ScrollController : MonoBehaviour
 		productHandler.Update ();
 	}
 
-	public void SwitchStage(bool toAttic, bool updateCamera = true){
+	public void SwitchStage(bool toAttic = true, bool updateCamera = true){
 
         // Requests that come within stageSwitchTime (1 s) of the last accepted one are dropped, so
         // a burst of bounces causes a single switch.
@@ -595,7 +595,7 @@ public class ScrollController : MonoBehaviour
         return -normalSpeed.x;
     }
     
-    public void SetScrollSpeed(float speed, bool lerp, bool saveOrigSpeed = true)
+    public void SetScrollSpeed(float speed, bool lerp = false, bool saveOrigSpeed = true)
     {
         // A lerp still in progress is finished at once, so the saved original speed and any
         // increment start from the target speed, not from a value part-way there.
@@ -634,7 +634,7 @@ public class ScrollController : MonoBehaviour
         return origScrollSpeed;
     }
 
-    public void IncrementScrollSpeed(float speed, bool lerp)
+    public void IncrementScrollSpeed(float speed, bool lerp = false)
     {
         if (Debug.isDebugBuild)
         {
@@ -644,7 +644,7 @@ public class ScrollController : MonoBehaviour
         SetScrollSpeed(this.scrollSpeed + speed, lerp);
     }
 
-    public void ResetScrollSpeed(bool lerp)
+    public void ResetScrollSpeed(bool lerp = true)
     {
         if (lerp)
         {

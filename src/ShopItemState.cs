@@ -8,5 +8,7 @@ public enum ShopItemState
     Locked,
     New,
     Available,
-    Bought
+    Bought,
+    InTryOn,
+    OneTimeBuy
 }

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 public class StateSwitcher : MonoBehaviour 
 {	
-	public enum PowerUps {Default, Balloon, Boat, Boost, Surfing, Smash, Magnet, DoubleCoin, LevelEnd, Stone, SimpleShield, DoubleShield, RandomPowerUp, RandomGadget};
+	public enum PowerUps {Default, Balloon, Boat, Boost, Surfing, Smash, Magnet, DoubleCoin, LevelEnd, Stone, SimpleShield, DoubleShield, RandomPowerUp, RandomGadget, Snail, Hover, FallingTombstone};
 
 	string[] powerupClipNames;
 	List<PowerUps> excludedClips = new List<PowerUps>();
@@ -120,7 +120,7 @@ public class StateSwitcher : MonoBehaviour
 		}
 	}
 
-	public void ExitPowerup(PowerUps lastPowerUp, bool startInvincible, bool doShockwave)
+	public void ExitPowerup(PowerUps lastPowerUp, bool startInvincible = false, bool doShockwave = false)
 	{
 		if (lastPowerUp == PowerUps.Surfing)
 		{

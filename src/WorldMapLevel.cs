@@ -155,7 +155,7 @@ public class WorldMapLevel : WorldMapButton {
         }
     }
 
-    public void SetStars(bool[] stars, bool[] starPopping)
+    public void SetStars(bool[] stars, bool[] starPopping = null)
     {
         if (GetComponent<WorldMapAirport>() != null)
             return;

@@ -38,7 +38,7 @@ namespace AchievementInfo
 		/// </summary>
 		public object[] arguments;
 
-		public AchievementSendInfo(Target target, object[] list)
+		public AchievementSendInfo(Target target, params object[] list)
 		{
 			this.target = target;
 			arguments = list;

@@ -541,7 +541,9 @@ namespace MissionInfo {
 			ExplosionTrigger, // arbitrary mission target trigger
 			Pizza,
 			TelephoneBooth,
-			Toilet
+			Toilet,
+			Crowd,
+			CrowdSurfed
 		}
 		public Target target;
 		/// <summary>

@@ -1,0 +1,28 @@
+using galrerel;
+
+namespace miberen
+{
+	/// <summary>
+	/// No offer wall: a request reports the wall closed at once, with no currency earned.
+	/// </summary>
+	public class VirtualCurrencyBackendDummy : VirtualCurrencyConnector
+	{
+		public VirtualCurrencyBackendDummy(string moduleIdentifier) : base(moduleIdentifier, "dummy", string.Empty)
+		{
+		}
+
+		public override bool Init()
+		{
+			return true;
+		}
+
+		public override void Dispose()
+		{
+		}
+
+		public override void RequestOffers()
+		{
+			NativeMessageHandler.CreateMessage(VirtualCurrencyManager.Instance, (int) CallbackMethods.CALLBACK_OFFERWALL_CLOSED, ModuleIdentifier);
+		}
+	}
+}
