@@ -249,13 +249,9 @@ public class SpringPanel : MonoBehaviour
 {
 	public Vector3 target;
 	public float strength = 10f;
-	float mLastReal = -1f;
-
-	protected virtual void OnEnable() { mLastReal = Time.realtimeSinceStartup; }
-
 	protected virtual void Update()
 	{
-		float step = Mathf.Clamp01(strength * RealTime.Since(ref mLastReal));
+		float step = Mathf.Clamp01(strength * RealTime.deltaTime);
 		Vector3 position = Vector3.Lerp(transform.localPosition, target, step);
 		if (Vector3.Distance(position, target) < 0.01f)
 		{

@@ -31,8 +31,9 @@ public class EventDelegate
 		methodName = null;
 	}
 
-	// Calls the callback, or the target's method by name (the overload with the fewest parameters;
-	// parameters get their default values). False when there is nothing to call.
+	// Calls the callback, or the target's method by name (found as the engine finds messages: the most
+	// derived class that has one, its overload with the fewest parameters; they get their default
+	// values). False when there is nothing to call.
 	public bool Execute()
 	{
 		if (mCallback != null)
@@ -42,7 +43,7 @@ public class EventDelegate
 		}
 		if (target == null || string.IsNullOrEmpty(methodName)) return false;
 		MethodInfo best = null;
-		for (Type t = target.GetType(); t != null; t = t.BaseType)
+		for (Type t = target.GetType(); best == null && t != null; t = t.BaseType)
 			foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				if (m.Name == methodName && (best == null || m.GetParameters().Length < best.GetParameters().Length)) best = m;
 		if (best == null)
@@ -100,29 +101,6 @@ public static class NGUITools
 // Time that ignores Time.timeScale.
 public static class RealTime
 {
-	static float sPrev, sNow;
-
 	public static float time { get { return Time.realtimeSinceStartup; } }
-
-	// Exact while the game runs (scaled delta / scale); while paused, the real time since the
-	// previous frame in which it was read.
-	public static float deltaTime
-	{
-		get
-		{
-			float now = Time.realtimeSinceStartup;
-			if (now < sNow) sPrev = sNow = now;
-			else if (now != sNow) { sPrev = sNow; sNow = now; }
-			return Time.timeScale > 0f ? Time.deltaTime / Time.timeScale : sNow - sPrev;
-		}
-	}
-
-	// Real time since *last (updated to now); 0 the first time (last < 0) or after an engine reset.
-	internal static float Since(ref float last)
-	{
-		float now = Time.realtimeSinceStartup;
-		float dt = last < 0f || now < last ? 0f : now - last;
-		last = now;
-		return dt;
-	}
+	public static float deltaTime { get { return Time.unscaledDeltaTime; } }
 }

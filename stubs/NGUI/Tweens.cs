@@ -21,7 +21,6 @@ public abstract class UITweener : MonoBehaviour
 	float mDirection = 1f;
 	bool mStarted;
 	float mWait;
-	float mLastReal = -1f;
 
 	// Setting it moves the tween's position without applying the value.
 	public float tweenFactor { get { return mFactor; } set { mFactor = Mathf.Clamp01(value); } }
@@ -29,7 +28,6 @@ public abstract class UITweener : MonoBehaviour
 	public void Play(bool forward)
 	{
 		mDirection = forward ? 1f : -1f;
-		mLastReal = Time.realtimeSinceStartup;
 		enabled = true;
 	}
 
@@ -44,11 +42,9 @@ public abstract class UITweener : MonoBehaviour
 		Sample(mFactor);
 	}
 
-	protected virtual void OnEnable() { mLastReal = Time.realtimeSinceStartup; }
-
 	protected virtual void Update()
 	{
-		float dt = ignoreTimeScale ? RealTime.Since(ref mLastReal) : Time.deltaTime;
+		float dt = ignoreTimeScale ? RealTime.deltaTime : Time.deltaTime;
 		if (!mStarted)
 		{
 			mStarted = true;
