@@ -1,0 +1,128 @@
+// The prefabs Resources.Load asks for: blank placeholders carrying the components the code expects of them.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public static class Prefabs
+{
+	// The components of the database's level objects, by item code (the others are blank).
+	static readonly Dictionary<int, Type[]> levelObjects = new Dictionary<int, Type[]>
+	{
+		{ 1003, new[] { typeof(CircleCollider2D), typeof(Coin) } },
+		{ 1008, new[] { typeof(ScrollableObject), typeof(Crowd) } }, { 1009, new[] { typeof(ScrollableObject), typeof(Crowd) } },
+		{ 1112, new[] { typeof(ScrollableObject), typeof(Crowd) } }, { 1113, new[] { typeof(ScrollableObject), typeof(Crowd) } },
+		{ 1012, new[] { typeof(ParticleSystem) } },
+		{ 1013, new[] { typeof(Spotlight) } }, { 1014, new[] { typeof(Spotlight) } },
+		{ 1052, new[] { typeof(SpecialCrowd) } }, { 1053, new[] { typeof(SpecialCrowd) } },
+		{ 1054, new[] { typeof(SpecialCrowd) } }, { 1055, new[] { typeof(SpecialCrowd) } },
+		{ 1073, new[] { typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(ShockWave) } },
+		{ 1075, new[] { typeof(SpriteRenderer) } },
+		{ 1078, new[] { typeof(BoxCollider2D), typeof(Powerup) } },
+		{ 4020, new[] { typeof(Stage) } },
+		{ 4031, new[] { typeof(PlayerBalloonBundleScript) } },
+		{ 4035, new[] { typeof(LevelEndBarrier) } },
+		{ 4037, new[] { typeof(Stone) } },
+	};
+
+	public static void RegisterAll()
+	{
+		Engine.RegisterPrefab("Fonts/SDLFont", go => go.AddComponent<FontSwitcher>());
+		Engine.RegisterPrefab("Misc/PluginManager", go => go.AddComponent<PluginManager>());
+		Engine.RegisterPrefab("Misc/Empty", null);
+		Engine.RegisterPrefab("Misc/GUIText", go => go.AddComponent<GUIText>());
+		foreach (string part in new[] { "Face", "Hair", "Hat", "Shirt", "Pants" })
+			Engine.RegisterPrefab("Menu/Customization" + part + "Item", CustomizationItem);
+		Engine.RegisterPrefab("Powerups/Magnet01_Pivot", null);
+		Engine.RegisterPrefab("Powerups/Shield", go => go.AddComponent<ShieldEffect>());
+		Engine.RegisterPrefab("Powerups/InvincibleEffect", null);
+		foreach (string fx in new[] { "Fx_DoubleJump", "Fx_RunningCloud", "Fx_DeadPyro", "Fx_Sparks" })
+			Engine.RegisterPrefab("Player/" + fx, null);
+		foreach (string path in new[] { "LevelObjects/Revive", "LevelObjects/GuitarSmash", "LevelObjects/BrokenGuitar", "MiniGame/BGStroke" })
+			Engine.RegisterPrefab(path, null);
+		Engine.RegisterPrefab("LevelObjects/ObstacleBomb", go => go.AddComponent<Rigidbody2D>());
+		Sprites();
+		foreach (string material in new[] { "Coin_UV 2", "Coin_UV 3", "Frame 1", "Frame 2", "Spotlight", "ColoredSprite", "Desaturate", "Stoneplayer/Lava",
+			"ProductPlacement/Terrace/Banner", "ProductPlacement/TerraceHigh/Banner", "ProductPlacement/TerraceLong/Banner" })
+			Engine.RegisterAsset("Materials/" + material, new Material((Shader)null));
+		foreach (DBCategory category in DB.instance.categories)
+			foreach (DBItem item in category.items)
+			{
+				string path = item.levelObjectType != null ? item.levelObjectType.resourcesPath : null;
+				if (string.IsNullOrEmpty(path) || path == "LevelObjects/ObstacleBomb") continue;
+				Type[] components;
+				levelObjects.TryGetValue(item.code, out components);
+				Engine.RegisterPrefab(path, go => LevelObject(go, item.code, components ?? Type.EmptyTypes));
+			}
+	}
+
+	// The parts the level objects' scripts look up.
+	static void LevelObject(GameObject go, int code, Type[] components)
+	{
+		foreach (Type type in components) go.AddComponent(type);
+		if (code == 1003)
+		{
+			go.At("Pivot/Sprite", typeof(SpriteRenderer));
+			go.At("Pivot/CoinPivot/Coin", typeof(MeshRenderer));
+		}
+		else if (code == 1078)
+			foreach (string part in new[] { "Icon", "BubbleIdle", "Gadget", "BubbleBurst" }) go.At(part, typeof(SpriteRenderer));
+		else if (go.GetComponent<Crowd>())   // a group of four
+			for (int i = 1; i <= 4; i++) go.At("Person0" + i, typeof(SpriteRenderer));
+		else if (code == 4035)   // saved inactive: a copy wakes when the level end takes it from the pool
+		{
+			go.At("FrontSupportFront/Barrier", typeof(SpriteRenderer));
+			go.At("FrontSupportBack", typeof(SpriteRenderer));
+			go.SetActive(false);
+		}
+		else if (code == 4010)
+			go.At("Pivot/Sprite", typeof(SpriteRenderer));
+		else if (code == 4011)   // a wall: its first part's sprite gives the tile width
+		{
+			go.At("Wall", typeof(SpriteRenderer)).GetComponent<SpriteRenderer>().sprite = Blank("Wall");
+			go.At("Gallery", typeof(SpriteRenderer));
+			go.At("Balcony", typeof(SpriteRenderer), typeof(Animator));
+			foreach (string terrace in new[] { "Terrace", "TerraceHigh", "TerraceLong" }) go.At("Banner/" + terrace + "/Banner/GEO", typeof(SkinnedMeshRenderer));
+		}
+	}
+
+	// Blank sprites for the texture pages: the database's customizables (in game and in the shop) and the map's flags.
+	static void Sprites()
+	{
+		foreach (DBItem item in DB.instance.GetCategory(2).items)
+			foreach (CustomizableSerialized part in item.GetItemType().customizables)
+				if (part.spritePage != null && part.spriteName != null && part.spriteName.Length >= 4)
+				{
+					Sprite(part.spritePage, part.spriteName);
+					foreach (string shop in item.subcategory == 3 ? new[] { "Shop_m_", "Shop_f_" } : new[] { "Shop_" })   // the starter sets by gender
+						Sprite("Shop" + part.spritePage, part.spriteName.Insert(4, shop));
+				}
+		foreach (DBItem level in DB.instance.GetCategory(4).items)
+			Sprite("Map", "spr_Flag_" + CountryCodeConverter.Get(level) + "01");
+		Sprite("Map", "spr_Flag_PlayStandard01");
+		foreach (string tiles in new[] { "Beige", "Purple", "Red" })
+			foreach (string part in new[] { "Start", "End", "Balcony01", "Wall01", "Gallery01" }) Sprite("Background", tiles + part);
+		for (int i = 1; i <= 7; i++) Sprite("Fx", "spr_CollectCoin02_0" + i);
+	}
+
+	// The loader keys a page's sprites by the name before the first dot.
+	static void Sprite(string page, string name) { Engine.RegisterAsset("TexturePages/" + page + "/" + name + ".png", Blank(name + ".png")); }
+
+	// A 2 x 2 unit sprite of 200 x 200 pixels.
+	static Sprite Blank(string name)
+	{
+		return new Sprite { name = name, bounds = new Bounds(Vector3.zero, new Vector3(2f, 2f, 0f)), rect = new Rect(0f, 0f, 200f, 200f), textureRect = new Rect(0f, 0f, 200f, 200f) };
+	}
+
+	// A shop tile: price, box, lock, coin and the new-item badge.
+	static void CustomizationItem(GameObject go)
+	{
+		go.AddComponent<CustomizationItem>();
+		go.AddComponent<CustomizationIemGPConfigurator>();
+		go.At("Price", typeof(UILabel));
+		go.At("ItemBox/PriceBox", typeof(UISprite));
+		go.At("ItemBox", typeof(UISprite));
+		go.At("Locked", typeof(UISprite));
+		go.At("spr_Coin", typeof(UISprite));
+		go.At("NewUnlocked", typeof(NewUnlockedIndicator));
+	}
+}

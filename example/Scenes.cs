@@ -1,0 +1,349 @@
+// The scenes and prefabs Unity would load: each builder makes a scene's root objects with the components the
+// code finds there (GetComponent, GameObject.Find, inspector fields). Art is left out; Engine.Fill gives every
+// still-empty engine or UI field a blank child, so only the references between the game's own scripts are wired here.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using DarkTonic.MasterAudio;
+using UnityEngine;
+
+public static class Scenes
+{
+	// Build order = GameController.Scenes.
+	public static void RegisterAll()
+	{
+		Scene("ExpansionLoader", () => new GameObject("ExpansionLoader", typeof(ExpansionLoader)));
+		Scene("MoreGames", () => { Common(); Ui(); });
+		Scene("Loading", Loading);
+		Scene("Menu", () => { Common(); Ui(); });
+		Scene("WorldMap", WorldMap);
+		Scene("Game", Game);
+		Scene("MiniGame", MiniGame);
+		Prefabs.RegisterAll();
+	}
+
+	// A scene, the inspector references of its objects to engine and UI parts filled in (not those of the survivors).
+	static void Scene(string name, Action build)
+	{
+		Engine.RegisterScene(name, () =>
+		{
+			HashSet<GameObject> survivors = new HashSet<GameObject>(UnityEngine.Object.FindObjectsOfType<GameObject>());
+			build();
+			foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
+				if (go.transform.parent == null && !survivors.Contains(go)) Engine.Fill(go);
+		});
+	}
+
+	// Finds or makes the object at path below parent (a new root when parent is null) and adds the missing components.
+	public static GameObject At(this GameObject parent, string path, params Type[] components)
+	{
+		GameObject go = parent;
+		foreach (string part in path.Length > 0 ? path.Split('/') : new string[0])
+		{
+			Transform found = go != null ? go.transform.Find(part) : null;
+			GameObject child = found != null ? found.gameObject : new GameObject(part);
+			if (found == null && go != null) child.transform.SetParent(go.transform, false);
+			go = child;
+		}
+		foreach (Type type in components)
+			if (go.GetComponent(type) == null) go.AddComponent(type);
+		return go;
+	}
+
+	public static T Get<T>(this GameObject parent, string path) where T : Component { return parent.At(path, typeof(T)).GetComponent<T>(); }
+
+	static GameObject MainCamera(string name, params Type[] components)
+	{
+		GameObject go = ((GameObject)null).At(name, components.Prepend(typeof(Camera)).ToArray());
+		go.tag = "MainCamera";
+		return go;
+	}
+
+	// What scenes 1, 3, 4, 5 and 6 share: the GameController root with its companions, the audio and the
+	// survivors of the first scene (each later copy destroys itself).
+	static void Common()
+	{
+		new GameObject("GameController", typeof(GameController), typeof(MissionController), typeof(HOFController), typeof(AchievementController),
+			typeof(LoadFromWebController), typeof(RateMeFBController), typeof(RemoveAdsPopupController), typeof(ScreenInfo));
+		GameObject audio = new GameObject("AudioController", typeof(AudioController));
+		audio.At("MasterAudio", typeof(MasterAudio));
+		audio.At("PlaylistController", typeof(PlaylistController));
+		new GameObject("InputController", typeof(InputController));
+		GameObject note = new GameObject("GameNotification", typeof(TweenPosition), typeof(GameNotification));
+		note.GetComponent<TweenPosition>().enabled = false;
+		note.At("Label", typeof(UILabel));
+	}
+
+	// The UI root: PanelsController with every panel it names (closed), the fade and the gamepad highlight.
+	static PanelsController Ui()
+	{
+		GameObject ui = new GameObject("UI Root");
+		GameObject fade = ui.At("Fade", typeof(UIPanel), typeof(UI2DSprite));   // its sprite is the overlay the fades colour
+		fade.GetComponent<UIPanel>().alpha = 0f;
+		TweenAlpha fadeIn = Tween<TweenAlpha>(fade, 0.3f), fadeOut = Tween<TweenAlpha>(fade, 0.3f);
+		fadeIn.from = 0f; fadeIn.to = 1f;
+		fadeOut.from = 1f; fadeOut.to = 0f;
+		PanelsController panels = ui.AddComponent<PanelsController>();
+		panels.SetField("Fade", fadeIn).SetField("Unfade", fadeOut).SetField("Logo", fade.At("Logo"));
+		fadeIn.onFinished.Add(new EventDelegate(panels, "FullyFaded"));
+		panels.GamepadController = ui.Get<GamePadMenuController>("GamepadController");
+		panels.GamepadController.SetField("ControllerHighlight", Tween<TweenAlpha>(ui.At("GamepadController/Highlight", typeof(UISprite)), 0.5f).gameObject);
+		panels.debugWindow = ui.Get<DebugWindow>("DebugWindow");
+		foreach (FieldInfo f in typeof(PanelsController).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+		{
+			Type type = f.FieldType == typeof(Panel) ? PanelType(f.Name) : f.FieldType;
+			if (type == null || !(typeof(Panel).IsAssignableFrom(type) || type == typeof(CountdownEffect))) continue;
+			GameObject go = ui.At(f.Name, typeof(UIPanel), type);
+			go.SetActive(false);
+			f.SetValue(panels, go.GetComponent(type));
+		}
+		MenuHud(panels.MenuHUD);
+		Customization(panels.Customization.gameObject, "Content/Categories");
+		Customization(panels.CharacterCustomization.gameObject, null);
+		Backstage(panels.Backstage);
+		Tutorial(panels.Tutorial);
+		Button(panels.MainMenu, "playButton", "Button_Play");
+		Button(panels.MainMenu, "miniGameButton", "Button_MiniGame");
+		panels.MainMenu.SetField("backstageCounter", Counter(panels.MainMenu.gameObject.At("Button_Backstage"), "All"));
+		GameObject effects = ui.At("UIEffects", typeof(UIEffectsController));
+		Tween<TweenScale>(effects.At("Label", typeof(UILabel)), 0.5f);
+		return panels;
+	}
+
+	// The panels whose field is typed Panel: the class of each.
+	static Type PanelType(string field)
+	{
+		switch (field)
+		{
+			case "MoreGames": return typeof(Panel_MoreGames);
+			case "Intro": return typeof(Panel_Intro);
+			case "HallOfFame": return typeof(Panel_HallOfFame);
+			case "OptionsInMenu": return typeof(Panel_Options);
+			case "InfoPanel": return typeof(Panel_InfoPopup);
+			case "InfoMenu": return typeof(Panel_InfoMenu);
+			case "QuitPanel": return typeof(Panel_QuitPopup);
+			case "Consumables": return typeof(Panel_Consumables);
+			case "PopUp": return typeof(Panel_Popup);
+			case "Sale": return typeof(Panel_Sale);
+			default: return null;
+		}
+	}
+
+	static T Tween<T>(GameObject go, float duration) where T : UITweener
+	{
+		T tween = go.AddComponent<T>();
+		tween.duration = duration;
+		tween.enabled = false;
+		return tween;
+	}
+
+	static void MenuHud(Panel_MenuHUD hud)
+	{
+		GameObject counter = hud.gameObject.At("HUD_Coin Counter", typeof(UIButton));
+		hud.coinCounterLabel = counter.Get<UILabel>("Label_Coin");
+		counter.At("Label_Heart", typeof(UILabel));
+		hud.SetField("coinCounter", counter.GetComponent<UIButton>());
+	}
+
+	// The shop and the character creation: item grids (the shop's per category, below categories), the shop player
+	// and the buttons the panels look up.
+	static void Customization(GameObject panel, string categories)
+	{
+		panel.At("Content", typeof(UISprite));
+		if (categories == null) panel.At("Content/Item Scroll View", typeof(UIGrid)).GetComponent<UIGrid>().maxPerLine = 4;
+		else
+		{
+			GameObject view = panel.At(categories, typeof(UICenterOnChild));
+			List<ShowBuyableCount> counters = new List<ShowBuyableCount>();
+			panel.GetComponent<Panel_Customization>().SetField("ItemScrollview", view.transform);
+			foreach (string category in new[] { "Hats", "Hair", "Faces", "Cloths", "Pants" })
+			{
+				GameObject page = view.At(category, typeof(UIWidget), typeof(UIScrollView), typeof(UIDragScrollView));
+				page.GetComponent<UIDragScrollView>().scrollView = page.GetComponent<UIScrollView>();
+				page.At("Item Scroll View", typeof(UIGrid));
+				panel.GetComponent<Panel_Customization>().SetField("Category" + category, page.transform);
+				counters.Add(Counter(panel.At("Button_" + category, typeof(UISprite), typeof(UIButton), typeof(GPSelectableElement)), category));
+			}
+			panel.GetComponent<Panel_Customization>().SetField("counters", counters.ToArray());
+		}
+		foreach (string button in new[] { "Button_Random", "Button_ChangeGenderName", "Button_Color", "Button_Play", "HUD_Title" })
+			panel.At(button, typeof(UISprite), typeof(UIButton), typeof(GPSelectableElement));
+		PlayerCustomization player = Player(panel.At("Background/ShopPlayer/ShopPlayer"), "Player_Rig", true);
+		panel.GetComponent<Panel_CustomizationBase>().shopPlayer = player;
+	}
+
+	// A character: the rig (at rigPath) with one part per body slot, and PlayerCustomization on the object.
+	public static PlayerCustomization Player(GameObject go, string rigPath, bool shop)
+	{
+		GameObject rig = go.At(rigPath, typeof(Animator));
+		foreach (Customizable slot in Enum.GetValues(typeof(Customizable)))
+			rig.At(slot.ToString(), typeof(SpriteRenderer), typeof(CustomizablePart)).GetComponent<CustomizablePart>().type = slot;
+		PlayerCustomization player = go.At("", typeof(PlayerCustomization)).GetComponent<PlayerCustomization>();
+		player.SetField("isShopPlayer", shop).SetField("rig", rig.transform).SetField("onclickTween", Tween<TweenScale>(rig, 0.2f));
+		return player;
+	}
+
+	// A gamepad-selectable button of the panel, set in its field.
+	static void Button(Panel panel, string field, string name)
+	{
+		panel.SetField(field, panel.gameObject.At(name, typeof(UISprite), typeof(UIButton), typeof(GPSelectableElement)).GetComponent<GPSelectableElement>());
+	}
+
+	// The badge of a shop button counting the new items of its kind.
+	static ShowBuyableCount Counter(GameObject button, string counted)
+	{
+		GameObject badge = button.At("ShoppingCounter", typeof(UISprite), typeof(ShowBuyableCount));
+		badge.At("Label", typeof(UILabel));
+		Tween<TweenScale>(badge, 0.5f).style = UITweener.Style.PingPong;
+		ShowBuyableCount counter = badge.GetComponent<ShowBuyableCount>();
+		counter.counted = (ShowBuyableCount.Counted)Enum.Parse(typeof(ShowBuyableCount.Counted), counted.Replace("Cloths", "Shirts"));
+		return counter;
+	}
+
+	static void Tutorial(Panel_Tutorial tutorial)
+	{
+		GameObject description = tutorial.gameObject.At("Description", typeof(UILabel));
+		for (int i = 1; i <= 3; i++) description.At("Check" + i, typeof(UISprite));
+		tutorial.SetField("newContent", Tween<TweenScale>(description, 0.3f));
+		GameObject pad = tutorial.gameObject.At("GPDescription");
+		foreach (string part in new[] { "LabelLeft", "LabelRight" }) pad.At(part, typeof(UILabel));
+		pad.At("GPIcon", typeof(UISprite));
+		tutorial.SetField("gpDescription", pad);
+	}
+
+	static void Backstage(Panel_Backstage backstage)
+	{
+		GameObject room = backstage.gameObject.At("Panel_Room");
+		GameObject player = room.At("Room/BackstagePlayer", typeof(UIAnchor), typeof(BackstagePlayer));
+		player.At("Player_Rig", typeof(Animator));
+		backstage.bstagePlayer = player.GetComponent<BackstagePlayer>();
+		foreach (string part in new[] { "Button_LevelSelection", "Button_Customization/Customization", "Button_HallOfFame/HallOfFame", "Button_Upgrade/Upgrade", "Bar" })
+			room.At(part, typeof(UISprite));
+	}
+
+	// Scene 2: the loading screen with its spinning coin and logos, and no GameController.
+	static void Loading()
+	{
+		MainCamera("Main Camera");
+		GameObject loading = new GameObject("Loading", typeof(LoadingScreen), typeof(LoadingLogo));
+		loading.GetComponent<LoadingScreen>().SetField("coin", loading.At("Coin").transform);
+		loading.At("Logo", typeof(UISprite));
+		loading.At("WP8Logo", typeof(UISprite));
+	}
+
+	// Scene 4: the map camera with WorldMapController, the map with a continent per database sub-category and a marker
+	// per level named as the database names it (airports as WorldMapAirport), the tour bus and the drag collider.
+	static void WorldMap()
+	{
+		GameObject camera = MainCamera("Map Camera", typeof(WorldMapController));
+		camera.transform.position = new Vector3(0f, 0f, -100f);
+		new GameObject("Van");
+		new GameObject("DragCollider", typeof(CircleCollider2D), typeof(DragCollider));
+		GameObject map = new GameObject("Map");
+		GameObject levels = map.At("Levels");
+		levels.At("TourBus", typeof(TourBus));
+		for (int i = 1; i <= 3; i++) levels.At("MapLevelParticles_" + i, typeof(ParticleSystem), typeof(Renderer));
+		DBCategory category = DB.instance.GetCategory(4);
+		for (int c = 1; c < category.subCategory.Count; c++)
+		{
+			WorldMapContinent continent = map.At("Continent " + category.subCategory[c], typeof(WorldMapContinent)).GetComponent<WorldMapContinent>();
+			foreach (DBItem item in category.getItemsFromSubCategory(c))
+			{
+				bool airport = item.name.StartsWith("Airport");
+				GameObject level = levels.At(item.name, airport ? typeof(WorldMapAirport) : typeof(WorldMapLevel));
+				level.transform.localPosition = new Vector3(item.code % 100 * 10f, c * 100f, 0f);
+				level.At("Content", typeof(SpriteRenderer), typeof(BoxCollider2D));
+				foreach (string part in new[] { "Flag", "Star 1", "Star 2", "Star 3" }) level.At("Content/" + part, typeof(SpriteRenderer));
+				if (airport) continent.airport = level.GetComponent<WorldMapAirport>();
+			}
+		}
+		Common();
+		Ui();
+	}
+
+	// Scene 5: the run. The player with its controls and rig, the camera, the effects and colliders the game finds by
+	// name, the sprite variations, and the in-game HUD (open at load: its counters are found then).
+	static void Game()
+	{
+		Common();
+		// The mission banner (it asks the current level, which this scene sets).
+		GameObject mission = new GameObject("MissionNotification", typeof(TweenOffset), typeof(MissionNotification));
+		mission.GetComponent<TweenOffset>().enabled = false;
+		Tween<TweenScale>(mission.At("Completed"), 0.3f);
+		mission.At("Description", typeof(UILabel));
+		foreach (string part in new[] { "Number", "Progress", "Icon" }) mission.At("IconBG/" + part, part == "Number" ? typeof(UILabel) : typeof(UISprite));
+		GameObject camera = MainCamera("Main Camera", typeof(CameraController));
+		camera.transform.position = new Vector3(0f, 0f, -10f);
+		Tween<TweenPosition>(camera, 1f);
+		camera.At("Vignette", typeof(SpriteRenderer), typeof(Vignette));
+		GameObject player = new GameObject("Player", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(SliderJoint2D), typeof(StateSwitcher),
+			typeof(PlayerControl_Default), typeof(PlayerControl_Balloon), typeof(PlayerControl_Boat), typeof(PlayerControl_Boost), typeof(PlayerControl_Surfboard),
+			typeof(PlayerControl_SmashGuitar), typeof(PlayerControl_LevelEnd), typeof(PlayerControl_Stone), typeof(PlayerCollisionResponder));
+		foreach (PlayerControl control in player.GetComponents<PlayerControl>()) control.enabled = false;   // StateSwitcher switches them on
+		Player(player, "Player_Rig_Pivot/Player_Rig", false);
+		player.GetComponent<StateSwitcher>().Head = player.At("Player_Rig_Pivot/Player_Rig/Head").transform;
+		new GameObject("Player_Pivot");
+		new GameObject("Fx_HeadBump_Pivot", typeof(Animator));
+		new GameObject("PlayerSpawnPosX").tag = "PlayerSpawnPosX";
+		new GameObject("Flash", typeof(SpriteRenderer), typeof(Flash));
+		GameObject height = new GameObject("HeightCollider", typeof(HeightColliders));
+		height.At("HeightCol/Rigid", typeof(BoxCollider2D));
+		height.At("HeightCol/Elastic", typeof(BoxCollider2D));
+		new GameObject("StageCollider", typeof(BoxCollider2D));
+		new GameObject("HighscoresignSpawner", typeof(HighScoreSignSpawner));
+		SpriteController sprites = new GameObject("SpriteController", typeof(SpriteController)).GetComponent<SpriteController>();
+		sprites.SetField("sprites", new[] { "Burger", "Barrel", "Pizza", "Telephonebooth", "Toilet", "Can", "Beermug", "Column", "GuitarNeck", "Baseballbat", "Hockeystick" }
+			.Select(name => new Sprite { name = "spr_" + name + "01" }).ToArray());
+		PanelsController panels = Ui();
+		GameObject hud = panels.HudPanel.gameObject;
+		foreach (string counter in new[] { "Counter_Meters/Label_MetersCounter", "Counter_Time/Label_TimeCounter", "Counter_Coins/Label_CoinCounter" })
+		{
+			hud.At(counter.Split('/')[0], typeof(UIWidget));   // the label's parent rect, hidden for the counter not shown
+			hud.At(counter, typeof(UILabel));
+		}
+		hud.At("Counter_Time/FillBar", typeof(UISprite));
+		hud.At("Button_Options", typeof(UISprite), typeof(UIButton));
+		hud.SetActive(true);
+	}
+
+	// Scene 6: the rhythm mini game, "MiniGame" with its pattern (authored in the scene: a bar of quarter notes), the
+	// string the orbs run along, the hand, the gauge and the neon.
+	static void MiniGame()
+	{
+		Common();
+		MainCamera("Main Camera").transform.position = new Vector3(0f, 0f, -10f);
+		GameObject game = new GameObject("MiniGame", typeof(MiniGameController));
+		MiniGamePattern pattern = game.At("Patterns/Pattern 1", typeof(MiniGamePattern)).GetComponent<MiniGamePattern>();
+		MiniGamePattern.Note[] notes = new MiniGamePattern.Note[MiniGamePatternManager.patternSize];
+		for (int i = 8; i < 40; i += 2) notes[i] = MiniGamePattern.Note.SpawnCoin;
+		pattern.SetField("BPM", 120f).SetField("Notes", notes);
+		game.At("Patterns", typeof(MiniGamePatternManager)).GetComponent<MiniGamePatternManager>().SetField("usedPatterns", new List<MiniGamePattern> { pattern });
+		GameObject guitar = game.At("GuitarString", typeof(MiniGameString));
+		for (int i = 0; i < 4; i++) guitar.At("String/Segment " + i, typeof(SpriteRenderer)).transform.localPosition = new Vector3(i * 4f - 6f, 0f, 0f);
+		GameObject spawn = guitar.At("OrbSpawn");
+		spawn.transform.localPosition = new Vector3(10f, 0f, 0f);
+		GameObject orb = Engine.RegisterPrefab("MiniGame/Orb", go =>
+		{
+			go.AddComponent<SpriteRenderer>();
+			go.AddComponent<MiniGameOrb>().SetField("explodedSprites", new[] { new Sprite(), new Sprite() });
+			go.At("Glow", typeof(SpriteRenderer));
+		});
+		game.GetComponent<MiniGameController>().SetField("orbPrefab", orb).SetField("orbSpawn", spawn.transform)
+			.SetField("hand", game.Get<MiniGameHand>("Hand")).SetField("guitarString", guitar.GetComponent<MiniGameString>())
+			.SetField("gauge", game.Get<MiniGameGauge>("Gauge")).SetField("neon", game.Get<MiniGameNeon>("Neon"));
+		game.At("Gauge/Radial_Renderer", typeof(Renderer));
+		game.GetComponentInChildren<MiniGameGauge>().SetField("AlphaAdjustment", new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f)));
+		game.At("Neon/Glow", typeof(SpriteRenderer));
+		new GameObject("Lines", typeof(MiniGameLineSpawner));
+		Panel_MiniGameUI ui = Ui().MiniGameUI;
+		GameObject coins = ui.gameObject.At("Counter_Coins", typeof(UISprite), typeof(UIButton));
+		foreach (string label in new[] { "Label", "Label_Heart" }) coins.At(label, typeof(UILabel));
+		ui.SetField("coinCounter", coins);
+		GameObject collected = ui.gameObject.At("Collected1");
+		collected.At("Bubble1/Sprite", typeof(UISprite));
+		ui.SetField("collected1", collected).SetField("PowerUp", ui.gameObject.At("PowerUp", typeof(UISprite)));
+		foreach (string button in new[] { "btn_Continue", "btn_Pause" })
+			ui.SetField(button, ui.gameObject.At(button, typeof(UISprite), typeof(UIButton), typeof(GPSelectableElement)));
+	}
+}
