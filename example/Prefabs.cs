@@ -18,6 +18,7 @@ public static class Prefabs
 		{ 1073, new[] { typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(ShockWave) } },
 		{ 1075, new[] { typeof(SpriteRenderer) } },
 		{ 1078, new[] { typeof(BoxCollider2D), typeof(Powerup) } },
+		{ 1100, new[] { typeof(ObstacleVolcano) } },
 		{ 4020, new[] { typeof(Stage) } },
 		{ 4031, new[] { typeof(PlayerBalloonBundleScript) } },
 		{ 4035, new[] { typeof(LevelEndBarrier) } },
@@ -26,7 +27,9 @@ public static class Prefabs
 
 	public static void RegisterAll()
 	{
-		Engine.RegisterPrefab("Fonts/SDLFont", go => go.AddComponent<FontSwitcher>());
+		// The reference font with a font per language choice (FontSwitcher.Fonts order).
+		Engine.RegisterPrefab("Fonts/SDLFont", go => go.AddComponent<FontSwitcher>().fonts =
+			Array.ConvertAll(Enum.GetNames(typeof(FontSwitcher.Fonts)), name => (UnityEngine.Object)new GameObject(name)));
 		Engine.RegisterPrefab("Misc/PluginManager", go => go.AddComponent<PluginManager>());
 		Engine.RegisterPrefab("Misc/Empty", null);
 		Engine.RegisterPrefab("Misc/GUIText", go => go.AddComponent<GUIText>());
@@ -34,10 +37,11 @@ public static class Prefabs
 			Engine.RegisterPrefab("Menu/Customization" + part + "Item", CustomizationItem);
 		Engine.RegisterPrefab("Powerups/Magnet01_Pivot", null);
 		Engine.RegisterPrefab("Powerups/Shield", go => go.AddComponent<ShieldEffect>());
-		Engine.RegisterPrefab("Powerups/InvincibleEffect", null);
+		Engine.RegisterPrefab("Powerups/InvincibleEffect", go => go.At("", typeof(SpriteRenderer), typeof(InvincibleEffect)));
 		foreach (string fx in new[] { "Fx_DoubleJump", "Fx_RunningCloud", "Fx_DeadPyro", "Fx_Sparks" })
 			Engine.RegisterPrefab("Player/" + fx, null);
-		foreach (string path in new[] { "LevelObjects/Revive", "LevelObjects/GuitarSmash", "LevelObjects/BrokenGuitar", "MiniGame/BGStroke" })
+		Engine.RegisterPrefab("LevelObjects/Revive", go => go.At("", typeof(Animator), typeof(AnimationEvents)));   // its clip's event revives the player
+		foreach (string path in new[] { "LevelObjects/GuitarSmash", "LevelObjects/BrokenGuitar", "MiniGame/BGStroke" })
 			Engine.RegisterPrefab(path, null);
 		Engine.RegisterPrefab("LevelObjects/ObstacleBomb", go => go.AddComponent<Rigidbody2D>());
 		Sprites();
@@ -64,6 +68,8 @@ public static class Prefabs
 			go.At("Pivot/Sprite", typeof(SpriteRenderer));
 			go.At("Pivot/CoinPivot/Coin", typeof(MeshRenderer));
 		}
+		else if (code == 1100)
+			go.At("Flame", typeof(Animator), typeof(BoxCollider2D));
 		else if (code == 1078)
 			foreach (string part in new[] { "Icon", "BubbleIdle", "Gadget", "BubbleBurst" }) go.At(part, typeof(SpriteRenderer));
 		else if (go.GetComponent<Crowd>())   // a group of four
@@ -76,6 +82,8 @@ public static class Prefabs
 		}
 		else if (code == 4010)
 			go.At("Pivot/Sprite", typeof(SpriteRenderer));
+		else if (code == 4036)
+			go.tag = "TourBus";   // the level end walks the player to it
 		else if (code == 4011)   // a wall: its first part's sprite gives the tile width
 		{
 			go.At("Wall", typeof(SpriteRenderer)).GetComponent<SpriteRenderer>().sprite = Blank("Wall");

@@ -31,7 +31,13 @@ public static class Scenes
 			HashSet<GameObject> survivors = new HashSet<GameObject>(UnityEngine.Object.FindObjectsOfType<GameObject>());
 			build();
 			foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
-				if (go.transform.parent == null && !survivors.Contains(go)) Engine.Fill(go);
+				if (go.transform.parent == null && !survivors.Contains(go))
+				{
+					// A gamepad element without a highlight target of its own frames itself (not a blank one filled in).
+					foreach (GPSelectableElement element in go.GetComponentsInChildren<GPSelectableElement>(true))
+						if (element.GetHighlightTarget() == element.transform) element.SetField("highlightTarget", element.transform);
+					Engine.Fill(go);
+				}
 		});
 	}
 
@@ -69,7 +75,7 @@ public static class Scenes
 		GameObject audio = new GameObject("AudioController", typeof(AudioController));
 		audio.At("MasterAudio", typeof(MasterAudio));
 		audio.At("PlaylistController", typeof(PlaylistController));
-		new GameObject("InputController", typeof(InputController));
+		new GameObject("InputController", typeof(InputController), typeof(CheatController));   // the cheats act in debug builds only
 		GameObject note = new GameObject("GameNotification", typeof(TweenPosition), typeof(GameNotification));
 		note.GetComponent<TweenPosition>().enabled = false;
 		note.At("Label", typeof(UILabel));
@@ -102,7 +108,10 @@ public static class Scenes
 		Customization(panels.Customization.gameObject, "Content/Categories");
 		Customization(panels.CharacterCustomization.gameObject, null);
 		Backstage(panels.Backstage);
+		Shops(panels);
+		foreach (string column in new[] { "Text", "Numbers" }) panels.HallOfFame.gameObject.At("Content/Scroll View", typeof(UIScrollView)).At(column, typeof(UILabel));
 		Tutorial(panels.Tutorial);
+		Popups(panels);
 		Button(panels.MainMenu, "playButton", "Button_Play");
 		Button(panels.MainMenu, "miniGameButton", "Button_MiniGame");
 		panels.MainMenu.SetField("backstageCounter", Counter(panels.MainMenu.gameObject.At("Button_Backstage"), "All"));
@@ -154,7 +163,8 @@ public static class Scenes
 		if (categories == null) panel.At("Content/Item Scroll View", typeof(UIGrid)).GetComponent<UIGrid>().maxPerLine = 4;
 		else
 		{
-			GameObject view = panel.At(categories, typeof(UICenterOnChild));
+			GameObject view = panel.At(categories, typeof(UICenterOnChild), typeof(SwipeDetect));
+			panel.GetComponent<Panel_Customization>().SetField("swipeDetector", view.GetComponent<SwipeDetect>());
 			List<ShowBuyableCount> counters = new List<ShowBuyableCount>();
 			panel.GetComponent<Panel_Customization>().SetField("ItemScrollview", view.transform);
 			foreach (string category in new[] { "Hats", "Hair", "Faces", "Cloths", "Pants" })
@@ -190,6 +200,59 @@ public static class Scenes
 		panel.SetField(field, panel.gameObject.At(name, typeof(UISprite), typeof(UIButton), typeof(GPSelectableElement)).GetComponent<GPSelectableElement>());
 	}
 
+	// A button calling the panel's method (by default the one named as the button).
+	static GPSelectableElement Click(Panel panel, string path, string method = null)
+	{
+		GameObject go = panel.gameObject.At(path, typeof(UISprite), typeof(UIButton), typeof(GPSelectableElement));
+		go.GetComponent<UIButton>().onClick.Add(new EventDelegate(panel, method ?? go.name));
+		return go.GetComponent<GPSelectableElement>();
+	}
+
+	// A panel's nav bar: a button per NavButtons.ButtonType (the bar shows those the panel names), each calling the bar
+	// and set in the panel's navButtons at its type's index.
+	static void NavBar(Panel panel)
+	{
+		NavButtons bar = panel.gameObject.Get<NavButtons>("NavButtons");
+		Tween<TweenScale>(bar.gameObject, 0.2f);
+		GameObject buttons = bar.gameObject.At("NavButtons_BG/Buttons", typeof(UIWidget), typeof(UIGrid));
+		foreach (NavButtons.ButtonType type in Enum.GetValues(typeof(NavButtons.ButtonType)))
+			if (type != NavButtons.ButtonType.Null)
+			{
+				GameObject button = buttons.At("Button_" + type, typeof(UISprite), typeof(UIButton), typeof(GPSelectableElement));
+				button.GetComponent<UIButton>().onClick.Add(new EventDelegate(bar, type.ToString()));
+				panel.navButtons[(int)type] = button.GetComponent<GPSelectableElement>();
+			}
+	}
+
+	// The options popup (sliders calling it, each with its background element; side bars; nav bar), the info popup's
+	// scrolling text, the quit popup's buttons, the Facebook window, the level picker's labels and the video-ad prompt.
+	static void Popups(PanelsController panels)
+	{
+		Panel options = panels.OptionsInMenu;
+		foreach (string slider in new[] { "Sound", "Music", "Haptics" })
+		{
+			GameObject go = options.gameObject.At("Background/Content Widget/Slider_" + slider, typeof(UISprite), typeof(UISlider), typeof(GPSelectableElement));
+			go.At("Slider_BG", typeof(UISprite), typeof(UIAnchor), typeof(GPSelectableElement));
+			go.GetComponent<UISlider>().onChange.Add(new EventDelegate(options, "Slider_" + slider));
+		}
+		foreach (string bar in new[] { "LeftBar", "RightBar" }) Tween<TweenScale>(options.gameObject.At(bar, typeof(SideBar)), 0.2f);
+		NavBar(options);
+		GameObject view = panels.InfoPanel.gameObject.At("Scroll View", typeof(UIScrollView));
+		panels.InfoPanel.SetField("scrollView", view.GetComponent<UIScrollView>()).SetField("text", view.Get<UILabel>("Text"));
+		Click(panels.InfoPanel, "Button_PrivacyPolicy");
+		GPSelectableElement quit = Click(panels.QuitPanel, "Button_Quit"), abort = Click(panels.QuitPanel, "Button_AbortQuit");
+		abort.RIGHT = quit;
+		quit.LEFT = abort;
+		panels.QuitPanel.DefaultSelectedButton = abort;
+		GameObject facebook = panels.Facebook.gameObject.At("Panel_FacebookWindow");
+		Click(panels.Facebook, "Panel_FacebookWindow/Button_Facebook", "Button_Like");
+		for (int i = 1; i <= 3; i++) facebook.At("Button_Thanks/Hearts/Heart" + i, typeof(UISprite));
+		panels.Facebook.DefaultSelectedButton = Click(panels.Facebook, "Panel_FacebookWindow/Button_Close");
+		foreach (string label in new[] { "Chapter", "Level" }) panels.LevelSelection.gameObject.At("LevelSelectionWindow/" + label, typeof(UILabel));
+		panels.VideoAd.gameObject.At("Request/TimerForeground", typeof(UIProgressBar));
+		panels.VideoAd.gameObject.At("Request/Description", typeof(UILabel));
+	}
+
 	// The badge of a shop button counting the new items of its kind.
 	static ShowBuyableCount Counter(GameObject button, string counted)
 	{
@@ -208,6 +271,7 @@ public static class Scenes
 		tutorial.SetField("newContent", Tween<TweenScale>(description, 0.3f));
 		GameObject pad = tutorial.gameObject.At("GPDescription");
 		foreach (string part in new[] { "LabelLeft", "LabelRight" }) pad.At(part, typeof(UILabel));
+		pad.At("GPIcon/Label", typeof(UILabel));   // the remote's "OK" in place of the button sprite
 		pad.At("GPIcon", typeof(UISprite));
 		tutorial.SetField("gpDescription", pad);
 	}
@@ -220,6 +284,85 @@ public static class Scenes
 		backstage.bstagePlayer = player.GetComponent<BackstagePlayer>();
 		foreach (string part in new[] { "Button_LevelSelection", "Button_Customization/Customization", "Button_HallOfFame/HallOfFame", "Button_Upgrade/Upgrade", "Bar" })
 			room.At(part, typeof(UISprite));
+		// Each way out of the room has its tween, which reports its end with its target (an event parameter in the scene).
+		foreach (Panel_Backstage.TransitionTarget target in Enum.GetValues(typeof(Panel_Backstage.TransitionTarget)))
+		{
+			UITweener tween = Tween<TweenPosition>(room.At("Transition_" + target), 0.3f);
+			tween.onFinished.Add(new EventDelegate(() => backstage.TransitionFinished(target)));
+			backstage.SetField("Transition_" + target, new List<UITweener> { tween });
+		}
+	}
+
+	// The shops and their popups: the rows, frames and buttons the panels find by name.
+	static void Shops(PanelsController panels)
+	{
+		// The yes/no popup's window scales in; the answer is asked for as it opens.
+		panels.PopUp.SetField("PanelOpeningTweens", new List<UITweener> { Tween<TweenScale>(panels.PopUp.gameObject.At("Panel_PopupWindow"), 0.2f) });
+		// Colours: a row per part with the colour and its two neighbours.
+		foreach (string row in new[] { "Hair", "Beard", "Skin" })
+		{
+			foreach (string frame in new[] { "SmallFrameBorderLeft", "SmallFrameBorderRight", "BigFrame" })
+				panels.Colorization.gameObject.At("Panel_ColorizationWindow/" + row + "/" + frame + "/Color", typeof(UISprite));
+			foreach (string button in new[] { "Button_Left", "Button_Right" })
+				panels.Colorization.gameObject.At("Panel_ColorizationWindow/" + row + "/" + button, typeof(UISprite), typeof(UIButton));
+		}
+		// Upgrades: a row per upgradeable with its level bar, price button (coin, check mark) and fold-out text.
+		GameObject table = panels.Upgrade.gameObject.At("Background/BG/Scroll View", typeof(UIScrollView)).At("Table", typeof(HG_UITable_SortY));
+		List<UpgradeableItem> upgrades = new List<UpgradeableItem>();
+		for (GameController.Upgradeable u = GameController.Upgradeable.Surf; u < GameController.Upgradeable.NULL; u++)
+		{
+			GameObject row = table.At(u.ToString(), typeof(UIWidget), typeof(GPSelectableElement), typeof(UpgradeableItem));
+			GameObject buy = row.At("BG/Button_Buy", typeof(UISprite), typeof(BoxCollider));
+			buy.At("CoinIcon", typeof(UISprite));
+			Tween<TweenScale>(buy.At("Checkmark", typeof(UISprite)), 0.3f).gameObject.SetActive(false);
+			row.At("BG/InfoText/HiddenText", typeof(UILabel));
+			row.At("BG/NewUnlocked", typeof(UISprite), typeof(NewUnlockedIndicator));
+			upgrades.Add(row.GetComponent<UpgradeableItem>().SetField("MyUpgradeable", u).SetField("upgradeBar", row.Get<UpgradeBar>("BG/Bar"))
+				.SetField("priceLabel", buy.Get<UILabel>("Label_Price")).SetField("Icon", row.Get<UISprite>("BG/Icon")).SetField("InfoTextToggle", row.Get<UIPlayTween>("BG/Arrow")));
+		}
+		panels.Upgrade.SetField("Upgrades", upgrades.ToArray()).SetField("table", table.GetComponent<HG_UITable_SortY>());
+		// Consumables: rows 230 apart, each sliding down when one above unfolds its hidden text.
+		GameObject list = panels.Consumables.gameObject.At("Scroll View", typeof(SpringPanel));
+		list.GetComponent<SpringPanel>().enabled = false;
+		for (int i = 0; i < 3; i++)
+		{
+			GameObject row = list.At("Item" + i);
+			row.transform.localPosition = new Vector3(0f, -230f * i, 0f);
+			Tween<TweenPosition>(row, 0.2f);
+			Tween<TweenPosition>(row.At("InfoText/HiddenText"), 0.2f).to = new Vector3(0f, -150f, 0f);
+			row.At("InfoText/HiddenText/Sprite/Infotext", typeof(UILabel));
+		}
+		// The in-app shop, the offers and the remove-ads popup: a buy button per store row.
+		foreach (string row in new[] { "hearts1", "hearts2", "hearts3", "coins1", "coins2", "coins3", "removeads", "freecoins", "restoretransaction" })
+			BuyRow(panels.InApp.gameObject.At("Content/Scroll View"), row);
+		panels.InApp.gameObject.At("BG", typeof(UISprite));
+		GameObject offers = panels.Offers.gameObject.At("Background");
+		offers.At("Titel", typeof(UILabel));
+		offers.At("Button_Offers/Label", typeof(UILabel));
+		foreach (string row in new[] { "hearts1", "hearts2", "hearts3" }) BuyRow(offers.At("Hearts"), row);
+		foreach (string row in new[] { "freecoins", "coins2", "coins3", "coins1" }) BuyRow(offers.At("Coins"), row);
+		offers.Get<GPSelectableElement>("Coins/freecoins/Buy_BG").RIGHT = offers.Get<GPSelectableElement>("Coins/coins2/Buy_BG");
+		panels.Offers.SetField("coins", offers.At("Coins")).SetField("hearts", offers.At("Hearts"));
+		BuyRow(panels.RemoveAdsPopups.gameObject.At("Panel_RemoveAdsWindow"), "removeads");
+		// The daily calendar: seven day tiles, each with its collect animation and up to three rewards.
+		for (int day = 1; day <= 7; day++)
+		{
+			GameObject tile = panels.Daily.gameObject.At("Background/Day " + day, typeof(Animator));
+			foreach (string part in new[] { "Background", "QuestionMark", "Sphere", "Rewards/Check" }) tile.At(part, typeof(UISprite));
+			for (int i = 1; i <= 3; i++)
+			{
+				foreach (string kind in new[] { "Coins", "Hearts", "MiniGame" }) tile.At("Rewards/Reward" + i + "/" + kind, typeof(UISprite));
+				tile.At("Rewards/Reward" + i + "/Amount", typeof(UILabel));
+			}
+		}
+	}
+
+	// A store row: its buy button with the price and the spinner shown while a purchase runs.
+	static void BuyRow(GameObject parent, string row)
+	{
+		GameObject buy = parent.At(row + "/Buy_BG", typeof(UISprite), typeof(UIButton), typeof(GPSelectableElement));
+		buy.At("Label_Price", typeof(UILabel));
+		buy.At("Spinner", typeof(UISprite));
 	}
 
 	// Scene 2: the loading screen with its spinning coin and logos, and no GameController.
@@ -242,7 +385,7 @@ public static class Scenes
 		new GameObject("DragCollider", typeof(CircleCollider2D), typeof(DragCollider));
 		GameObject map = new GameObject("Map");
 		GameObject levels = map.At("Levels");
-		levels.At("TourBus", typeof(TourBus));
+		levels.At("TourBus", typeof(TourBus)).GetComponent<TourBus>().SetField("speed", 100f);
 		for (int i = 1; i <= 3; i++) levels.At("MapLevelParticles_" + i, typeof(ParticleSystem), typeof(Renderer));
 		DBCategory category = DB.instance.GetCategory(4);
 		for (int c = 1; c < category.subCategory.Count; c++)
@@ -256,10 +399,26 @@ public static class Scenes
 				level.At("Content", typeof(SpriteRenderer), typeof(BoxCollider2D));
 				foreach (string part in new[] { "Flag", "Star 1", "Star 2", "Star 3" }) level.At("Content/" + part, typeof(SpriteRenderer));
 				if (airport) continent.airport = level.GetComponent<WorldMapAirport>();
+				int from;   // the dotted path the bus drives from the level this one requires first
+				if (int.TryParse(item.GetItemType().levelRequirement.Split(',')[0], out from))
+					for (int d = 1; d <= 2; d++)
+						level.At("Path 1/Dot " + d, typeof(SpriteRenderer)).transform.localPosition = new Vector3((from % 100 - item.code % 100) * 10f * d / 3f, 0f, 0f);
 			}
 		}
 		Common();
-		Ui();
+		MapPanels(Ui());
+	}
+
+	// The map's popups: the mission preview's name, flag and three mission rows; the airport's Fly and Abort.
+	static void MapPanels(PanelsController panels)
+	{
+		GameObject missions = panels.MapMissions.gameObject.At("Widget_LevelMissions");
+		missions.At("LevelName", typeof(UILabel));
+		missions.At("Sprite_MissionFlag", typeof(UI2DSprite));
+		missions.At("Button_UnlockLevel");
+		for (int i = 1; i <= 3; i++) MissionRow(missions, i).At("FixedMission/Star", typeof(UISprite));
+		panels.Airport.SetField("buttonFly", panels.Airport.gameObject.At("Button_Fly", typeof(UISprite), typeof(UIButton), typeof(GPSelectableElement)).GetComponent<UIButton>());
+		panels.Airport.gameObject.At("Button_Abort", typeof(UISprite), typeof(UIButton), typeof(GPSelectableElement));
 	}
 
 	// Scene 5: the run. The player with its controls and rig, the camera, the effects and colliders the game finds by
@@ -268,8 +427,8 @@ public static class Scenes
 	{
 		Common();
 		// The mission banner (it asks the current level, which this scene sets).
-		GameObject mission = new GameObject("MissionNotification", typeof(TweenOffset), typeof(MissionNotification));
-		mission.GetComponent<TweenOffset>().enabled = false;
+		GameObject mission = new GameObject("MissionNotification", typeof(MissionNotification));
+		Tween<TweenOffset>(mission, 0.5f).onFinished.Add(new EventDelegate(mission.GetComponent<MissionNotification>(), "TweenDone"));
 		Tween<TweenScale>(mission.At("Completed"), 0.3f);
 		mission.At("Description", typeof(UILabel));
 		foreach (string part in new[] { "Number", "Progress", "Icon" }) mission.At("IconBG/" + part, part == "Number" ? typeof(UILabel) : typeof(UISprite));
@@ -292,6 +451,7 @@ public static class Scenes
 		height.At("HeightCol/Elastic", typeof(BoxCollider2D));
 		new GameObject("StageCollider", typeof(BoxCollider2D));
 		new GameObject("HighscoresignSpawner", typeof(HighScoreSignSpawner));
+		new GameObject("FPSCounter", typeof(UILabel), typeof(FPSCOUNTER)).tag = "FPSCounter";   // a run's start resets it in debug builds
 		SpriteController sprites = new GameObject("SpriteController", typeof(SpriteController)).GetComponent<SpriteController>();
 		sprites.SetField("sprites", new[] { "Burger", "Barrel", "Pizza", "Telephonebooth", "Toilet", "Can", "Beermug", "Column", "GuitarNeck", "Baseballbat", "Hockeystick" }
 			.Select(name => new Sprite { name = "spr_" + name + "01" }).ToArray());
@@ -305,6 +465,97 @@ public static class Scenes
 		hud.At("Counter_Time/FillBar", typeof(UISprite));
 		hud.At("Button_Options", typeof(UISprite), typeof(UIButton));
 		hud.SetActive(true);
+		player.tag = "Player";   // what a coin's trigger checks
+		player.GetComponent<PlayerControl_SmashGuitar>().SetField("ExitAnimStateName", "StageExit");
+		new GameObject("CoinBar", typeof(UISprite), typeof(CoinBar)).At("Lightning", typeof(UISprite));
+		panels.CountdownEffect.gameObject.At("Text", typeof(UILabel), typeof(TweenScale), typeof(TweenAlpha));
+		panels.CountdownEffect.gameObject.SetActive(true);   // it shows the last ten seconds of a timed level
+		panels.PopUp.SetField("PanelOpeningTweens", new List<UITweener> { Tween<TweenScale>(panels.PopUp.gameObject.At("Panel_PopupWindow"), 0.2f) });
+		Revive(panels.Revive);
+		Pause(panels.PausePanel);
+		LevelScore(panels.LevelScore);
+		Score(panels.Score);
+		EndlessScore(panels.EndlessMissionScorePanel);
+	}
+
+	// The revive popup: its button pulses; when its scale tween ends the player revives.
+	static void Revive(Panel_Revive revive)
+	{
+		GameObject button = revive.gameObject.At("Popup/Button_Revive", typeof(UISprite), typeof(UIButton), typeof(TweenAlpha));
+		Tween<TweenScale>(button, 0.3f).onFinished.Add(new EventDelegate(revive, "Revive"));
+		revive.gameObject.At("Popup/Counter_Time/FillBar", typeof(UISprite));
+		revive.gameObject.At("Popup/Counter_Time/Progress", typeof(UILabel));
+	}
+
+	// A mission row of the pause and endless result panels.
+	static GameObject MissionRow(GameObject missions, int i)
+	{
+		GameObject row = missions.At("SpriteBG_Mission" + i, typeof(UISprite));
+		foreach (string part in new[] { "Description", "IconBG/Number" }) row.At(part, typeof(UILabel));
+		row.At("IconBG/Icon", typeof(UISprite));
+		return row;
+	}
+
+	// The pause panel: level name and flag, a row per mission, the nav bar.
+	static void Pause(Panel_Pause pause)
+	{
+		GameObject missions = pause.gameObject.At("Widget_LevelMissions");
+		missions.At("LevelName", typeof(UILabel));
+		missions.At("Sprite_MissionFlag", typeof(UI2DSprite));
+		for (int i = 1; i <= 3; i++)
+			foreach (string part in new[] { "FixedMission/FillStar", "FixedMission/Star" }) MissionRow(missions, i).At(part, typeof(UISprite));
+		NavBar(pause);
+	}
+
+	// The run's coins flying from a result panel's coin widget to the coin counter.
+	static void FlyCoins(GameObject coins)
+	{
+		coins.At("", typeof(TweenScale));
+		coins.At("Label", typeof(UILabel));
+		coins.At("Icon", typeof(UISprite));
+		for (int i = 1; i <= 12; i++) coins.At("FlyCoin" + i, typeof(UISprite), typeof(TweenPosition), typeof(TweenScale));
+	}
+
+	// The level result: the text, a star per mission, the coins, the nav bar.
+	static void LevelScore(Panel_LevelScore score)
+	{
+		score.gameObject.At("TextOverlay", typeof(UILabel), typeof(LocalizedLabel));
+		for (int i = 1; i <= 3; i++) score.gameObject.At("Widget/UpperPlate/StarSocket " + i, typeof(ScoreScreenStar));
+		FlyCoins(score.gameObject.At("Widget/Coins"));
+		score.SetField("PanelOpeningTweens", new List<UITweener> { Tween<TweenScale>(score.gameObject.At("Widget"), 0.3f) });
+		NavBar(score);
+	}
+
+	// The endless result: the meters counting up, the old and new highscore plates (the new one's tween ends the
+	// replacing), the coins, the nav bar.
+	static void Score(Panel_Score score)
+	{
+		GameObject background = score.gameObject.At("Background");
+		foreach (string label in new[] { "Actual Distance", "PlateOld_Angle/PlateOld/Result_Slot/Label", "PlateNew/Result_Slot/Label", "NewHighScore" })
+			background.At(label, typeof(UILabel));
+		FlyCoins(background.At("Coins"));
+		foreach (string tween in new[] { "CountUpMetersTween", "IdleMeters", "newHighscoreLabelIntro", "newHighscoreLabelIdle", "RestartbuttonTween", "BackstagebuttonTween" })
+			score.SetField(tween, Tween<TweenScale>(background.At(tween), 0.3f));
+		TweenPosition plate = Tween<TweenPosition>(background.At("PlateNew"), 0.5f);
+		plate.onFinished.Add(new EventDelegate(score, "FinishedReplacingHighscoreSign"));
+		score.SetField("HighscorePlateNewTweens", new List<UITweener> { plate }).SetField("HighscorePlateOldTweens", new List<UITweener> { Tween<TweenPosition>(background.At("PlateOld_Angle"), 0.5f) });
+		score.SetField("curve", new AnimationCurve(new Keyframe(0f, 0f, 1f, 1f), new Keyframe(1f, 1f, 1f, 1f)));
+		NavBar(score);
+		GPSelectableElement restart = score.navButtons[(int)NavButtons.ButtonType.Restart];
+		restart.LEFT = score.navButtons[(int)NavButtons.ButtonType.Backstage];
+		restart.RIGHT = score.navButtons[(int)NavButtons.ButtonType.Map];
+		score.SetField("middleButton", restart);
+	}
+
+	// The endless missions after the run: a row per mission with its star socket, the nav bar.
+	static void EndlessScore(Panel_EndlessMissionScore missions)
+	{
+		GameObject widget = missions.gameObject.At("Widget_LevelMissions");
+		widget.At("LevelName", typeof(UILabel));
+		widget.At("Sprite_MissionFlag", typeof(UI2DSprite));
+		for (int i = 1; i <= 3; i++) MissionRow(widget, i).At("StarSocket", typeof(ScoreScreenStar));
+		missions.SetField("PanelOpeningTweens", new List<UITweener> { Tween<TweenScale>(widget, 0.3f) });
+		NavBar(missions);
 	}
 
 	// Scene 6: the rhythm mini game, "MiniGame" with its pattern (authored in the scene: a bar of quarter notes), the

@@ -1778,7 +1778,7 @@ public class GameController : MonoBehaviour
 
 				started = false;
 
-				if (CurrentLevel == null)
+				if (CurrentLevel == null || CurrentLevel.code != tutorialLevel + levelIndex)
 				{
 						string chapter = levelContinent;
 						var item = DB.instance.GetCategory(4).subCategory.FindIndex(x => x == chapter); //4=level, _europe

@@ -271,8 +271,9 @@ public class Panel_Daily : Panel
 		AudioController.Instance.PlaySound(SoundClip.ButtonClick);
 		PlayRewardAnimation();
 		// The 0.75 s delay lets the collect animation play before the reward is granted and the
-		// panel closes. Pressing again within that time queues a second ClosePanel and grants the
-		// reward twice.
+		// panel closes. A press within that time replaces the pending ClosePanel, so the reward is
+		// granted once.
+		CancelInvoke("ClosePanel");
 		Invoke("ClosePanel", 0.75f);
 	}
 

@@ -180,8 +180,9 @@ public class Panel_InApp : Panel
 		}
 
 		// An empty dictionary means the store returned no products; buy buttons then stay unpriced
-		// and purchases are refused.
-		Dictionary<string,BillingManager.PurchaseItem> itemList = pluginManager.GetIAPItems();
+		// and purchases are refused. The rows added below go to a copy and leave the store's list
+		// as it is.
+		Dictionary<string,BillingManager.PurchaseItem> itemList = new Dictionary<string,BillingManager.PurchaseItem>(pluginManager.GetIAPItems());
 
 		inAppFailed = itemList.Count == 0;
 

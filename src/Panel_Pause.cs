@@ -244,6 +244,7 @@ public class Panel_Pause : Panel
 			}
 			GameController.Instance.lastScene = GameController.Instance.sceneLoaded;
 			GameController.Instance.AudioController.PlaySound(SoundClip.ButtonClick, null, 0f, -1f);
+			Time.timeScale = 1f;
 			GameController.Instance.LoadMenuRoom(false);
 		}
 	}
@@ -259,6 +260,7 @@ public class Panel_Pause : Panel
 			}
 			GameController.Instance.lastScene = GameController.Instance.sceneLoaded;
 			GameController.Instance.AudioController.PlaySound(SoundClip.ButtonClick, null, 0f, -1f);
+			Time.timeScale = 1f;
 			GameController.Instance.LoadWorldRoom();
 		}
 	}

@@ -69,8 +69,11 @@ public class SerializeLevelController
     private GameObject Build(int patternCode, SerializeLevelContainer container, Vector3 position)
     {
         // AssetLoaderSDL.RemoveAsset hands the children back to the pool and deactivates the root,
-        // so an inactive, empty root is free again.
-        LevelObjects root = roots.Find(x => x != null && !x.gameObject.activeSelf && x.transform.childCount == 0);
+        // so an inactive, empty root is free again once no pattern scroll item holds it (a shockwave
+        // removes patterns whose items scroll on until they leave the screen).
+        ScrollController scroll = GameController.Instance != null ? GameController.Instance.ScrollController : null;
+        LevelObjects root = roots.Find(x => x != null && !x.gameObject.activeSelf && x.transform.childCount == 0
+            && (scroll == null || !scroll.GetScrollItems(ScrollItemType.Pattern).Exists(s => s.gameObject == x.gameObject)));
         if (root == null)
         {
             root = new GameObject().AddComponent<LevelObjects>();

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The purchase state of a shop item; New and Available both come before Bought.
+/// The purchase state of a shop item; New and Available both come before Bought. The shop calls a
+/// New item it first tries on InTryOn, and the seen one it still sells OneTimeBuy.
 /// </summary>
 public enum ShopItemState
 {
@@ -9,6 +10,6 @@ public enum ShopItemState
     New,
     Available,
     Bought,
-    InTryOn,
-    OneTimeBuy
+    InTryOn = New,
+    OneTimeBuy = Available
 }

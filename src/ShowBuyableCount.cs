@@ -33,8 +33,8 @@ public class ShowBuyableCount : MonoBehaviour
 	public void SetCount(int comparevalue = -1)
 	{
 		count = Count();
-		GetComponentInChildren<UILabel>().text = count.ToString();
-		foreach (UIWidget widget in GetComponentsInChildren<UIWidget>())
+		GetComponentsInChildren<UILabel>(true)[0].text = count.ToString();
+		foreach (UIWidget widget in GetComponentsInChildren<UIWidget>(true))
 			widget.enabled = count > 0;
 		RefreshTween();
 	}

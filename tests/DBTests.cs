@@ -8,7 +8,7 @@ public class DBTests
 {
 	public DBTests()
 	{
-		Engine.Reset();
+		Boot.Reset();
 		AssetLoaderSDL.Instance.UnloadAll();
 	}
 
@@ -19,7 +19,7 @@ public class DBTests
 
 		DBCategory levels = DB.instance.GetCategory(CATEGORY.WORLDS);
 		List<DBItem> northAmerica = levels.getItemsFromSubCategory(levels.subCategory.IndexOf("North America"));
-		Assert.Equal(new[] { 5060, 5061 }, northAmerica.Select(x => x.code));
+		Assert.Equal(new[] { 5060, 5061, 5070 }, northAmerica.Select(x => x.code));
 
 		DBItemTypeBase dublin = DB.instance.GetItem(5002).GetItemType();
 		Assert.Equal(new[] { 55, 9, 32 }, dublin.levelMissions.Select(x => x.missionID));

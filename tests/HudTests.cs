@@ -14,7 +14,7 @@ public class HudTests : IDisposable
 
 	public HudTests()
 	{
-		Engine.Reset();
+		Boot.Reset();
 		Engine.PersistentDataPath = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "hud-" + Guid.NewGuid())).FullName;
 		// The GameController root as the boot leaves it: not woken here, holding a loaded save, its
 		// Hall of Fame bound and the sounds mapped.
@@ -32,7 +32,7 @@ public class HudTests : IDisposable
 
 	public void Dispose()
 	{
-		Engine.Reset();
+		Boot.Reset();
 		GameController.Instance = null;
 		HOFController.instance = null;
 		AudioController.Instance = null;

@@ -13,7 +13,7 @@ public class MissionTests
 	// GameController object stays inactive, so the rest of its Awake does not run.
 	static GameController StartLevel(int levelCode)
 	{
-		Engine.Reset();
+		Boot.Reset();
 		Engine.PersistentDataPath = Path.Combine(Path.GetTempPath(), "missions-" + System.Guid.NewGuid());
 		GameObject go = new GameObject("GameController");
 		go.SetActive(false);

@@ -10,7 +10,7 @@ public class PluginTests
 {
 	public PluginTests()
 	{
-		Engine.Reset();
+		Boot.Reset();
 		BillingManager.DestroyInstance();
 		InterstitialManager.DestroyInstance();
 		MoreGamesManager.DestroyInstance();

@@ -17,7 +17,7 @@ public class WidgetTests : IDisposable
 
 	public WidgetTests()
 	{
-		Engine.Reset();
+		Boot.Reset();
 		Engine.PersistentDataPath = Path.Combine(Path.GetTempPath(), "widgets-" + Guid.NewGuid());
 		GameObject go = new GameObject("GameController");
 		go.SetActive(false);
@@ -30,7 +30,7 @@ public class WidgetTests : IDisposable
 
 	public void Dispose()
 	{
-		Engine.Reset();
+		Boot.Reset();
 		GameController.Instance = null;
 		PanelsController.Instance = null;
 		InputController.ActiveJoystickID = -1;

@@ -34,12 +34,17 @@ namespace miberen
 		{
 		}
 
+		/// <summary>
+		/// No native notifications here: scheduling and clearing are logged, and nothing is shown.
+		/// </summary>
 		public virtual void ScheduleSystemNotification(string title, string message, string soundName, string iconName, bool displayBadge, int delayInSeconds)
 		{
+			Debug.Log("Notification in " + delayInSeconds + " s: " + title + ": " + message);
 		}
 
 		public virtual void RemoveAllSystemNotifications()
 		{
+			Debug.Log("Notifications cleared");
 		}
 
 		/// <summary>

@@ -1,0 +1,198 @@
+using System;
+using System.IO;
+using System.Linq;
+using DarkTonic.MasterAudio;
+using UnityEngine;
+using Xunit;
+
+// Group C, the navigation hubs, from the program's start: the world map (J10), the airport (J11), the backstage (J12)
+// and the pre-run level menu (J13).
+public class JobsCTests : IDisposable
+{
+	readonly string save = Path.Combine(Path.GetTempPath(), "jobsC-" + Guid.NewGuid());
+	readonly ContentServer server = new ContentServer();
+
+	public void Dispose()
+	{
+		Engine.Reset();
+		server.Dispose();
+		if (Directory.Exists(save)) Directory.Delete(save, true);
+	}
+
+	static PanelsController Panels { get { return PanelsController.Instance; } }
+
+	static bool Opened(Panel panel) { return Panels.getTopPanel() == panel && panel.currentState == Panel.States.Opened; }
+
+	static void RunUntil(Func<bool> done, int frames = 900)
+	{
+		for (int i = 0; i < frames && !done(); i++) Engine.Step();
+		Assert.True(done());
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	// A fresh save: character creation in the backstage scene, then to the map, where the player reads its introduction.
+	void BootToMap()
+	{
+		Boot.Start(save, server.Start());
+		Assert.True(Boot.RunToFirstMenu(null));
+		Engine.RunFrames(30);
+		GameController.Instance.GetSaveDataContainer().playerSaveData.characterCustomization = false;
+		GameController.Instance.LoadWorldRoom();
+		RunUntil(() => Opened(Panels.IntroductionPanel));
+		Panels.IntroductionPanel.Button_Okay();
+		RunUntil(() => Opened(Panels.MenuHUD));
+	}
+
+	// Once the introduction has gone and the marker's unlock animation is over, the player taps it and its popup opens.
+	static void Tap(string level, Panel opens)
+	{
+		WorldMapLevel marker = Map(level).GetComponent<WorldMapLevel>();
+		RunUntil(() => !Panels.IntroductionPanel.gameObject.activeInHierarchy && !marker.IsDisabled());
+		marker.OnMouseUpAsButton();
+		RunUntil(() => Opened(opens));
+	}
+
+	static void Play(string level)
+	{
+		Tap(level, Panels.MapMissions);
+		Panels.MapMissions.Play();
+		RunUntil(() => Application.loadedLevel == 5 && Opened(Panels.MainMenu));
+	}
+
+	static Transform Map(string path) { return GameObject.Find("Map/Levels/" + path).transform; }
+
+	[Fact]
+	public void J10_ATappedLevelShowsItsMissionsAndPlayDrivesTheBusThereAndLoadsIt()
+	{
+		BootToMap();
+		Tap("London", Panels.MapMissions);
+		Assert.Equal("London", Panels.MapMissions.transform.Find("Widget_LevelMissions/LevelName").GetComponent<UILabel>().text);
+		Transform bus = Map("TourBus");
+		Assert.Equal(Map("Glasgow").position.x, bus.position.x);
+
+		Panels.MapMissions.Play();
+		Engine.RunFrames(30);
+		Assert.Equal(4, Application.loadedLevel);
+		Assert.InRange(bus.position.x, Map("Glasgow").position.x + 1f, Map("London").position.x - 1f);
+		RunUntil(() => Application.loadedLevel == 5 && Opened(Panels.MainMenu));
+		Assert.Equal(5044, GameController.Instance.CurrentLevel.code);
+	}
+
+	// InitGame used to keep the level it already had (the backstage's or the last run's), not the one picked on the map.
+	[Fact]
+	public void AfterALevelTheNextPickOnTheMapIsTheLevelPlayed()
+	{
+		BootToMap();
+		Play("Glasgow");
+		GameController.Instance.LoadWorldRoom();
+		RunUntil(() => Application.loadedLevel == 4 && Opened(Panels.MenuHUD));
+		Play("London");
+		Assert.Equal(5044, GameController.Instance.CurrentLevel.code);
+	}
+
+	[Fact]
+	public void TapsOnAGreyedLevelOrUnderAnOpenPopupAreIgnored()
+	{
+		BootToMap();
+		Map("Dublin").GetComponent<WorldMapLevel>().OnMouseUpAsButton();
+		Engine.RunFrames(10);
+		Assert.True(Opened(Panels.MenuHUD));
+		Tap("London", Panels.MapMissions);
+		Map("Glasgow").GetComponent<WorldMapLevel>().OnMouseUpAsButton();
+		Assert.Same(Map("London").GetComponent<WorldMapLevel>(), WorldMapController.Instance.GetActiveLevel());
+	}
+
+	[Fact]
+	public void J11_FlyingFromTheAirportMovesTheMapToTheOtherContinent()
+	{
+		BootToMap();
+		// A seasoned player's save: 60 missions done.
+		for (int i = 0; i < 60; i++)
+			GameController.Instance.GetLevelData(5054).missions.Add(new MissionSaveData.MissionSaveItem { priority = new MissionsInternal.MissionPriority() });
+		Tap("Airport Europe", Panels.Airport);
+		Panels.Airport.Button_Fly();
+		RunUntil(() => WorldMapController.Instance.GetActiveContinent().ID == 2);
+		Assert.Contains(MasterAudio.Instance.Playing, x => x.SoundGroupName == "sfx_plane");
+		Assert.Equal("North America Tour", Panels.MenuHUD.transform.Find("title").GetComponent<UILabel>().text);
+		Assert.Equal(5070, GameController.Instance.GetSaveDataContainer().playerSaveData.lastPlayedLevel);
+		Assert.Equal(Map("Airport North America").position.x, Camera.main.transform.position.x);
+	}
+
+	[Fact]
+	public void WithTooFewStarsFlyIsDimmedAndOnlyAbortCanBeFocused()
+	{
+		BootToMap();
+		Tap("Airport Europe", Panels.Airport);
+		UIButton fly = Panels.Airport.transform.Find("Button_Fly").GetComponent<UIButton>();
+		Assert.False(fly.enabled);
+		Assert.Equal(0.3f, fly.GetComponent<UISprite>().alpha);
+		Assert.Equal(Color.red, Panels.Airport.transform.Find("starAmount").GetComponent<UILabel>().color);
+		Assert.Same(Panels.Airport.transform.Find("Button_Abort").GetComponent<GPSelectableElement>(), Panels.Airport.DefaultSelectedButton);
+		Assert.Null(Panels.Airport.DefaultSelectedButton.RIGHT);
+	}
+
+	// From the map to London's backstage; the player reads its two introductions.
+	void ToBackstage()
+	{
+		BootToMap();
+		Tap("London", Panels.MapMissions);
+		Panels.MapMissions.GoBackstage();
+		for (int i = 0; i < 2; i++)
+		{
+			RunUntil(() => Application.loadedLevel == 3 && Opened(Panels.IntroductionPanel));
+			Panels.IntroductionPanel.Button_Okay();
+		}
+		RunUntil(() => Opened(Panels.Backstage));
+	}
+
+	[Fact]
+	public void J12_TheBackstageDoorsLeadToTheirRoomsAndBackLeavesForTheMap()
+	{
+		ToBackstage();
+		RunUntil(() => !Panels.IsFading());
+		Assert.Equal(5044, GameController.Instance.CurrentLevel.code);
+
+		Panels.Backstage.Button_HallOfFame();
+		RunUntil(() => Opened(Panels.HallOfFame));
+		((Panel_HallOfFame)Panels.HallOfFame).Button_Back();
+		RunUntil(() => Panels.getTopPanel() == Panels.Backstage && Panels.Backstage.gameObject.activeSelf && !Panels.IsFading());
+
+		Panels.Backstage.Back();
+		RunUntil(() => Opened(Panels.PopUp));
+		((Panel_Popup)Panels.PopUp).Button_Yes();
+		RunUntil(() => Application.loadedLevel == 4 && Opened(Panels.MenuHUD));
+	}
+
+	[Fact]
+	public void BackstageDoorsWaitForTheFadeAndNoOnTheLeavePopupStays()
+	{
+		ToBackstage();
+		Assert.True(Panels.IsFading());
+		Panels.Backstage.Button_HallOfFame();
+		Engine.RunFrames(30);
+		Assert.Same(Panels.Backstage, Panels.getTopPanel());
+
+		Panels.Backstage.Back();
+		RunUntil(() => Opened(Panels.PopUp));
+		((Panel_Popup)Panels.PopUp).Button_No();
+		RunUntil(() => Panels.getTopPanel() == Panels.Backstage);
+		Engine.RunFrames(30);
+		Assert.Equal(3, Application.loadedLevel);
+	}
+
+	[Fact]
+	public void J13_ThePreRunMenuStartsTheRun()
+	{
+		BootToMap();
+		Play("London");
+		RunUntil(() => Opened(Panels.Analytics));   // the first level asks about analytics first
+		Panels.Analytics.Button_Yes();
+		RunUntil(() => Opened(Panels.MainMenu) && !Panels.IsFading());
+		Assert.False(Panels.MainMenu.transform.Find("Button_MiniGame").gameObject.activeSelf);
+		Panels.MainMenu.Button_Play();
+		Engine.RunFrames(30);
+
+		Assert.True(Opened(Panels.HudPanel));
+		Assert.True(GameController.Instance.GetGameStarted());
+	}
+}

@@ -1,0 +1,420 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using DarkTonic.MasterAudio;
+using galrerel;
+using miberen;
+using UnityEngine;
+using Xunit;
+
+// Groups G and I: ads and prompts (J31-J37), settings, input and system (J39-J42). Each test boots the game from scene 0
+// (example/) and goes on as the player would. J43 (live tiles) has no test: nothing of it runs in this source.
+public class JobsGITests : IDisposable
+{
+	readonly string save = Path.Combine(Path.GetTempPath(), "jobsGI-" + Guid.NewGuid());
+	readonly ContentServer server = new ContentServer();
+	readonly string address;
+
+	public JobsGITests() { address = server.Start(); }
+
+	public void Dispose()
+	{
+		Engine.Reset();
+		server.Dispose();
+		if (Directory.Exists(save)) Directory.Delete(save, true);
+	}
+
+	static GameController Game { get { return GameController.Instance; } }
+	static PanelsController Panels { get { return PanelsController.Instance; } }
+	static PlayerSaveData Saved { get { return SaveDataContainer.Load(GameController.GetSaveGamePath()).playerSaveData; } }
+
+	static void RunUntil(Func<bool> done, int max = 3000) { for (int i = 0; i < max && !done(); i++) Engine.Step(); }
+
+	// A scene load through the loading screen, then frames until done holds in the new scene.
+	static void Load(Action load, Func<bool> done)
+	{
+		int loads = Engine.LoadedScenes.Count;
+		load();
+		RunUntil(() => Engine.LoadedScenes.Count == loads + 2 && done());
+	}
+	static bool Opened(Panel panel) { return Panels.getTopPanel() == panel && panel.currentState == Panel.States.Opened; }
+	static void Click(Panel panel, string path) { panel.transform.Find(path).GetComponent<UIButton>().OnClick(); }
+
+	// A key (or pad button: its any-pad and pad-1 codes) pressed for a frame and released.
+	static void Press(params KeyCode[] keys)
+	{
+		foreach (KeyCode key in keys) Input.SetKey(key, true);
+		Engine.Step();
+		foreach (KeyCode key in keys) Input.SetKey(key, false);
+		Engine.Step();
+	}
+
+	static void Pad(int button) { Press(KeyCode.JoystickButton0 + button, KeyCode.Joystick1Button0 + button); }
+
+	static void Stick(string axis, float value)
+	{
+		Input.SetAxis(axis, value);
+		Engine.Step();
+		Input.SetAxis(axis, 0f);
+		Engine.RunFrames(10);
+	}
+
+	// A returning player on the world map: past character creation and the map tutorial, then whatever else the save is
+	// to hold; the game started afresh on that save.
+	void BootToMap(Action<PlayerSaveData> player = null, Action<SaveDataContainer> data = null)
+	{
+		Boot.Start(save, address);
+		Assert.True(Boot.RunToFirstMenu(null));
+		PlayerSaveData saved = Game.GetSaveDataContainer().playerSaveData;
+		saved.characterCustomization = false;
+		saved.SeenWMTutorial = saved.SeenBS1Tutorial = true;
+		if (player != null) player(saved);
+		if (data != null) data(Game.GetSaveDataContainer());
+		Game.WriteSaveGame(false);
+		Boot.Start(save, address);
+		Assert.True(Boot.RunToFirstMenu(null));
+		Assert.Equal("WorldMap", Application.loadedLevelName);
+	}
+
+	// The map's backstage button: the bus drives to the level, then the Backstage hub loads.
+	static void ToBackstage()
+	{
+		Panels.MenuHUD.Button_Backstage();
+		RunUntil(() => Application.loadedLevelName == "Menu" && Opened(Panels.Backstage));
+		Engine.RunFrames(10);
+	}
+
+	// A level started as the map starts it, through its level menu to the run.
+	void StartLevel(string continent, int id)
+	{
+		Game.SetLevelInfo(continent, id);
+		Game.LoadGameRoom();
+		RunUntil(() => Application.loadedLevelName == "Game" && Panels.Analytics.currentState == Panel.States.Opened);
+		Panels.Analytics.Button_Yes();
+		Panels.MainMenu.Button_Play();
+		Engine.Step();
+		GameObject.Find("Player_Rig").GetComponent<Animator>().Play("StageExit");
+		Engine.RunFrames(40);
+	}
+
+	// A listener on the interstitial modules, as PluginManager is one: which of them answered "no fill".
+	class AdListener : InterstitialManager.Delegate
+	{
+		public readonly List<string> noFill = new List<string>();
+		public void OnFailedToReceiveInterstitial(string module, InterstitialManager.Error error) { if (error == InterstitialManager.Error.ERROR_NO_FILL) noFill.Add(module); }
+		public void OnInterstitialReceived(string module) { }
+		public void OnRewardedInterstitialReceived(string module, int reward) { }
+		public void OnRewardedInterstitialFinished(string module, int reward) { }
+		public void OnPresentInterstitial(string module) { }
+		public void OnInterstitialDismissed(string module) { }
+		public void OnLeaveApplication(string module) { }
+	}
+
+	[Fact]
+	public void J31_WithAdsOnTheMenusAskForInterstitialsAndNoFillLeavesTheGameRunning()
+	{
+		// A new player's ads are away: the backstage asks for no interstitial.
+		BootToMap();
+		AdListener ads = new AdListener();
+		InterstitialManager.Instance.AddDelegate(ads);
+		ToBackstage();
+		Assert.DoesNotContain("DefaultInterstitial", ads.noFill);
+
+		// An older save with ads on that has reached level 5018: the banner was asked for (no fill: no room kept for it),
+		// the backstage asks for an interstitial, every level start for a rewarded video; the third start finds no
+		// interstitial and plays on.
+		BootToMap(p => p.adsAway = false, s => s.levelSaveData.Add(new LevelSaveData { levelCode = 5018 }));
+		Assert.Equal(0f, Game.GetAdHeight());
+		ads = new AdListener();
+		InterstitialManager.Instance.AddDelegate(ads);
+		RunUntil(() => InterstitialManager.Instance.IsInitialized, 300);   // after the ad weights are downloaded
+		ToBackstage();
+		Assert.Equal(new[] { "DefaultInterstitial" }, ads.noFill);
+		Load(() => Panels.MenuHUD.Button_Play(), () => Opened(Panels.Analytics));
+		Load(Game.LoadGameRoom, () => Opened(Panels.Analytics));
+		Load(Game.LoadGameRoom, () => Opened(Panels.Analytics));
+		Assert.Equal(3, ads.noFill.Count(x => x == "SuperSonicInterstitial"));
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(Game.InterstitialActive);
+		Assert.Equal(PlaylistController.PlaylistStates.Playing, MasterAudio.OnlyPlaylistController.PlaylistState);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void J32_TheResultScreenOffersAVideoWhoseRewardIsCreditedAndSaved()
+	{
+		BootToMap();
+		Engine.IsDebugBuild = true;   // no video network here: a debug build offers the video anyway
+		StartLevel("Europe", 43);
+		Game.Player.GetComponent<PlayerControl_Default>().Crash("Obstacle_Gap");
+		Engine.RunFrames(10);
+		Panels.Revive.Back();
+		RunUntil(() => Opened(Panels.VideoAd));
+		Assert.Equal(Language.Get("T_VIDEO_AD"), Panels.VideoAd.transform.Find("Request/Description").GetComponent<UILabel>().text);
+		int coins = Game.GetPlayerCoins();
+		Panels.VideoAd.OnButtonPressed();
+		Assert.Equal(PlaylistController.PlaylistStates.Paused, MasterAudio.OnlyPlaylistController.PlaylistState);
+		// The network reports the video watched and closed.
+		NativeMessageHandler.CreateMessage(InterstitialManager.Instance, (int)InterstitialConnector.CallbackMethods.CALLBACK_REWARDED_INTERSTITIAL_FINISHED, "SuperSonicInterstitial", "50");
+		NativeMessageHandler.CreateMessage(InterstitialManager.Instance, (int)InterstitialConnector.CallbackMethods.CALLBACK_DISMISS_INTERSTITIAL, "SuperSonicInterstitial");
+		Engine.Step();
+		Assert.Equal(coins + 50, Game.GetPlayerCoins());
+		Assert.Equal(coins + 50, Saved.coins);
+		Assert.Equal(PlaylistController.PlaylistStates.Playing, MasterAudio.OnlyPlaylistController.PlaylistState);
+		Assert.False(Panels.VideoAd.gameObject.activeSelf);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void J32_TheVideoOfferClosesByItselfAfterFiveSeconds()
+	{
+		BootToMap();
+		Engine.IsDebugBuild = true;
+		StartLevel("Europe", 43);
+		Game.Player.GetComponent<PlayerControl_Default>().Crash("Obstacle_Gap");
+		Engine.RunFrames(10);
+		Panels.Revive.Back();
+		RunUntil(() => Opened(Panels.VideoAd));
+		Engine.RunFrames(140);
+		Assert.Same(Panels.VideoAd, Panels.getTopPanel());
+		Engine.RunFrames(20);
+		Assert.DoesNotContain(Panels.VideoAd, Panels.PanelStack);
+		Assert.False(Panels.VideoAd.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void J33_UnlockingBerlinMakesTheBackstageAskForARatingAndRatingOpensTheStoreForGood()
+	{
+		BootToMap();
+		foreach (int won in new[] { 5044, 5002, 5003 }) Game.DoUnlockNextLevel(won);   // Paris won: Berlin (5004) unlocked
+		ToBackstage();
+		RunUntil(() => Opened(Panels.RateMe), 30);
+		Assert.True(Opened(Panels.RateMe));
+		Panels.RateMe.Button_Rate();
+		Assert.Equal(new[] { "market://details?id=YOUR_APP_ID" }, Engine.OpenedUrls);
+		Load(() => Game.LoadMenuRoom(false), () => Opened(Panels.Backstage));
+		Engine.RunFrames(30);
+		Assert.Same(Panels.Backstage, Panels.getTopPanel());
+		Assert.Equal(-1, Saved.rateMeTimeout);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	// Closing (or Back) asks again an hour later; the due time is kept in the save and the next launch honours it.
+	[Fact]
+	public void J33_ClosingTheRatingPromptAsksAgainAnHourLaterEvenAfterARestart()
+	{
+		BootToMap();
+		foreach (int won in new[] { 5044, 5002, 5003 }) Game.DoUnlockNextLevel(won);
+		ToBackstage();
+		RunUntil(() => Opened(Panels.RateMe), 30);
+		Press(KeyCode.Escape);
+		PlayerSaveData player = Game.GetSaveDataContainer().playerSaveData;
+		Assert.Equal(1, player.rateMeIndex);
+		Assert.InRange(new DateTime(player.rateMeTimeout), DateTime.Now.AddMinutes(59), DateTime.Now.AddMinutes(61));
+		Load(() => Game.LoadMenuRoom(false), () => Opened(Panels.Backstage));
+		Engine.RunFrames(30);
+		Assert.Same(Panels.Backstage, Panels.getTopPanel());
+
+		BootToMap(p => p.rateMeTimeout = DateTime.Now.AddMinutes(-1).Ticks);   // the hour is up
+		ToBackstage();
+		RunUntil(() => Opened(Panels.RateMe), 30);
+		Assert.True(Opened(Panels.RateMe));
+	}
+
+	[Fact]
+	public void J34_LikingTheFacebookPageOpensItAndTheNextPauseFliesThreeHeartsIn()
+	{
+		// Rated already; the Facebook prompt put off earlier and due again.
+		BootToMap(p => { p.rateMeTimeout = -1; p.fbIndex = 1; p.fbTimeout = DateTime.Now.AddMinutes(-1).Ticks; });
+		ToBackstage();
+		RunUntil(() => Opened(Panels.Facebook), 30);
+		Click(Panels.Facebook, "Panel_FacebookWindow/Button_Facebook");
+		Assert.Equal(new[] { "https://www.facebook.com/pages/examplestudio/100000000000000" }, Engine.OpenedUrls);
+		Assert.Equal(-2, Game.GetSaveDataContainer().playerSaveData.fbTimeout);
+		RunUntil(() => !Panels.Facebook.gameObject.activeSelf, 60);
+
+		int hearts = Game.GetHearts();
+		Engine.SendApplicationPause(true);
+		RunUntil(() => Opened(Panels.Facebook), 60);
+		Assert.True(Panels.Facebook.transform.Find("Panel_FacebookWindow/Button_Thanks").gameObject.activeSelf);
+		Click(Panels.Facebook, "Panel_FacebookWindow/Button_Close");   // the hearts fly first, then it closes
+		Engine.RunFrames(20);
+		Assert.True(Opened(Panels.Facebook));
+		RunUntil(() => !Panels.Facebook.gameObject.activeSelf, 120);
+		Assert.Equal(hearts + 3, Game.GetHearts());
+		Assert.Equal((hearts + 3).ToString(), Panels.MenuHUD.transform.Find("HUD_Coin Counter/Label_Heart").GetComponent<UILabel>().text);
+		Assert.Equal(-1, Game.GetSaveDataContainer().playerSaveData.fbTimeout);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	// The main-menu book's social buttons (Panel_MainMenu) are on no panel the game opens, so only the info text is reached.
+	[Fact]
+	public void J35_OptionsInfoScrollsItsTextAndLinksThePrivacyPolicy()
+	{
+		BootToMap();
+		Panels.MenuHUD.Button_Options();
+		Engine.RunFrames(10);
+		Click(Panels.OptionsInMenu, "NavButtons/NavButtons_BG/Buttons/Button_Info");
+		Assert.True(Opened(Panels.InfoPanel));
+		Engine.RunFrames(2);
+		Transform text = Panels.InfoPanel.transform.Find("Scroll View");
+		float top = text.localPosition.y;
+		Input.SetAxis("Mouse ScrollWheel", -0.1f);
+		Engine.RunFrames(2);
+		Input.SetAxis("Mouse ScrollWheel", 0f);
+		Assert.True(text.localPosition.y > top);
+		Click(Panels.InfoPanel, "Button_PrivacyPolicy");
+		Assert.Equal(new[] { "http://play.example/privacy/" }, Engine.OpenedUrls);
+		Press(KeyCode.Escape);
+		Assert.DoesNotContain(Panels.InfoPanel, Panels.PanelStack);
+		Assert.Same(Panels.OptionsInMenu, Panels.getTopPanel());
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void J36_TheMoreGamesPageComesFirstAndItsPlayLeadsThroughTheIntroIntoTheGame()
+	{
+		Boot.Start(save, address);
+		RunUntil(() => Application.loadedLevel == 1 && Opened(Panels.Intro), 60);
+		Assert.True(Opened(Panels.Intro));   // the page (its stand-in) was shown and its Play pressed
+		RunUntil(() => Application.loadedLevel == 2, 120);
+		Assert.Equal("Loading", Application.loadedLevelName);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void J37_EachLaunchClearsTheFanMailNotificationsAndSchedulesThemADayAndAWeekAhead()
+	{
+		StringWriter log = new StringWriter();
+		TextWriter console = Console.Out;
+		Console.SetOut(log);
+		try
+		{
+			Boot.Start(save, address);
+			Assert.True(Boot.RunToFirstMenu(null));
+		}
+		finally { Console.SetOut(console); }
+		string[] lines = log.ToString().Split('\n').Select(x => x.TrimEnd('\r')).ToArray();
+		string mail = Language.Get("T_APPNAME") + ": " + Language.Get("T_DAILY_FANMAIL");
+		int cleared = Array.IndexOf(lines, "Notifications cleared");
+		Assert.True(cleared >= 0);
+		Assert.Equal(new[] { "Notification in 604800 s: " + mail, "Notification in 86400 s: " + mail },
+			lines.Skip(cleared + 1).Where(x => x.StartsWith("Notification")));
+	}
+
+	[Fact]
+	public void J39_OptionsSetTheSoundAndMusicVolumesAndARestartKeepsThem()
+	{
+		BootToMap();
+		Panels.MenuHUD.Button_Options();
+		Engine.RunFrames(10);
+		Transform content = Panels.OptionsInMenu.transform.Find("Background/Content Widget");
+		Assert.False(content.Find("Slider_Haptics").gameObject.activeSelf);   // no vibration here
+		content.Find("Slider_Sound").GetComponent<UISlider>().value = 0.4f;
+		content.Find("Slider_Music").GetComponent<UISlider>().value = 0.2f;
+		Assert.Equal(0.4f, MasterAudio.MasterVolumeLevel);
+		Assert.Equal(0.2f, MasterAudio.PlaylistMasterVolume);
+		Click(Panels.OptionsInMenu, "NavButtons/NavButtons_BG/Buttons/Button_Confirm");
+		Assert.DoesNotContain(Panels.OptionsInMenu, Panels.PanelStack);
+		Engine.SendApplicationPause(true);   // the app goes to the background: the save is written
+
+		Boot.Start(save, address);
+		Assert.True(Boot.RunToFirstMenu(null));
+		Assert.Equal(0.4f, MasterAudio.MasterVolumeLevel);
+		Assert.Equal(0.2f, MasterAudio.Instance.masterPlaylistVolume);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void J40_BackOnTheMapAsksToQuitAbortStaysAndQuitSavesAndExits()
+	{
+		BootToMap();
+		Press(KeyCode.Escape);
+		Assert.True(Opened(Panels.QuitPanel));
+		Press(KeyCode.Escape);
+		Assert.DoesNotContain(Panels.QuitPanel, Panels.PanelStack);
+		Assert.False(Engine.QuitRequested);
+		Game.IncrementPlayerCoins(7);
+		Press(KeyCode.Escape);
+		Click(Panels.QuitPanel, "Button_Quit");
+		Assert.True(Engine.QuitRequested);
+		Assert.Equal(7, Saved.coins);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void J41_APadDrivesTheMenusBackClosesTheTopPanelAndPluggingItShowsToasts()
+	{
+		BootToMap();
+		UILabel toast = GameObject.Find("GameNotification/Label").GetComponent<UILabel>();
+		Input.SetJoystickNames("Gamepad");
+		RunUntil(() => toast.text == Language.Get("T_CONTROLLER_CONNECTED"), 300);
+		Assert.True(InputController.gamepadConnected);
+		Pad(2);   // X: options
+		Engine.RunFrames(10);
+		GamePadMenuController pad = Panels.GamepadController;
+		Assert.True(Opened(Panels.OptionsInMenu));
+		Assert.Same(Panels.OptionsInMenu.navButtons[(int)NavButtons.ButtonType.Confirm], pad.activeElement);
+		Stick("Axis X", -1f);
+		Assert.Same(Panels.OptionsInMenu.navButtons[(int)NavButtons.ButtonType.Info], pad.activeElement);
+		Assert.NotNull(pad.activeElement.transform.Find("Highlight"));   // framed
+		Pad(0);   // A: the focused button
+		Assert.True(Opened(Panels.InfoPanel));
+		Pad(1);   // B: back, twice
+		Assert.Same(Panels.OptionsInMenu, Panels.getTopPanel());
+		Pad(1);
+		Assert.Same(Panels.MenuHUD, Panels.getTopPanel());
+		Input.SetJoystickNames();
+		RunUntil(() => toast.text == Language.Get("T_CONTROLLER_DISCONNECTED"), 300);
+		Assert.False(InputController.gamepadConnected);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void J42_PadCombosGiveHeartsAndCoinsOnlyInADebugBuild()
+	{
+		BootToMap();
+		Input.SetJoystickNames("Gamepad");
+		RunUntil(() => InputController.gamepadConnected, 300);
+		int hearts = Game.GetHearts(), coins = Game.GetPlayerCoins();
+		Action tenHearts = () => { Pad(5); Pad(5); Pad(4); Pad(4); Stick("Axis Y", -1f); Stick("Axis Y", 1f); };
+		tenHearts();
+		Assert.Equal(hearts, Game.GetHearts());
+		Engine.IsDebugBuild = true;
+		tenHearts();
+		Assert.Equal(hearts + 10, Game.GetHearts());
+		Assert.Equal((hearts + 10).ToString(), Panels.MenuHUD.transform.Find("HUD_Coin Counter/Label_Heart").GetComponent<UILabel>().text);
+		Pad(4); Pad(4); Pad(5); Pad(5); Stick("Axis X", -1f); Stick("Axis X", 1f);
+		Assert.Equal(coins + 1000, Game.GetPlayerCoins());
+		Assert.Equal((coins + 1000).ToString(), Panels.MenuHUD.coinCounterLabel.text);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	// An unknown chapter (or level) just closes the picker; a known one starts that level.
+	[Fact]
+	public void J42_TheLevelPickerStartsTheChosenLevel()
+	{
+		BootToMap();
+		Engine.IsDebugBuild = true;
+		ToBackstage();
+		Transform window = Panels.LevelSelection.transform.Find("LevelSelectionWindow");
+		Action<string, string> pick = (chapter, level) =>
+		{
+			Panels.Backstage.Button_LevelSelection();
+			window.Find("Chapter").GetComponent<UILabel>().text = chapter;
+			window.Find("Level").GetComponent<UILabel>().text = level;
+			Panels.LevelSelection.Confirm();
+			Engine.Step();
+		};
+		pick("Atlantis", "1");
+		Assert.DoesNotContain(Panels.LevelSelection, Panels.PanelStack);
+		pick("Europe", "99");
+		Assert.DoesNotContain(Panels.LevelSelection, Panels.PanelStack);
+		Assert.Equal("Menu", Application.loadedLevelName);
+		pick("Europe", "2");
+		RunUntil(() => Application.loadedLevelName == "Game" && Opened(Panels.Analytics));
+		Assert.Equal(5002, Game.CurrentLevel.code);
+		Assert.Empty(Engine.Exceptions);
+	}
+}
