@@ -38,6 +38,7 @@ public class JobsGITests : IDisposable
 		load();
 		RunUntil(() => Engine.LoadedScenes.Count == loads + 2 && done());
 	}
+
 	static bool Opened(Panel panel) { return Panels.getTopPanel() == panel && panel.currentState == Panel.States.Opened; }
 	static void Click(Panel panel, string path) { panel.transform.Find(path).GetComponent<UIButton>().OnClick(); }
 
@@ -62,14 +63,13 @@ public class JobsGITests : IDisposable
 
 	// A returning player on the world map: past character creation and the map tutorial, then whatever else the save is
 	// to hold; the game started afresh on that save.
-	void BootToMap(Action<PlayerSaveData> player = null, Action<SaveDataContainer> data = null)
+	void BootToMap(Action<SaveDataContainer> data = null)
 	{
 		Boot.Start(save, address);
 		Assert.True(Boot.RunToFirstMenu(null));
 		PlayerSaveData saved = Game.GetSaveDataContainer().playerSaveData;
 		saved.characterCustomization = false;
 		saved.SeenWMTutorial = saved.SeenBS1Tutorial = true;
-		if (player != null) player(saved);
 		if (data != null) data(Game.GetSaveDataContainer());
 		Game.WriteSaveGame(false);
 		Boot.Start(save, address);
@@ -86,7 +86,7 @@ public class JobsGITests : IDisposable
 	}
 
 	// A level started as the map starts it, through its level menu to the run.
-	void StartLevel(string continent, int id)
+	static void StartLevel(string continent, int id)
 	{
 		Game.SetLevelInfo(continent, id);
 		Game.LoadGameRoom();
@@ -118,17 +118,18 @@ public class JobsGITests : IDisposable
 		BootToMap();
 		AdListener ads = new AdListener();
 		InterstitialManager.Instance.AddDelegate(ads);
+		RunUntil(() => InterstitialManager.Instance.IsInitialized, 300);   // once the ad weights are downloaded
 		ToBackstage();
 		Assert.DoesNotContain("DefaultInterstitial", ads.noFill);
 
 		// An older save with ads on that has reached level 5018: the banner was asked for (no fill: no room kept for it),
 		// the backstage asks for an interstitial, every level start for a rewarded video; the third start finds no
 		// interstitial and plays on.
-		BootToMap(p => p.adsAway = false, s => s.levelSaveData.Add(new LevelSaveData { levelCode = 5018 }));
+		BootToMap(s => { s.playerSaveData.adsAway = false; s.levelSaveData.Add(new LevelSaveData { levelCode = 5018 }); });
 		Assert.Equal(0f, Game.GetAdHeight());
 		ads = new AdListener();
 		InterstitialManager.Instance.AddDelegate(ads);
-		RunUntil(() => InterstitialManager.Instance.IsInitialized, 300);   // after the ad weights are downloaded
+		RunUntil(() => InterstitialManager.Instance.IsInitialized, 300);
 		ToBackstage();
 		Assert.Equal(new[] { "DefaultInterstitial" }, ads.noFill);
 		Load(() => Panels.MenuHUD.Button_Play(), () => Opened(Panels.Analytics));
@@ -216,7 +217,7 @@ public class JobsGITests : IDisposable
 		Engine.RunFrames(30);
 		Assert.Same(Panels.Backstage, Panels.getTopPanel());
 
-		BootToMap(p => p.rateMeTimeout = DateTime.Now.AddMinutes(-1).Ticks);   // the hour is up
+		BootToMap(s => s.playerSaveData.rateMeTimeout = DateTime.Now.AddMinutes(-1).Ticks);   // the hour is up
 		ToBackstage();
 		RunUntil(() => Opened(Panels.RateMe), 30);
 		Assert.True(Opened(Panels.RateMe));
@@ -226,7 +227,7 @@ public class JobsGITests : IDisposable
 	public void J34_LikingTheFacebookPageOpensItAndTheNextPauseFliesThreeHeartsIn()
 	{
 		// Rated already; the Facebook prompt put off earlier and due again.
-		BootToMap(p => { p.rateMeTimeout = -1; p.fbIndex = 1; p.fbTimeout = DateTime.Now.AddMinutes(-1).Ticks; });
+		BootToMap(s => { s.playerSaveData.rateMeTimeout = -1; s.playerSaveData.fbIndex = 1; s.playerSaveData.fbTimeout = DateTime.Now.AddMinutes(-1).Ticks; });
 		ToBackstage();
 		RunUntil(() => Opened(Panels.Facebook), 30);
 		Click(Panels.Facebook, "Panel_FacebookWindow/Button_Facebook");
@@ -311,12 +312,14 @@ public class JobsGITests : IDisposable
 		Engine.RunFrames(10);
 		Transform content = Panels.OptionsInMenu.transform.Find("Background/Content Widget");
 		Assert.False(content.Find("Slider_Haptics").gameObject.activeSelf);   // no vibration here
+		Assert.True(WorldMapController.Instance.blockInput);
 		content.Find("Slider_Sound").GetComponent<UISlider>().value = 0.4f;
 		content.Find("Slider_Music").GetComponent<UISlider>().value = 0.2f;
 		Assert.Equal(0.4f, MasterAudio.MasterVolumeLevel);
 		Assert.Equal(0.2f, MasterAudio.PlaylistMasterVolume);
 		Click(Panels.OptionsInMenu, "NavButtons/NavButtons_BG/Buttons/Button_Confirm");
 		Assert.DoesNotContain(Panels.OptionsInMenu, Panels.PanelStack);
+		Assert.False(WorldMapController.Instance.blockInput);
 		Engine.SendApplicationPause(true);   // the app goes to the background: the save is written
 
 		Boot.Start(save, address);
@@ -372,12 +375,12 @@ public class JobsGITests : IDisposable
 	}
 
 	[Fact]
-	public void J42_PadCombosGiveHeartsAndCoinsOnlyInADebugBuild()
+	public void J42_PadCombosGiveHeartsAndUnlockTheFocusedLevelOnlyInADebugBuild()
 	{
-		BootToMap();
+		BootToMap(s => s.playerSaveData.lastPlayedLevel = 5044);   // the map focuses London
 		Input.SetJoystickNames("Gamepad");
 		RunUntil(() => InputController.gamepadConnected, 300);
-		int hearts = Game.GetHearts(), coins = Game.GetPlayerCoins();
+		int hearts = Game.GetHearts();
 		Action tenHearts = () => { Pad(5); Pad(5); Pad(4); Pad(4); Stick("Axis Y", -1f); Stick("Axis Y", 1f); };
 		tenHearts();
 		Assert.Equal(hearts, Game.GetHearts());
@@ -385,9 +388,10 @@ public class JobsGITests : IDisposable
 		tenHearts();
 		Assert.Equal(hearts + 10, Game.GetHearts());
 		Assert.Equal((hearts + 10).ToString(), Panels.MenuHUD.transform.Find("HUD_Coin Counter/Label_Heart").GetComponent<UILabel>().text);
-		Pad(4); Pad(4); Pad(5); Pad(5); Stick("Axis X", -1f); Stick("Axis X", 1f);
-		Assert.Equal(coins + 1000, Game.GetPlayerCoins());
-		Assert.Equal((coins + 1000).ToString(), Panels.MenuHUD.coinCounterLabel.text);
+		Assert.Null(Game.GetLevelData(5002));
+		Pad(4); Pad(5); Stick("Axis Y", -1f); Stick("Axis Y", 1f); Stick("Axis X", -1f); Stick("Axis X", 1f);
+		Assert.True(Game.GetLevelData(5044).completed);
+		Assert.NotNull(Game.GetLevelData(5002));   // Dublin, after London
 		Assert.Empty(Engine.Exceptions);
 	}
 
