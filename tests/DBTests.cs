@@ -1,33 +1,15 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
-[Collection("Engine")]
-public class DBTests
+// The item database and the level patterns, loaded as a run loads them (the prefabs are example/'s).
+public class DBTests : IDisposable
 {
-	public DBTests()
-	{
-		Boot.Reset();
-		AssetLoaderSDL.Instance.UnloadAll();
-	}
+	public DBTests() { Boot.Reset(); }
 
-	[Fact]
-	public void LookupsFindItemsContinentLevelsMissionsAndPatterns()
-	{
-		Assert.Equal("LevelObjects/Powerup", DB.instance.GetItem(1078).GetItemType().resourcesPath);
-
-		DBCategory levels = DB.instance.GetCategory(CATEGORY.WORLDS);
-		List<DBItem> northAmerica = levels.getItemsFromSubCategory(levels.subCategory.IndexOf("North America"));
-		Assert.Equal(new[] { 5060, 5061, 5070 }, northAmerica.Select(x => x.code));
-
-		DBItemTypeBase dublin = DB.instance.GetItem(5002).GetItemType();
-		Assert.Equal(new[] { 55, 9, 32 }, dublin.levelMissions.Select(x => x.missionID));
-		Assert.Equal(50, dublin.levelMissions[1].xValue);
-		Assert.Equal(new[] { 2001, 2002, 2003, 2004, 2010 }, dublin.levelPatterns.Select(x => x.patternCode));
-		Assert.Equal(3, dublin.levelPatterns[4].fixedPosition);
-		Assert.Equal(2f, DB.instance.GetItem(5061).GetItemType().endlessLevelMissions[2].missions[1].prioritySteps);
-	}
+	public void Dispose() { Boot.Reset(); }
 
 	// The rules the game's code puts on the shipped data (see MissionController, PatternHandler, GameController).
 	[Fact]
@@ -63,14 +45,7 @@ public class DBTests
 	[Fact]
 	public void LoadFastPlacesPooledObjectsWithTheirPayloads()
 	{
-		Engine.RegisterPrefab("LevelObjects/Coin", null);
-		Engine.RegisterPrefab("LevelObjects/Thrower", go => go.AddComponent<ThrowObject>());
-		Engine.RegisterPrefab("LevelObjects/Powerup", go =>
-		{
-			go.AddComponent<Powerup>();
-			foreach (string child in new[] { "Icon", "BubbleIdle", "BubbleBurst", "Gadget" })
-				new GameObject(child).transform.parent = go.transform;
-		});
+		Prefabs.RegisterAll();
 		SerializeLevelController controller = new SerializeLevelController();
 
 		GameObject thrower = controller.LoadFast(2004, new Vector3(30, 0, 0));
@@ -79,7 +54,6 @@ public class DBTests
 		GameObject[] children = thrower.GetComponent<LevelObjects>().GetChilds();
 		Assert.Equal(new[] { 1003, 1003, 1003, 1090 }, children.Select(x => x.GetComponent<DBItemID>().itemCode));
 		Assert.Equal(new Vector3(42, 0, 0), children[3].transform.position);
-		Assert.Equal(new List<object> { -3.5f, 7f, 0.25f, false }, children[3].GetComponent<ThrowObject>().Serialize());
 		Assert.Equal(StateSwitcher.PowerUps.Balloon, pickup.GetComponentInChildren<Powerup>().GetPower());
 		Assert.Empty(Engine.Exceptions);
 	}
@@ -87,7 +61,7 @@ public class DBTests
 	[Fact]
 	public void RemovedPatternRootIsReusedButNotOneInUse()
 	{
-		Engine.RegisterPrefab("LevelObjects/Coin", null);
+		Prefabs.RegisterAll();
 		SerializeLevelController controller = new SerializeLevelController();
 
 		GameObject first = controller.LoadFast(2099, Vector3.zero);

@@ -1,72 +1,54 @@
-using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
 using DarkTonic.MasterAudio;
 using galrerel;
+using miberen;
 using UnityEngine;
 using Xunit;
 
 // Groups A (J2-J5) and B (J6-J9): the plumbing under the first run, and the first run itself, from the boot on.
-public class JobsABTests : IDisposable
+public class JobsABTests : GameTest
 {
-	readonly string save = Path.Combine(Path.GetTempPath(), "jobsAB-" + Guid.NewGuid());
-	readonly ContentServer server = new ContentServer();
-	readonly string address;
-
-	public JobsABTests() { address = server.Start(); }
-
-	public void Dispose()
-	{
-		Engine.Reset();
-		server.Dispose();
-		if (Directory.Exists(save)) Directory.Delete(save, true);
-	}
-
-	static PanelsController Panels { get { return PanelsController.Instance; } }
-	static PlayerSaveData Player { get { return GameController.Instance.GetSaveDataContainer().playerSaveData; } }
-	static string IntroText { get { return Panels.IntroductionPanel.transform.Find("label").GetComponent<UILabel>().text; } }
-	string SavePath { get { return Path.Combine(save, "saveData"); } }
+	static string IntroText { get { return Label(Panels.IntroductionPanel, "label"); } }
 
 	// Launches the game up to its first menu and lets it settle (fades, delayed panels, first-visit popups).
-	void Launch(string serverAddress)
+	void Launch()
 	{
-		Boot.Start(save, serverAddress);
-		Assert.True(Boot.RunToFirstMenu(null));
+		BootToFirstMenu();
 		Engine.RunFrames(30);
 	}
 
-	// A player who made their character earlier: the launch opens the world map.
+	// A player who made their character earlier, the introductions still unread: the launch opens the world map.
 	void LaunchWithCharacter()
 	{
-		Launch(address);
-		Player.characterCustomization = false;
-		GameController.Instance.WriteSaveGame(false);
-		Launch(address);
+		BootToMap(s => s.playerSaveData.SeenWMTutorial = s.playerSaveData.SeenBS1Tutorial = false);
+		Engine.RunFrames(30);
 	}
 
-	// The first launch, the character confirmed as it is: the tutorial level's pre-run menu.
+	// The first launch, the character confirmed as it is: the tutorial level's pre-run menu, its introduction read.
 	void EnterTutorialLevel()
 	{
-		Launch(address);
+		Launch();
 		Panels.CharacterCustomization.Button_Play();
 		Engine.RunFrames(60);
 		Assert.Equal("Game", Application.loadedLevelName);
+		Panels.IntroductionPanel.Button_Okay();
 	}
 
 	[Fact]
 	public void J2_TheBackstageButtonLeadsThroughLoadingToTheBackstageAndItsMusic()
 	{
-		LaunchWithCharacter();
-		Panels.IntroductionPanel.Button_Okay();
+		BootToMap();
+		Engine.RunFrames(30);
 		Assert.Equal("Map", MasterAudio.OnlyPlaylistController.PlaylistName);
 
 		Panels.MenuHUD.Button_Backstage();
 		Engine.RunFrames(30);
 
 		Assert.Equal(new[] { "WorldMap", "Loading", "Menu" }, Engine.LoadedScenes.Skip(Engine.LoadedScenes.Count - 3));
-		Assert.Equal(GameController.Scenes.WorldMap, GameController.Instance.lastScene);
+		Assert.Equal(GameController.Scenes.WorldMap, Game.lastScene);
 		Assert.True(Panels.PanelIsInStack(Panels.Backstage));
 		Assert.Equal("Menu", MasterAudio.OnlyPlaylistController.PlaylistName);
 		Assert.Empty(Engine.Exceptions);
@@ -75,7 +57,7 @@ public class JobsABTests : IDisposable
 	[Fact]
 	public void J3_AnOlderSaveIsMigratedAtLaunchAndKeepsItsProgress()
 	{
-		Launch(address);
+		Launch();
 		SaveDataContainer old = SaveDataContainer.Load(SavePath);
 		old.version = 5;
 		old.playerSaveData.coins = 321;
@@ -85,9 +67,9 @@ public class JobsABTests : IDisposable
 		old.interstitialInformationData = null;
 		old.Save(SavePath);
 
-		Launch(address);
+		Launch();
 
-		SaveDataContainer loaded = GameController.Instance.GetSaveDataContainer();
+		SaveDataContainer loaded = Game.GetSaveDataContainer();
 		Assert.Equal("WorldMap", Application.loadedLevelName);
 		Assert.Equal(SaveDataContainer.saveGameVersion, loaded.version);
 		Assert.Equal(321, loaded.playerSaveData.coins);
@@ -103,39 +85,52 @@ public class JobsABTests : IDisposable
 		Directory.CreateDirectory(save);
 		File.WriteAllText(SavePath, "not a save");
 
-		Launch(address);
+		Launch();
 
 		Assert.Same(Panels.CharacterCustomization, Panels.getTopPanel());
 		Assert.Equal(25, Player.hearts);
 		Assert.Equal(25, SaveDataContainer.Load(SavePath).playerSaveData.hearts);
 	}
 
+	// Turkish has no column of its own: the first column's texts and the default font. Thai has its font, chosen (by
+	// PluginManager) before the font object's Init applies it.
 	[Fact]
-	public void J4_ATurkishDeviceGetsTheDefaultFontAndTheFirstColumnsTexts()
+	public void J4_TheDeviceLanguagePicksTheTextsAndTheFont()
 	{
 		CultureInfo culture = CultureInfo.CurrentUICulture;
 		try
 		{
 			CultureInfo.CurrentUICulture = new CultureInfo("tr-TR");
 			LaunchWithCharacter();
+			Assert.Equal("tr", Language.currentLocale.LanguageCode);
+			Assert.Equal("Default", Font());
+			Assert.Equal("This is the tour map. Pick a city for your next gig.", IntroText);
+
+			CultureInfo.CurrentUICulture = new CultureInfo("th-TH");
+			BootToFirstMenu();
 		}
 		finally { CultureInfo.CurrentUICulture = culture; }
-
-		Assert.Equal("tr", Language.currentLocale.LanguageCode);
-		Assert.Equal("Default", ((GameObject)Resources.Load("Fonts/SDLFont")).GetComponent<FontSwitcher>().activeFont.name);
-		Assert.Equal("This is the tour map. Pick a city for your next gig.", IntroText);
+		Assert.Equal("th", Language.currentLocale.LanguageCode);
+		Assert.Equal("Garuda", Font());
+		Assert.Equal("OK", Language.Get("T_INFO_OK"));
+		Assert.Equal("T_NO_SUCH_TEXT", Language.Get("T_NO_SUCH_TEXT"));
 	}
+
+	static string Font() { return ((GameObject)Resources.Load("Fonts/SDLFont")).GetComponent<FontSwitcher>().activeFont.name; }
 
 	[Fact]
 	public void J5_TheAdAndOfferwallWeightsComeFromTheContentServer()
 	{
-		Launch(address);
+		Launch();
 		Engine.RunFrames(60);
 
 		Assert.True(InterstitialManager.Instance.IsInitialized);
 		Assert.Equal(new[] { "3", "5", "1" }, new[] { "ChartBoost", "Admob", "AdColony" }.Select(x => InterstitialManager.Instance.GetBackendData("DefaultInterstitial")[x + "Interstitial.weight"]));
 		Assert.Equal("3", VirtualCurrencyManager.Instance.GetBackendData("DefaultVirtualCurrency")["SponsorpayOfferwall.weight"]);
 		Assert.True(VirtualCurrencyManager.Instance.IsInitialized);
+		// A configured type is used only where it fits this platform; the Android-only backends fall back to dummies.
+		Assert.IsType<InterstitialBackendMetaConfig>(InterstitialManager.Instance.GetModule());
+		Assert.IsType<InterstitialBackendDummy>(InterstitialManager.Instance.GetModule("SuperSonicInterstitial"));
 	}
 
 	// Offline, the queued download waits for a ping to answer and tries again every few seconds; a download that
@@ -143,8 +138,9 @@ public class JobsABTests : IDisposable
 	[Fact]
 	public void J5_OfflineTheDownloadWaitsForAServerAndUnreadableContentGivesTheDefaults()
 	{
-		Launch(null);
-		Engine.RunFrames(150);
+		Boot.Start(save, null);
+		Assert.True(Boot.RunToFirstMenu(null));
+		Engine.RunFrames(180);
 		Assert.False(InterstitialManager.Instance.IsInitialized);
 
 		server.Xml = "<html>maintenance</html>";
@@ -159,26 +155,26 @@ public class JobsABTests : IDisposable
 	[Fact]
 	public void J6_TheCharacterIsMadeFromOwnedItemsAndPlayStartsTheTutorial()
 	{
-		Launch(address);
+		Launch();
 		Panel_CharacterCustomization creator = Panels.CharacterCustomization;
 		Assert.Same(creator, Panels.getTopPanel());
 		Assert.False(Panels.IntroductionPanel.gameObject.activeSelf);   // the backstage introduction waits
 
 		creator.Button_Gender();
-		Assert.Equal(1, GameController.Instance.GetCustomizationValues()[0]);
+		Assert.Equal(1, Game.GetCustomizationValues()[0]);
 		creator.Button_SelectItem(creator.GetComponentsInChildren<CustomizationItem>().First(x => x.itemCode == 3041).gameObject);
-		Assert.Contains(3041, GameController.Instance.GetCustomizationValues());
+		Assert.Contains(3041, Game.GetCustomizationValues());
 		for (int i = 0; i < 10; i++)
 		{
 			creator.Button_Randomize();
-			foreach (int code in GameController.Instance.GetCustomizationValues().Skip(1).Where(x => x > 0))
-				Assert.Equal((int)ShopItemState.Bought, GameController.Instance.GetShoppedItems().Find(x => x.code == code).status);
+			foreach (int code in Game.GetCustomizationValues().Skip(1).Where(x => x > 0))
+				Assert.Equal((int)ShopItemState.Bought, Game.GetShoppedItems().Find(x => x.code == code).status);
 		}
 		creator.Button_Play();
 		Engine.RunFrames(60);
 
 		Assert.Equal("Game", Application.loadedLevelName);
-		Assert.Equal(5001, GameController.Instance.CurrentLevel.code);
+		Assert.Equal(5001, Game.CurrentLevel.code);
 		Assert.True(Panels.Tutorial.gameObject.activeSelf);
 		Engine.SendApplicationPause(true);
 		Assert.False(SaveDataContainer.Load(SavePath).playerSaveData.characterCustomization);
@@ -203,7 +199,7 @@ public class JobsABTests : IDisposable
 		Engine.RunFrames(15);
 		Assert.Same(Panels.Backstage, Panels.getTopPanel());
 
-		GameController.Instance.LoadWorldRoom();
+		Game.LoadWorldRoom();
 		Engine.RunFrames(30);
 		Assert.Same(Panels.MenuHUD, Panels.getTopPanel());
 		Assert.True(Player.SeenWMTutorial && Player.SeenBS1Tutorial && Player.SeenBS2Tutorial);
@@ -216,15 +212,14 @@ public class JobsABTests : IDisposable
 	public void J8_TheTutorialRunTeachesPatternByPatternAndEnds()
 	{
 		EnterTutorialLevel();
-		Panels.IntroductionPanel.Button_Okay();
 		Panels.Analytics.Button_Yes();
 		Panels.MainMenu.Button_Play();
 		Engine.Step();
 		GameObject.Find("Player_Rig").GetComponent<Animator>().Play("StageExit");   // the animator's move: off the stage
 		Assert.True(TutorialController.Instance.IsActive());
 		Transform description = Panels.Tutorial.transform.Find("Description");
-		ScrollController scroll = GameController.Instance.ScrollController;
-		Collider2D player = GameController.Instance.Player.GetComponent<Collider2D>();
+		ScrollController scroll = Game.ScrollController;
+		Collider2D player = Game.Player.GetComponent<Collider2D>();
 		List<string> hints = new List<string>();
 		int filled = 0, fullRows = 0;
 		for (int frame = 0; frame < 2000 && TutorialController.Instance.IsActive(); frame++)
@@ -254,7 +249,6 @@ public class JobsABTests : IDisposable
 		EnterTutorialLevel();
 		Input.SetJoystickNames("Gamepad");
 		Engine.RunFrames(180);   // the controller-connected notice waits out the level's first seconds
-		Panels.IntroductionPanel.Button_Okay();
 		Panels.Analytics.Button_Yes();
 		Input.SetKey(KeyCode.Joystick1Button0, true);
 		Engine.Step();
@@ -264,8 +258,9 @@ public class JobsABTests : IDisposable
 
 		Transform pad = Panels.Tutorial.transform.Find("GPDescription");
 		Assert.True(pad.gameObject.activeSelf);
-		Assert.Equal(new[] { "Press ", " to jump" }, new[] { "LabelLeft", "LabelRight" }.Select(x => pad.Find(x).GetComponent<UILabel>().text));
+		Assert.Equal(new[] { "Press ", " to jump" }, new[] { "LabelLeft", "LabelRight" }.Select(x => Label(pad, x)));
 		Assert.True(pad.Find("GPIcon").GetComponent<UISprite>().enabled);
+		Assert.Equal("spr_GP_Default_A", pad.Find("GPIcon").GetComponent<UISprite>().spriteName);   // not a Sony pad
 		Assert.Empty(Engine.Exceptions);
 	}
 
@@ -274,19 +269,18 @@ public class JobsABTests : IDisposable
 	public void J8_LeavingTheTutorialForTheMapSkipsItAsCompleted()
 	{
 		EnterTutorialLevel();
-		Panels.IntroductionPanel.Button_Okay();
 		Panels.Analytics.Button_Yes();
 		Panels.MainMenu.Button_Back();
 		Engine.RunFrames(15);
 		Panels.PausePanel.GoMap();
 		Engine.RunFrames(15);
 		Assert.Same(Panels.PopUp, Panels.getTopPanel());
-		Assert.Equal(Language.Get("T_SKIP_TUTORIAL"), Panels.PopUp.transform.Find("label").GetComponent<UILabel>().text);
+		Assert.Equal(Language.Get("T_SKIP_TUTORIAL"), Label(Panels.PopUp, "label"));
 
 		((Panel_Popup)Panels.PopUp).Button_Yes();
 		Engine.RunFrames(60);
 		Assert.Equal("WorldMap", Application.loadedLevelName);
-		Assert.True(GameController.Instance.GetLevelData(5001).completed);
+		Assert.True(Game.GetLevelData(5001).completed);
 		Assert.Empty(Engine.Exceptions);
 	}
 
@@ -294,7 +288,6 @@ public class JobsABTests : IDisposable
 	public void J9_TheAnalyticsPromptHoldsThePauseAndNoTurnsAnalyticsOff()
 	{
 		EnterTutorialLevel();
-		Panels.IntroductionPanel.Button_Okay();
 		Assert.Same(Panels.Analytics, Panels.getTopPanel());
 		Assert.True(AnalyticsManager.Instance.IsInitialized);
 		Panels.HudPanel.Button_Options();
@@ -308,7 +301,7 @@ public class JobsABTests : IDisposable
 		Assert.False(AnalyticsManager.Instance.IsInitialized);
 		Panels.MainMenu.Button_Play();
 		Engine.RunFrames(5);
-		Assert.True(GameController.Instance.GetGameStarted());
+		Assert.True(Game.GetGameStarted());
 		Assert.Empty(Engine.Exceptions);
 	}
 }

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using DarkTonic.MasterAudio;
 using UnityEngine;
@@ -7,54 +5,11 @@ using Xunit;
 
 // Group C, the navigation hubs, from the program's start: the world map (J10), the airport (J11), the backstage (J12)
 // and the pre-run level menu (J13).
-public class JobsCTests : IDisposable
+public class JobsCTests : GameTest
 {
-	readonly string save = Path.Combine(Path.GetTempPath(), "jobsC-" + Guid.NewGuid());
-	readonly ContentServer server = new ContentServer();
-
-	public void Dispose()
+	static void PlayFromMap(string level)
 	{
-		Engine.Reset();
-		server.Dispose();
-		if (Directory.Exists(save)) Directory.Delete(save, true);
-	}
-
-	static PanelsController Panels { get { return PanelsController.Instance; } }
-
-	static bool Opened(Panel panel) { return Panels.getTopPanel() == panel && panel.currentState == Panel.States.Opened; }
-
-	static void RunUntil(Func<bool> done, int frames = 900)
-	{
-		for (int i = 0; i < frames && !done(); i++) Engine.Step();
-		Assert.True(done());
-		Assert.Empty(Engine.Exceptions);
-	}
-
-	// A fresh save: character creation in the backstage scene, then to the map, where the player reads its introduction.
-	void BootToMap()
-	{
-		Boot.Start(save, server.Start());
-		Assert.True(Boot.RunToFirstMenu(null));
-		Engine.RunFrames(30);
-		GameController.Instance.GetSaveDataContainer().playerSaveData.characterCustomization = false;
-		GameController.Instance.LoadWorldRoom();
-		RunUntil(() => Opened(Panels.IntroductionPanel));
-		Panels.IntroductionPanel.Button_Okay();
-		RunUntil(() => Opened(Panels.MenuHUD));
-	}
-
-	// Once the introduction has gone and the marker's unlock animation is over, the player taps it and its popup opens.
-	static void Tap(string level, Panel opens)
-	{
-		WorldMapLevel marker = Map(level).GetComponent<WorldMapLevel>();
-		RunUntil(() => !Panels.IntroductionPanel.gameObject.activeInHierarchy && !marker.IsDisabled());
-		marker.OnMouseUpAsButton();
-		RunUntil(() => Opened(opens));
-	}
-
-	static void Play(string level)
-	{
-		Tap(level, Panels.MapMissions);
+		TapOnMap(level, Panels.MapMissions);
 		Panels.MapMissions.Play();
 		RunUntil(() => Application.loadedLevel == 5 && Opened(Panels.MainMenu));
 	}
@@ -65,8 +20,8 @@ public class JobsCTests : IDisposable
 	public void J10_ATappedLevelShowsItsMissionsAndPlayDrivesTheBusThereAndLoadsIt()
 	{
 		BootToMap();
-		Tap("London", Panels.MapMissions);
-		Assert.Equal("London", Panels.MapMissions.transform.Find("Widget_LevelMissions/LevelName").GetComponent<UILabel>().text);
+		TapOnMap("London", Panels.MapMissions);
+		Assert.Equal("London", Label(Panels.MapMissions, "Widget_LevelMissions/LevelName"));
 		Transform bus = Map("TourBus");
 		Assert.Equal(Map("Glasgow").position.x, bus.position.x);
 
@@ -75,7 +30,7 @@ public class JobsCTests : IDisposable
 		Assert.Equal(4, Application.loadedLevel);
 		Assert.InRange(bus.position.x, Map("Glasgow").position.x + 1f, Map("London").position.x - 1f);
 		RunUntil(() => Application.loadedLevel == 5 && Opened(Panels.MainMenu));
-		Assert.Equal(5044, GameController.Instance.CurrentLevel.code);
+		Assert.Equal(5044, Game.CurrentLevel.code);
 	}
 
 	// InitGame used to keep the level it already had (the backstage's or the last run's), not the one picked on the map.
@@ -83,11 +38,11 @@ public class JobsCTests : IDisposable
 	public void AfterALevelTheNextPickOnTheMapIsTheLevelPlayed()
 	{
 		BootToMap();
-		Play("Glasgow");
-		GameController.Instance.LoadWorldRoom();
+		PlayFromMap("Glasgow");
+		Game.LoadWorldRoom();
 		RunUntil(() => Application.loadedLevel == 4 && Opened(Panels.MenuHUD));
-		Play("London");
-		Assert.Equal(5044, GameController.Instance.CurrentLevel.code);
+		PlayFromMap("London");
+		Assert.Equal(5044, Game.CurrentLevel.code);
 	}
 
 	[Fact]
@@ -97,7 +52,7 @@ public class JobsCTests : IDisposable
 		Map("Dublin").GetComponent<WorldMapLevel>().OnMouseUpAsButton();
 		Engine.RunFrames(10);
 		Assert.True(Opened(Panels.MenuHUD));
-		Tap("London", Panels.MapMissions);
+		TapOnMap("London", Panels.MapMissions);
 		Map("Glasgow").GetComponent<WorldMapLevel>().OnMouseUpAsButton();
 		Assert.Same(Map("London").GetComponent<WorldMapLevel>(), WorldMapController.Instance.GetActiveLevel());
 	}
@@ -108,13 +63,13 @@ public class JobsCTests : IDisposable
 		BootToMap();
 		// A seasoned player's save: 60 missions done.
 		for (int i = 0; i < 60; i++)
-			GameController.Instance.GetLevelData(5054).missions.Add(new MissionSaveData.MissionSaveItem { priority = new MissionsInternal.MissionPriority() });
-		Tap("Airport Europe", Panels.Airport);
+			Game.GetLevelData(5054).missions.Add(new MissionSaveData.MissionSaveItem { priority = new MissionsInternal.MissionPriority() });
+		TapOnMap("Airport Europe", Panels.Airport);
 		Panels.Airport.Button_Fly();
 		RunUntil(() => WorldMapController.Instance.GetActiveContinent().ID == 2);
 		Assert.Contains(MasterAudio.Instance.Playing, x => x.SoundGroupName == "sfx_plane");
-		Assert.Equal("North America Tour", Panels.MenuHUD.transform.Find("title").GetComponent<UILabel>().text);
-		Assert.Equal(5070, GameController.Instance.GetSaveDataContainer().playerSaveData.lastPlayedLevel);
+		Assert.Equal("North America Tour", Label(Panels.MenuHUD, "title"));
+		Assert.Equal(5070, Player.lastPlayedLevel);
 		Assert.Equal(Map("Airport North America").position.x, Camera.main.transform.position.x);
 	}
 
@@ -122,7 +77,7 @@ public class JobsCTests : IDisposable
 	public void WithTooFewStarsFlyIsDimmedAndOnlyAbortCanBeFocused()
 	{
 		BootToMap();
-		Tap("Airport Europe", Panels.Airport);
+		TapOnMap("Airport Europe", Panels.Airport);
 		UIButton fly = Panels.Airport.transform.Find("Button_Fly").GetComponent<UIButton>();
 		Assert.False(fly.enabled);
 		Assert.Equal(0.3f, fly.GetComponent<UISprite>().alpha);
@@ -131,26 +86,21 @@ public class JobsCTests : IDisposable
 		Assert.Null(Panels.Airport.DefaultSelectedButton.RIGHT);
 	}
 
-	// From the map to London's backstage; the player reads its two introductions.
-	void ToBackstage()
+	// From the map to London's backstage, through its mission preview.
+	void ToLondonBackstage()
 	{
 		BootToMap();
-		Tap("London", Panels.MapMissions);
+		TapOnMap("London", Panels.MapMissions);
 		Panels.MapMissions.GoBackstage();
-		for (int i = 0; i < 2; i++)
-		{
-			RunUntil(() => Application.loadedLevel == 3 && Opened(Panels.IntroductionPanel));
-			Panels.IntroductionPanel.Button_Okay();
-		}
-		RunUntil(() => Opened(Panels.Backstage));
+		RunUntil(() => Application.loadedLevel == 3 && Opened(Panels.Backstage));
 	}
 
 	[Fact]
 	public void J12_TheBackstageDoorsLeadToTheirRoomsAndBackLeavesForTheMap()
 	{
-		ToBackstage();
+		ToLondonBackstage();
 		RunUntil(() => !Panels.IsFading());
-		Assert.Equal(5044, GameController.Instance.CurrentLevel.code);
+		Assert.Equal(5044, Game.CurrentLevel.code);
 
 		Panels.Backstage.Button_HallOfFame();
 		RunUntil(() => Opened(Panels.HallOfFame));
@@ -166,7 +116,7 @@ public class JobsCTests : IDisposable
 	[Fact]
 	public void BackstageDoorsWaitForTheFadeAndNoOnTheLeavePopupStays()
 	{
-		ToBackstage();
+		ToLondonBackstage();
 		Assert.True(Panels.IsFading());
 		Panels.Backstage.Button_HallOfFame();
 		Engine.RunFrames(30);
@@ -184,15 +134,15 @@ public class JobsCTests : IDisposable
 	public void J13_ThePreRunMenuStartsTheRun()
 	{
 		BootToMap();
-		Play("London");
+		PlayFromMap("London");
 		RunUntil(() => Opened(Panels.Analytics));   // the first level asks about analytics first
 		Panels.Analytics.Button_Yes();
-		RunUntil(() => Opened(Panels.MainMenu) && !Panels.IsFading());
+		RunUntil(() => Settled(Panels.MainMenu));
 		Assert.False(Panels.MainMenu.transform.Find("Button_MiniGame").gameObject.activeSelf);
 		Panels.MainMenu.Button_Play();
 		Engine.RunFrames(30);
 
 		Assert.True(Opened(Panels.HudPanel));
-		Assert.True(GameController.Instance.GetGameStarted());
+		Assert.True(Game.GetGameStarted());
 	}
 }

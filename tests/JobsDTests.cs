@@ -1,73 +1,27 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 // The run (scene 5): a timed level, an endless level, dying and reviving, the level result, pausing. Each test boots a
 // save past character creation to the world map and starts a level as the map does.
-public class JobsDTests : IDisposable
+public class JobsDTests : GameTest
 {
-	readonly string save = Path.Combine(Path.GetTempPath(), "jobsD-" + Guid.NewGuid());
-	readonly ContentServer server = new ContentServer();
-	readonly string address;
-
-	public JobsDTests() { address = server.Start(); }
-
-	public void Dispose()
+	// A save past character creation, then a level started as the map starts it.
+	void BootToLevel(string continent, int id)
 	{
-		Boot.Reset();
-		server.Dispose();
-		if (Directory.Exists(save)) Directory.Delete(save, true);
-	}
-
-	static GameController Game { get { return GameController.Instance; } }
-	static PanelsController Panels { get { return PanelsController.Instance; } }
-	static PlayerControl_Default Player { get { return Game.Player.GetComponent<PlayerControl_Default>(); } }
-
-	// Runs frames until done holds (at most max frames).
-	static void RunUntil(Func<bool> done, int max = 3000) { for (int i = 0; i < max && !done(); i++) Engine.Step(); }
-
-	// Unity calls these messages; here the test is the physics or the animation clip.
-	static void Send(MonoBehaviour target, string message, params object[] args)
-	{
-		target.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(target, args);
-	}
-
-	// Past character creation to the world map, then the level menu of a level, the analytics answer, Play, and the
-	// stage-exit animation: the world scrolls.
-	void StartLevel(string continent, int id)
-	{
-		Boot.Start(save, address);
-		Assert.True(Boot.RunToFirstMenu(null));
-		Game.GetSaveDataContainer().playerSaveData.characterCustomization = false;
-		Game.WriteSaveGame(false);
-		Boot.Start(save, address);
-		Assert.True(Boot.RunToFirstMenu(null));
-		RunUntil(() => Panels.IntroductionPanel.gameObject.activeInHierarchy, 30);
-		((Panel_Introduction)Panels.IntroductionPanel).Button_Okay();
-		Game.SetLevelInfo(continent, id);
-		Game.LoadGameRoom();
-		RunUntil(() => Application.loadedLevelName == "Game" && Panels.Analytics.currentState == Panel.States.Opened);
-		Engine.RunFrames(10);
-		if (Panels.IntroductionPanel.gameObject.activeInHierarchy) ((Panel_Introduction)Panels.IntroductionPanel).Button_Okay();
-		Panels.Analytics.Button_Yes();
-		Panels.MainMenu.Button_Play();
-		Engine.Step();
-		GameObject.Find("Player_Rig").GetComponent<Animator>().Play("StageExit");
-		Engine.RunFrames(40);
+		BootToMap();
+		StartLevel(continent, id);
 		Assert.IsType<PlayerControl_Default>(Game.stateSwitcher.GetCurrentControl());
-		Assert.True(Game.ScrollController.GetScrollSpeed() > 0f);
-		Assert.Empty(Engine.Exceptions);
 	}
 
-	// The player touches the next coins of the level's patterns as they come.
+	// The player touches the next coins of the level's patterns as they come (the physics are the test's).
 	static void CollectCoins(int count)
 	{
 		Func<Coin[]> ahead = () => UnityEngine.Object.FindObjectsOfType<Coin>().Where(c => c.state == Coin.States.Idle && c.transform.position.x > Game.ScrollController.GetGameOffset()).ToArray();
 		RunUntil(() => ahead().Length >= count);
-		foreach (Coin coin in ahead().Take(count)) Send(coin, "OnTriggerEnter2D", Game.Player.GetComponent<Collider2D>());
+		foreach (Coin coin in ahead().Take(count)) coin.SendMessage("OnTriggerEnter2D", Game.Player.GetComponent<Collider2D>());
 		Engine.Step();
 	}
 
@@ -76,7 +30,7 @@ public class JobsDTests : IDisposable
 	[Fact]
 	public void J14_ATimedLevelScrollsCollectsCoinsAndEndsAtTheTourBusWhenTheClockRunsOut()
 	{
-		StartLevel("Europe", 43);
+		BootToLevel("Europe", 43);
 		CollectCoins(3);
 		Assert.Equal(3, Game.GetPlayerGameCoins());
 		Assert.Equal(3, Game.GetPlayerCoins());
@@ -88,17 +42,25 @@ public class JobsDTests : IDisposable
 		Assert.Empty(Engine.Exceptions);
 	}
 
+	// A coin past a mission's goal (30 coins in London) counts it exactly complete: the score screens count only 100.
+	[Fact]
+	public void ACoinPastAMissionsGoalCountsItExactlyComplete()
+	{
+		BootToLevel("Europe", 43);
+		Game.IncrementPlayerInGameCoins(30);
+		CollectCoins(1);
+		Assert.Equal(100f, MissionController.instance.GetActiveMissions()[1].GetProgress());
+	}
+
 	[Fact]
 	public void J15_AnEndlessRunCountsMetersKeepsTheBestDistanceAndMarksItOnTheNextRun()
 	{
-		StartLevel("North America", 60);
+		BootToLevel("North America", 60);
 		Engine.RunFrames(300);
 		int meters = Game.ScrollController.GetMeters();
 		Assert.Equal(meters.ToString(), Text("Counter_Meters/Label_MetersCounter"));
 		Assert.Null(GameObject.Find("Counter_Time/Label_TimeCounter"));
-		Player.Crash("Obstacle_Gap");
-		Engine.RunFrames(10);
-		Panels.Revive.Back();
+		CrashAndGiveUp();
 		RunUntil(() => Panels.EndlessMissionScorePanel.gameObject.activeInHierarchy && !Panels.EndlessMissionScorePanel.running);
 		Assert.Equal(meters, Game.GetPlayerHighscore(1));
 		Panels.EndlessMissionScorePanel.OnNavButtonClicked(NavButtons.ButtonType.Confirm);
@@ -112,8 +74,8 @@ public class JobsDTests : IDisposable
 	[Fact]
 	public void J16_ACrashOffersAReviveThatSpendsOneHeartAndTheRunGoesOn()
 	{
-		StartLevel("Europe", 43);
-		Player.Crash("Obstacle_Gap");
+		BootToLevel("Europe", 43);
+		Runner.Crash("Obstacle_Gap");
 		Engine.Step();
 		Assert.Same(Panels.Revive, Panels.getTopPanel());
 		Panels.Revive.Button_Revive();   // too early: ignored
@@ -125,7 +87,7 @@ public class JobsDTests : IDisposable
 		RunUntil(() => !Panels.Revive.gameObject.activeSelf, 60);   // the button's tween ends: the revive effect plays
 		Game.Player.GetComponentInChildren<AnimationEvents>().Revive();   // its clip's event
 		Engine.RunFrames(30);
-		Assert.False(Player.playerDead);
+		Assert.False(Runner.playerDead);
 		Assert.True(Game.ScrollController.GetScrollSpeed() > 0f);
 		Assert.Same(Panels.HudPanel, Panels.getTopPanel());
 		Assert.Empty(Engine.Exceptions);
@@ -134,25 +96,22 @@ public class JobsDTests : IDisposable
 	[Fact]
 	public void J16_WithoutTheUpgradeARunHasOneReviveAndWithoutHeartsTheOffersOpen()
 	{
-		StartLevel("Europe", 43);
-		Player.Crash("Obstacle_Gap");
+		BootToLevel("Europe", 43);
+		Runner.Crash("Obstacle_Gap");
 		Engine.RunFrames(10);
 		Panels.Revive.Button_Revive();
 		RunUntil(() => !Panels.Revive.gameObject.activeSelf, 60);
 		Game.Player.GetComponentInChildren<AnimationEvents>().Revive();
-		RunUntil(() => !Player.IsInvincible());   // the revive's invincibility fades out
-		Player.Crash("Obstacle_Gap");
+		RunUntil(() => !Runner.IsInvincible());   // the revive's invincibility fades out
+		Runner.Crash("Obstacle_Gap");
 		RunUntil(() => Panels.LevelScore.gameObject.activeInHierarchy && !Panels.LevelScore.running);
 		Assert.False(Panels.Revive.gameObject.activeSelf);
 		Assert.Equal(24, Game.GetHearts());
-		Game.GetSaveDataContainer().playerSaveData.hearts = 0;
+		Player.hearts = 0;
 		Panels.LevelScore.Button_Restart();
 		RunUntil(() => Panels.MainMenu.currentState == Panel.States.Opened);
-		Panels.MainMenu.Button_Play();
-		Engine.Step();
-		GameObject.Find("Player_Rig").GetComponent<Animator>().Play("StageExit");
-		Engine.RunFrames(40);
-		Player.Crash("Obstacle_Gap");
+		Play();
+		Runner.Crash("Obstacle_Gap");
 		Engine.RunFrames(10);
 		Panels.Revive.Button_Revive();
 		Assert.Same(Panels.Offers, Panels.getTopPanel());
@@ -163,11 +122,11 @@ public class JobsDTests : IDisposable
 	[Fact]
 	public void J17_WinningSavesTheStarsUnlocksTheNextLevelAndRestartPutsThePlayerBackOnStage()
 	{
-		StartLevel("Europe", 43);
+		BootToLevel("Europe", 43);
 		RunUntil(() => Panels.LevelScore.gameObject.activeInHierarchy);
 		Panels.LevelScore.Button_Restart();   // ignored while the stars are revealed
 		RunUntil(() => !Panels.LevelScore.running);
-		Assert.Equal(galrerel.Language.Get("T_NEW_LEVEL_UNLOCKED"), Panels.LevelScore.transform.Find("TextOverlay").GetComponent<UILabel>().text);
+		Assert.Equal(galrerel.Language.Get("T_NEW_LEVEL_UNLOCKED"), Label(Panels.LevelScore, "TextOverlay"));
 		LevelSaveData london = Game.GetLevelData(5044);
 		Assert.True(london.completed);
 		Assert.Equal(new[] { true, false, false }, london.starAnimation);   // level done; 30 coins and the head bumps not
@@ -181,9 +140,9 @@ public class JobsDTests : IDisposable
 	}
 
 	[Fact]
-	public void J18_PauseFreezesTheRunContinueResumesAfterTheCountdownAndMapLeaves()
+	public void J18_PauseFreezesTheRunContinueResumesAfterTheCountdownBackEndsItAndMapLeaves()
 	{
-		StartLevel("Europe", 43);
+		BootToLevel("Europe", 43);
 		float speed = Game.ScrollController.GetScrollSpeed();
 		Panels.HudPanel.Button_Options();
 		Engine.RunFrames(30);
@@ -198,6 +157,19 @@ public class JobsDTests : IDisposable
 		Assert.Equal(GameController.GameState.Game, Game.State());
 		Assert.InRange(Game.ScrollController.GetScrollSpeed(), speed, speed + 0.1f);
 		Assert.True(Game.GetRemainLevelTime() < left);
+
+		Panels.HudPanel.Button_Options();   // J41's try: Back during the countdown ends it at once
+		Engine.RunFrames(30);
+		Panels.PausePanel.Button_Continue();
+		Engine.RunFrames(15);
+		Input.SetKey(KeyCode.Escape, true);
+		Engine.Step();
+		Input.SetKey(KeyCode.Escape, false);
+		Engine.Step();   // Back acts on the key's release
+		Assert.False(Panels.CountingDown);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.InRange(Game.ScrollController.GetScrollSpeed(), speed, speed + 0.1f);
+
 		Panels.HudPanel.Button_Options();
 		Engine.Step();
 		Panels.PausePanel.OnNavButtonClicked(NavButtons.ButtonType.Map);
@@ -209,14 +181,14 @@ public class JobsDTests : IDisposable
 	[Fact]
 	public void J18_GivingUpEndsTheRunAsALossThatUnlocksNothing()
 	{
-		StartLevel("Europe", 43);
+		BootToLevel("Europe", 43);
 		Panels.HudPanel.Button_Options();
 		Engine.Step();
 		Panels.PausePanel.GiveUp();
 		Engine.RunFrames(10);
 		((Panel_Popup)Panels.PopUp).Button_Yes();
 		RunUntil(() => Panels.LevelScore.gameObject.activeInHierarchy && !Panels.LevelScore.running);
-		Assert.Equal(galrerel.Language.Get("T_LEVEL_TRYAGAIN"), Panels.LevelScore.transform.Find("TextOverlay").GetComponent<UILabel>().text);
+		Assert.Equal(galrerel.Language.Get("T_LEVEL_TRYAGAIN"), Label(Panels.LevelScore, "TextOverlay"));
 		Assert.False(Game.GetLevelData(5044).completed);
 		Assert.Null(Game.GetLevelData(5002));
 		Assert.Empty(Engine.Exceptions);
@@ -225,8 +197,8 @@ public class JobsDTests : IDisposable
 	[Fact]
 	public void J18_TheAppGoingToTheBackgroundPausesOnlyARunningRunAndSaves()
 	{
-		StartLevel("Europe", 43);
-		Player.Crash("Obstacle_Gap");
+		BootToLevel("Europe", 43);
+		Runner.Crash("Obstacle_Gap");
 		Engine.Step();
 		Engine.SendApplicationPause(true);   // the revive popup stays on top
 		Assert.Same(Panels.Revive, Panels.getTopPanel());
@@ -238,10 +210,10 @@ public class JobsDTests : IDisposable
 		Assert.False(Panels.PausePanel.gameObject.activeSelf);
 		Panels.MainMenu.Button_Play();
 		Engine.RunFrames(5);
-		File.Delete(Path.Combine(save, "saveData"));
+		File.Delete(SavePath);
 		Engine.SendApplicationPause(true);
 		Assert.Same(Panels.PausePanel, Panels.getTopPanel());
-		Assert.True(File.Exists(Path.Combine(save, "saveData")));
+		Assert.True(File.Exists(SavePath));
 		Assert.Empty(Engine.Exceptions);
 	}
 }

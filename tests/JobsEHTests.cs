@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using galrerel;
@@ -9,84 +8,13 @@ using Xunit;
 
 // Progression (missions, achievements, the Hall of Fame, the sign-in service) and the mini game, each reached from the
 // boot as the player reaches it: a save past character creation, the world map, then the level or the backstage.
-public class JobsEHTests : IDisposable
+public class JobsEHTests : GameTest
 {
-	readonly string save = Path.Combine(Path.GetTempPath(), "jobsEH-" + Guid.NewGuid());
-	readonly ContentServer server = new ContentServer();
-	readonly string address;
-
-	public JobsEHTests() { address = server.Start(); }
-
-	public void Dispose()
-	{
-		Boot.Reset();
-		server.Dispose();
-		if (Directory.Exists(save)) Directory.Delete(save, true);
-	}
-
-	static GameController Game { get { return GameController.Instance; } }
-	static PanelsController Panels { get { return PanelsController.Instance; } }
-	static PlayerControl_Default Player { get { return Game.Player.GetComponent<PlayerControl_Default>(); } }
-
-	static void RunUntil(Func<bool> done, int max = 3000) { for (int i = 0; i < max && !done(); i++) Engine.Step(); }
-
-	static bool Opened(Panel panel) { return Panels.getTopPanel() == panel && panel.currentState == Panel.States.Opened && !Panels.IsFading(); }
-
-	static string Label(Component parent, string path) { return parent.transform.Find(path).GetComponent<UILabel>().text; }
-
-	// The second boot of a save past character creation (edited first), up to the world map; listen: the calls that
-	// reach the sign-in service from then on.
-	List<string> BootToMap(Action<PlayerSaveData> edit = null)
-	{
-		Boot.Start(save, address);
-		Assert.True(Boot.RunToFirstMenu(null));
-		Game.GetSaveDataContainer().playerSaveData.characterCustomization = false;
-		if (edit != null) edit(Game.GetSaveDataContainer().playerSaveData);
-		Game.WriteSaveGame(false);
-		Boot.Start(save, address);
-		List<string> calls = Service.Listen();
-		Assert.True(Boot.RunToFirstMenu(null));
-		RunUntil(() => Opened(Panels.IntroductionPanel), 60);
-		((Panel_Introduction)Panels.IntroductionPanel).Button_Okay();
-		RunUntil(() => Opened(Panels.MenuHUD), 60);
-		return calls;
-	}
-
-	// The level menu of a level as the map loads it, the analytics answer.
-	static void LoadLevel(string continent, int id)
-	{
-		Game.SetLevelInfo(continent, id);
-		Game.LoadGameRoom();
-		RunUntil(() => Application.loadedLevelName == "Game" && Panels.Analytics.currentState == Panel.States.Opened);
-		Panels.Analytics.Button_Yes();
-		RunUntil(() => Opened(Panels.MainMenu), 60);
-	}
-
-	// Play and the stage-exit animation (its clip is the test's): the world scrolls.
-	static void Play()
-	{
-		Panels.MainMenu.Button_Play();
-		Engine.Step();
-		GameObject.Find("Player_Rig").GetComponent<Animator>().Play("StageExit");
-		Engine.RunFrames(40);
-		Assert.True(Game.ScrollController.GetScrollSpeed() > 0f);
-	}
-
 	// The player's head meets the underside of a scaffold (the physics are the test's).
 	static void BumpHead()
 	{
-		Player.Collision("Obstacle_Walkable", PlayerCollisionResponder.BodyPart.Head, new GameObject("Scaffold", typeof(BoxCollider2D)).GetComponent<Collider2D>());
+		Runner.Collision("Obstacle_Walkable", PlayerCollisionResponder.BodyPart.Head, new GameObject("Scaffold", typeof(BoxCollider2D)).GetComponent<Collider2D>());
 		Engine.RunFrames(15);
-	}
-
-	// The player taps a level's marker (once its unlock animation is over): the preview of its missions.
-	static Transform TapOnMap(string level)
-	{
-		WorldMapLevel marker = GameObject.Find("Map/Levels/" + level).GetComponent<WorldMapLevel>();
-		RunUntil(() => !marker.IsDisabled(), 120);
-		marker.OnMouseUpAsButton();
-		RunUntil(() => Opened(Panels.MapMissions), 60);
-		return Panels.MapMissions.transform.Find("Widget_LevelMissions");
 	}
 
 	static IEnumerable<bool> Stars(Transform preview) { return Enumerable.Range(1, 3).Select(i => preview.Find("SpriteBG_Mission" + i + "/FixedMission/Star").gameObject.activeSelf); }
@@ -95,7 +23,7 @@ public class JobsEHTests : IDisposable
 	public void J19_ADoneMissionSlidesInAsABannerShowsInThePauseListAndBecomesTheLevelsStar()
 	{
 		BootToMap();
-		Transform preview = TapOnMap("London");
+		Transform preview = TapOnMap("London", Panels.MapMissions).Find("Widget_LevelMissions");
 		Assert.Equal(new[] { "Complete the level", "Collect 30 coins", "Bump your head 2 times" }, Enumerable.Range(1, 3).Select(i => Label(preview, "SpriteBG_Mission" + i + "/Description")));
 		Assert.Equal(new[] { false, false, false }, Stars(preview));
 		Panels.MapMissions.Play();
@@ -123,24 +51,24 @@ public class JobsEHTests : IDisposable
 		RunUntil(() => Panels.LevelScore.gameObject.activeInHierarchy && !Panels.LevelScore.running);
 		Assert.Equal(new[] { true, false, true }, Enumerable.Range(1, 3).Select(i => Panels.LevelScore.transform.Find("Widget/UpperPlate/StarSocket " + i).GetComponent<ScoreScreenStar>().star.activeSelf));
 		Panels.LevelScore.Button_WorldMap();
-		RunUntil(() => Application.loadedLevelName == "WorldMap" && Opened(Panels.MenuHUD));
-		Assert.Equal(new[] { true, false, true }, Stars(TapOnMap("London")));
+		RunUntil(() => Application.loadedLevelName == "WorldMap" && Settled(Panels.MenuHUD));
+		Assert.Equal(new[] { true, false, true }, Stars(TapOnMap("London", Panels.MapMissions).Find("Widget_LevelMissions")));
 		Assert.Empty(Engine.Exceptions);
 	}
 
 	[Fact]
-	public void J19_AnEndlessLevelSwapsADoneMissionForTheNextOfItsPoolAndKeepsIt()
+	public void J19_AnEndlessLevelSwapsADoneMissionForTheNextOfItsPoolAndKeepsItAndPostsTheRecord()
 	{
 		BootToMap();
+		List<string> calls = Service.Listen();
 		LoadLevel("North America", 60);   // Las Vegas; its third pool: survive 60 s, then bump your head 5 times
 		Assert.Equal(81, MissionController.instance.GetActiveMissions()[2].GetID());
 		Play();
 		Engine.RunFrames(1850);
-		Player.Crash("Obstacle_Gap");
-		Engine.RunFrames(10);
-		Panels.Revive.Back();
+		CrashAndGiveUp();
 		RunUntil(() => Panels.EndlessMissionScorePanel.gameObject.activeInHierarchy && !Panels.EndlessMissionScorePanel.running);
 		Assert.Equal("Bump your head 5 times", Label(Panels.EndlessMissionScorePanel, "Widget_LevelMissions/SpriteBG_Mission3/Description"));
+		Assert.Contains("OnFailedToSubmitScore GooglePlay northamerica " + Game.GetPlayerHighscore(1), calls);   // the record (J22)
 		Assert.Equal(new[] { 9, 25, 53 }, Game.GetLevelData(5061).missions.Select(m => m.priority.missionID));
 		Panels.EndlessMissionScorePanel.OnNavButtonClicked(NavButtons.ButtonType.Confirm);
 		Panels.Score.Button_Restart();
@@ -151,15 +79,16 @@ public class JobsEHTests : IDisposable
 	}
 
 	[Fact]
-	public void J20_ARunCountsTheLocalTrackersAndTheLevelEndUploadsThemToTheService()
+	public void J20_ARunCountsTheLocalTrackersAndTheLevelEndUploadsThemAndTheStarsToTheService()
 	{
-		List<string> calls = BootToMap();
+		BootToMap();
+		List<string> calls = Service.Listen();
 		LoadLevel("Europe", 43);
 		Play();
 		BumpHead();
 		calls.Clear();
 		RunUntil(() => Panels.LevelScore.gameObject.activeInHierarchy && !Panels.LevelScore.running);
-		Dictionary<string, AchievementSaveData.AchievementSaveItem> saved = SaveDataContainer.Load(GameController.GetSaveGamePath()).achievementSaveData.achievements.ToDictionary(a => a.ID);
+		Dictionary<string, AchievementSaveData.AchievementSaveItem> saved = SaveDataContainer.Load(SavePath).achievementSaveData.achievements.ToDictionary(a => a.ID);
 		Assert.Equal(1f, saved["headbanger"].Progress);
 		Assert.Equal(new[] { 55f }, saved["missionpossible"].Etc);   // "complete the level" is done
 		Assert.Equal(new[] { 5044f }, saved["globalsuperstar"].Etc);
@@ -169,22 +98,18 @@ public class JobsEHTests : IDisposable
 		Assert.Contains("OnFailedToSubmitAchievement GooglePlay headbanger", calls);
 		Assert.Contains("OnFailedToSubmitAchievement GooglePlay missionpossible", calls);
 		Assert.DoesNotContain(calls, c => c.EndsWith("globalsuperstar"));   // unlocks only at its goal
+		Assert.Contains("OnFailedToSubmitScore GooglePlay stars 1", calls);   // the star total (J22)
 		Assert.Empty(Engine.Exceptions);
 	}
 
-	// From the map's backstage button to the backstage (its introductions read), then through its Hall of Fame door.
+	// From the map's backstage button to the backstage, then through its Hall of Fame door.
 	void BootToHallOfFame(Action before = null)
 	{
 		BootToMap();
-		Panels.MenuHUD.Button_Backstage();
-		RunUntil(() =>
-		{
-			if (Application.loadedLevelName == "Menu" && Opened(Panels.IntroductionPanel)) ((Panel_Introduction)Panels.IntroductionPanel).Button_Okay();
-			return Application.loadedLevelName == "Menu" && Opened(Panels.Backstage);
-		});
+		ToBackstage();
 		if (before != null) before();
 		Panels.Backstage.Button_HallOfFame();
-		RunUntil(() => Opened(Panels.HallOfFame), 120);
+		RunUntil(() => Settled(Panels.HallOfFame), 120);
 	}
 
 	[Fact]
@@ -246,27 +171,6 @@ public class JobsEHTests : IDisposable
 	}
 
 	[Fact]
-	public void J22_ALevelEndPostsTheStarTotalAndAnEndlessRecordItsContinentsDistance()
-	{
-		List<string> calls = BootToMap();
-		LoadLevel("Europe", 43);
-		Play();
-		RunUntil(() => Panels.LevelScore.gameObject.activeInHierarchy && !Panels.LevelScore.running);
-		Assert.Contains("OnFailedToSubmitScore GooglePlay stars 1", calls);
-		Panels.LevelScore.Button_WorldMap();
-		RunUntil(() => Application.loadedLevelName == "WorldMap" && Boot.AtFirstMenu());
-		LoadLevel("North America", 60);
-		Play();
-		Engine.RunFrames(100);
-		Player.Crash("Obstacle_Gap");
-		Engine.RunFrames(10);
-		Panels.Revive.Back();
-		RunUntil(() => Panels.EndlessMissionScorePanel.gameObject.activeInHierarchy);
-		Assert.Contains("OnFailedToSubmitScore GooglePlay northamerica " + Game.GetPlayerHighscore(1), calls);
-		Assert.Empty(Engine.Exceptions);
-	}
-
-	[Fact]
 	public void J38_TheMiniGameRunsFromTheLevelMenuAndItsWinningsJoinTheNextRun()
 	{
 		BootToMap();
@@ -274,12 +178,14 @@ public class JobsEHTests : IDisposable
 		LoadLevel("Europe", 43);
 		Assert.True(Panels.MainMenu.transform.Find("Button_MiniGame").gameObject.activeSelf);
 		Panels.MainMenu.Button_MiniGame();
-		RunUntil(() => Application.loadedLevelName == "MiniGame" && Opened(Panels.IntroductionPanel));
+		RunUntil(() => Application.loadedLevelName == "MiniGame" && Settled(Panels.IntroductionPanel));
 		Assert.Equal(0, Game.GetFreeMiniGames());
 		MiniGameController.Instance.Button_InfoOK();
 		Engine.RunFrames(20);
 
 		Tap();   // the song starts; 16 notes come
+		Engine.RunFrames(8);
+		Tap();   // nothing at the hand: the string breaks
 		HashSet<MiniGameOrb> played = new HashSet<MiniGameOrb>();
 		while (MiniGameController.Instance.gameState == MiniGameController.GameState.Game && Time.time < 60f)
 		{
@@ -289,10 +195,10 @@ public class JobsEHTests : IDisposable
 		}
 		Assert.Equal("75%", Label(Panels.MiniGameUI, "percentage"));
 		Assert.True(Panels.MiniGameUI.transform.Find("oneLayer").gameObject.activeSelf);
-		Assert.Equal(new[] { 1, 0 }, Game.GetSaveDataContainer().hallOfFameSaveData.minigame);
+		Assert.Equal(new[] { 1, 1 }, Game.GetSaveDataContainer().hallOfFameSaveData.minigame);   // songs played, strings broken
 
 		Panels.MiniGameUI.Button_Continue();
-		RunUntil(() => Application.loadedLevelName == "Game" && Opened(Panels.MainMenu));
+		RunUntil(() => Application.loadedLevelName == "Game" && Settled(Panels.MainMenu));
 		Assert.False(Panels.MainMenu.transform.Find("Button_MiniGame").gameObject.activeSelf);   // once per visit
 		Assert.True(Game.stateSwitcher.HasShieldLayer());
 		Assert.Contains(UnityEngine.Object.FindObjectsOfType<Powerup>(), p => p.GetPower() == StateSwitcher.PowerUps.Magnet);
@@ -304,7 +210,7 @@ public class JobsEHTests : IDisposable
 	[Fact]
 	public void J38_WithoutFreeRunsTheMiniGameOpensTheOffersWithoutHeartsAndElseCostsOneHeartOnce()
 	{
-		BootToMap(p => { p.miniGameUnlocked = true; p.hearts = 0; });
+		BootToMap(s => { s.playerSaveData.miniGameUnlocked = true; s.playerSaveData.hearts = 0; });
 		LoadLevel("Europe", 43);
 		Panels.MainMenu.Button_MiniGame();
 		Engine.RunFrames(30);

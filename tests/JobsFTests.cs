@@ -1,5 +1,5 @@
 using System;
-using System.IO;
+using System.Collections.Generic;
 using System.Linq;
 using galrerel;
 using miberen;
@@ -8,57 +8,16 @@ using Xunit;
 
 // Group F, shops and economy: the customization shop, colours, upgrades, consumables, the in-app shop and its
 // offers, remove ads and the daily reward, each reached from the boot through the panels' own buttons.
-public class JobsFTests : IDisposable
+public class JobsFTests : GameTest
 {
-	readonly string save = Path.Combine(Path.GetTempPath(), "jobsF-" + Guid.NewGuid());
-	readonly ContentServer server = new ContentServer();
-	string address;
-
-	public void Dispose()
-	{
-		Engine.Reset();
-		server.Dispose();
-		if (Directory.Exists(save)) Directory.Delete(save, true);
-	}
-
-	static PanelsController Panels { get { return PanelsController.Instance; } }
-	static PlayerSaveData Player { get { return GameController.Instance.GetSaveDataContainer().playerSaveData; } }
-
-	// The open panel on top (false while the scene's objects are gone: two destroyed objects compare equal).
-	static bool Top(Panel panel) { return panel && Panels.getTopPanel() == panel; }
-
-	static void RunUntil(Func<bool> done, int maxFrames = 600)
-	{
-		for (int i = 0; i < maxFrames && !done(); i++) Engine.Step();
-		Assert.True(done());
-	}
-
-	static void Run(int frames) { Engine.RunFrames(frames); }
-
-	// A returning player (character made, introductions seen) launching the game: the first boot's save,
-	// edited, then a new boot up to the world map.
-	void BootToMap(Action<SaveDataContainer> edit = null)
-	{
-		address = server.Start();
-		Boot.Start(save, address);
-		Assert.True(Boot.RunToFirstMenu(null));
-		Player.characterCustomization = false;
-		Player.SeenWMTutorial = Player.SeenBS1Tutorial = true;
-		if (edit != null) edit(GameController.Instance.GetSaveDataContainer());
-		GameController.Instance.WriteSaveGame(false);
-		Boot.Start(save, address);
-		Assert.True(Boot.RunToFirstMenu(null));
-	}
-
 	// The map's backstage button, then one of the room's doors.
 	void BootToBackstageAndOpen(Action<Panel_Backstage> door, Func<PanelsController, Panel> opened, Action<SaveDataContainer> edit = null)
 	{
 		BootToMap(edit);
-		Panels.MenuHUD.Button_Backstage();
-		RunUntil(() => Top(Panels.Backstage) && !Panels.IsFading());
+		ToBackstage();
 		door(Panels.Backstage);
-		RunUntil(() => Top(opened(Panels)) && opened(Panels).currentState == Panel.States.Opened);
-		Run(5);   // its Start and delayed layout
+		RunUntil(() => Opened(opened(Panels)));
+		Engine.RunFrames(5);   // its Start and delayed layout
 	}
 
 	static GameObject Tile(int code)
@@ -81,21 +40,21 @@ public class JobsFTests : IDisposable
 	public void CustomizationShopBuysAndEquipsATriedOnItem()
 	{
 		BootToBackstageAndOpen(b => b.Button_Customization(), p => p.Customization, s => s.playerSaveData.coins = 1000);
-		Assert.Equal("300", Tile(3002).transform.Find("Price").GetComponent<UILabel>().text);
+		Assert.Equal("300", Label(Tile(3002).transform, "Price"));
 
 		Panels.Customization.Button_SelectItem(Tile(3002));
-		RunUntil(() => Top(Panels.PopUp));
+		RunUntil(() => Opened(Panels.PopUp));
 		Popup.Button_Yes();
-		Run(5);
+		Engine.RunFrames(5);
 
 		Assert.Equal(700, Player.coins);
 		Assert.Equal("700", Panels.MenuHUD.coinCounterLabel.text);
-		Assert.Equal((int)ShopItemState.Bought, GameController.Instance.GetShoppedItems().Find(x => x.code == 3002).status);
-		Assert.Equal(new[] { 0, 3002 }, GameController.Instance.GetCustomizationValues().Take(2));
-		Assert.Equal(Language.Get("T_UNEQUIP"), Tile(3002).transform.Find("Price").GetComponent<UILabel>().text);
+		Assert.Equal((int)ShopItemState.Bought, Game.GetShoppedItems().Find(x => x.code == 3002).status);
+		Assert.Equal(new[] { 0, 3002 }, Game.GetCustomizationValues().Take(2));
+		Assert.Equal(Language.Get("T_UNEQUIP"), Label(Tile(3002).transform, "Price"));
 
 		Panels.Customization.Button_SelectItem(Tile(3002));
-		Assert.Equal(-3002, GameController.Instance.GetCustomizationValues()[1]);
+		Assert.Equal(-3002, Game.GetCustomizationValues()[1]);
 		Assert.Empty(Engine.Exceptions);
 	}
 
@@ -108,8 +67,8 @@ public class JobsFTests : IDisposable
 		Panels.Customization.Button_SelectItem(Tile(3004));
 
 		Assert.NotNull(Tile(3003).GetComponent<TweenScale>());
-		Assert.Equal((int)ShopItemState.Locked, GameController.Instance.GetShoppedItems().Find(x => x.code == 3003).status);
-		Assert.Contains(3004, GameController.Instance.GetCustomizationValues());
+		Assert.Equal((int)ShopItemState.Locked, Game.GetShoppedItems().Find(x => x.code == 3003).status);
+		Assert.Contains(3004, Game.GetCustomizationValues());
 		Assert.Equal(1000, Player.coins);
 		Assert.NotSame(Panels.PopUp, Panels.getTopPanel());
 	}
@@ -121,24 +80,24 @@ public class JobsFTests : IDisposable
 	{
 		BootToBackstageAndOpen(b => b.Button_Customization(), p => p.Customization, s => s.playerSaveData.coins = 100);
 		Panels.Customization.Button_SelectItem(Tile(3002));
-		RunUntil(() => Top(Panels.PopUp));
+		RunUntil(() => Opened(Panels.PopUp));
 		Popup.Button_Yes();
-		RunUntil(() => Top(Panels.Offers));
+		RunUntil(() => Opened(Panels.Offers));
 
 		Panel_Offers offers = Panels.Offers;
-		Assert.Equal(Language.Get("T_NOT_ENOUGH_COINS"), offers.transform.Find("Background/Titel").GetComponent<UILabel>().text);
+		Assert.Equal(Language.Get("T_NOT_ENOUGH_COINS"), Label(offers, "Background/Titel"));
 		Assert.False(offers.transform.Find("Background/Coins/coins1").gameObject.activeSelf);
 		Assert.Equal(100, Player.coins);
-		Assert.Equal(-1, GameController.Instance.GetCustomizationValues()[1]);
+		Assert.Equal(-1, Game.GetCustomizationValues()[1]);
 
 		Transform pack = offers.transform.Find("Background/Coins/coins2/com.hg.sdl.coins2");
 		offers.Button_SelectItem(pack);
 		Assert.True(pack.Find("Spinner").gameObject.activeSelf);
-		Run(2);
+		Engine.RunFrames(2);
 		Assert.False(pack.Find("Spinner").gameObject.activeSelf);
 
 		offers.Button_MoreOffers();
-		RunUntil(() => Top(Panels.InApp));
+		RunUntil(() => Opened(Panels.InApp));
 		Assert.False(offers.gameObject.activeSelf);
 		Assert.Equal(100, Player.coins);
 		Assert.Empty(Engine.Exceptions);
@@ -151,49 +110,55 @@ public class JobsFTests : IDisposable
 		BootToBackstageAndOpen(b => b.Button_Customization(), p => p.Customization);
 		Panel_Colorization colours = Panels.Colorization;
 		Transform Row(string part) { return colours.transform.Find("Panel_ColorizationWindow/" + part); }
-		SkinColor skin = GameController.Instance.GetPlayerSkinColor();
-		int hair = GameController.Instance.GetSpriteColor(3041);
+		SkinColor skin = Game.GetPlayerSkinColor();
+		int hair = Game.GetSpriteColor(3041);
 
 		Panels.Customization.Button_Color();
-		Run(2);
+		Engine.RunFrames(2);
 		Assert.False(Row("Beard").GetComponentInChildren<UIButton>().isEnabled);   // no beard worn
 		colours.Button_Right(Row("Hair"));
 		colours.Button_Right(Row("Skin"));
-		Assert.Equal(hair + 1, GameController.Instance.GetSpriteColor(3041));
+		Assert.Equal(hair + 1, Game.GetSpriteColor(3041));
 		colours.Button_Close();
-		Assert.Equal(hair, GameController.Instance.GetSpriteColor(3041));
-		Assert.Equal(skin, GameController.Instance.GetPlayerSkinColor());
+		Assert.Equal(hair, Game.GetSpriteColor(3041));
+		Assert.Equal(skin, Game.GetPlayerSkinColor());
 
 		Panels.Customization.Button_Color();
-		Run(2);
+		Engine.RunFrames(2);
 		colours.Button_Left(Row("Hair"));
 		colours.Button_Left(Row("Skin"));
 		colours.Button_Confirm();
-		Assert.Equal(hair - 1, GameController.Instance.GetSpriteColor(3041));
-		Assert.Equal(SkinColor.Dark, GameController.Instance.GetPlayerSkinColor());   // the first skin colour's left neighbour wraps
+		Assert.Equal(hair - 1, Game.GetSpriteColor(3041));
+		Assert.Equal(SkinColor.Dark, Game.GetPlayerSkinColor());   // the first skin colour's left neighbour wraps
 		Assert.False(colours.gameObject.activeSelf);
 		Assert.Empty(Engine.Exceptions);
 	}
 
-	// J25: locked upgrades are hidden, a new one shows its badge; a confirmed upgrade costs its price and
-	// raises the level.
+	// J25: locked upgrades are hidden and leave no gap in the list; a new one shows its badge and an empty bar until its
+	// text is unfolded; a confirmed upgrade costs its price and raises the level.
 	[Fact]
 	public void UpgradeCostsItsPriceAndRaisesTheLevel()
 	{
 		BootToBackstageAndOpen(b => b.Button_Upgrade(), p => p.Upgrade, s => s.playerSaveData.coins = 2000);
-		UpgradeableItem row = Panels.Upgrade.transform.Find("Background/BG/Scroll View/Table/DoubleCoin").GetComponent<UpgradeableItem>();
-		Assert.False(Panels.Upgrade.transform.Find("Background/BG/Scroll View/Table/Boost").gameObject.activeSelf);
+		Transform table = Panels.Upgrade.transform.Find("Background/BG/Scroll View/Table");
+		UpgradeableItem row = table.Find("DoubleCoin").GetComponent<UpgradeableItem>();
+		Assert.False(table.Find("Boost").gameObject.activeSelf);
+		Transform[] shown = table.Cast<Transform>().Where(x => x.gameObject.activeSelf).ToArray();
+		Assert.Equal(shown.Select((x, i) => -100f * i), shown.Select(x => x.localPosition.y));
+		Assert.Equal(0f, row.transform.Find("BG/Bar").GetComponent<UpgradeBar>().fill.fillAmount);
 		Assert.True(row.transform.Find("BG/NewUnlocked").gameObject.activeSelf);
-		Assert.Equal("1600", row.transform.Find("BG/Button_Buy/Label_Price").GetComponent<UILabel>().text);
+		row.UnfoldText();
+		Assert.False(row.transform.Find("BG/NewUnlocked").gameObject.activeSelf);
+		Assert.Equal("1600", Label(row, "BG/Button_Buy/Label_Price"));
 
 		row.Upgrade();
-		RunUntil(() => Top(Panels.PopUp));
+		RunUntil(() => Opened(Panels.PopUp));
 		Popup.Button_Yes();
-		Run(2);
+		Engine.RunFrames(2);
 
 		Assert.Equal(400, Player.coins);
 		Assert.Equal(1, Player.upgradeLvlDoubleCoin);
-		Assert.Equal("4800", row.transform.Find("BG/Button_Buy/Label_Price").GetComponent<UILabel>().text);
+		Assert.Equal("4800", Label(row, "BG/Button_Buy/Label_Price"));
 		Assert.Equal("400", Panels.MenuHUD.coinCounterLabel.text);
 		Assert.Empty(Engine.Exceptions);
 	}
@@ -209,9 +174,9 @@ public class JobsFTests : IDisposable
 		Assert.Same(Panels.Upgrade, Panels.getTopPanel());
 
 		table.Find("Jump").GetComponent<UpgradeableItem>().Upgrade();
-		RunUntil(() => Top(Panels.PopUp));
+		RunUntil(() => Opened(Panels.PopUp));
 		Popup.Button_Yes();
-		RunUntil(() => Top(Panels.Offers));
+		RunUntil(() => Opened(Panels.Offers));
 		Assert.Equal(0, Player.upgradeLvlJump);
 		Assert.Equal(1000, Player.coins);
 	}
@@ -225,62 +190,53 @@ public class JobsFTests : IDisposable
 		Transform Item(int i) { return consumables.transform.Find("Scroll View/Item" + i); }
 
 		consumables.Button_Unfold(Item(0).gameObject);
-		Run(20);
+		Engine.RunFrames(20);
 		Assert.Equal(new[] { 0, -380, -610 }, Enumerable.Range(0, 3).Select(i => Mathf.RoundToInt(Item(i).localPosition.y)));
 		consumables.Button_Unfold(Item(1).gameObject);
-		Run(20);
+		Engine.RunFrames(20);
 		Assert.Equal(new[] { 0, -230, -610 }, Enumerable.Range(0, 3).Select(i => Mathf.RoundToInt(Item(i).localPosition.y)));
 		Assert.Equal(230, Mathf.RoundToInt(consumables.transform.Find("Scroll View").localPosition.y));
 
 		consumables.Button_InApp();
-		RunUntil(() => Top(Panels.InApp));
+		RunUntil(() => Opened(Panels.InApp));
 		Assert.Empty(Engine.Exceptions);
 	}
 
 	// J27: the shop lists its packs; the unpaid store refuses a purchase, and the store's own success
-	// message credits the coins and updates the top bar.
+	// messages credit the coins (the top bar shows them) and the hearts, and the save keeps them.
 	[Fact]
 	public void InAppShopListsPacksAndCreditsAPaidPurchase()
 	{
 		BootToMap();
 		Panels.MenuHUD.Button_InApp();
-		RunUntil(() => Top(Panels.InApp));
+		RunUntil(() => Opened(Panels.InApp));
 		Transform rows = Panels.InApp.transform.Find("Content/Scroll View");
 		Transform coins = rows.Find("coins2/com.hg.sdl.coins2");
-		Assert.Equal(Language.Get("T_INAPP_GETIT"), coins.Find("Label_Price").GetComponent<UILabel>().text);
+		Assert.Equal(Language.Get("T_INAPP_GETIT"), Label(coins, "Label_Price"));
 		Assert.False(rows.Find("removeads").gameObject.activeSelf);   // ads are away in a new game
 
 		Panels.InApp.Button_SelectItem(coins);
 		Assert.Equal(Language.Get("T_IAP_FAILED"), Notice);
 		Assert.Equal(0, Player.coins);
-
-		DeliverPurchase("com.hg.sdl.coins2");
-		Assert.Equal(50000, Player.coins);
-		Assert.Equal("50000", Panels.MenuHUD.coinCounterLabel.text);
-		Assert.False(coins.Find("Spinner").gameObject.activeSelf);
-		Assert.Empty(Engine.Exceptions);
-	}
-
-	// J27 try: with no products from the store, every open of the shop refuses a purchase with the notice,
-	// also after the shop and the offers have shown their fallback rows.
-	[Fact]
-	public void WithoutStoreProductsEveryShopOpenRefusesPurchases()
-	{
-		BootToMap();
-		Panels.MenuHUD.Button_InApp();
-		RunUntil(() => Top(Panels.InApp));
+		// J27's try: so every open of the shop, also after the shop and the offers have shown their fallback rows.
 		Panels.InApp.Button_Back();
 		Panels.Offers.SetShownItems(Panel_Offers.Items.Coins);
 		Panels.OpenPanel(Panels.Offers);
 		Panels.Offers.Button_Close();
 		Panels.MenuHUD.Button_InApp();
-		RunUntil(() => Top(Panels.InApp));
-
-		Transform hearts = Panels.InApp.transform.Find("Content/Scroll View/hearts1/com.hg.sdl.hearts1");
+		RunUntil(() => Opened(Panels.InApp));
+		Transform hearts = rows.Find("hearts1/com.hg.sdl.hearts1");
 		Panels.InApp.Button_SelectItem(hearts);
 		Assert.False(hearts.Find("Spinner").gameObject.activeSelf);
-		Assert.Equal(Language.Get("T_IAP_FAILED"), Notice);
 		Assert.True(Panels.InApp.GetInappFailed());
+
+		DeliverPurchase("com.hg.sdl.coins2");
+		DeliverPurchase("com.hg.sdl.hearts1");
+		Assert.Equal("50000", Panels.MenuHUD.coinCounterLabel.text);
+		Assert.False(coins.Find("Spinner").gameObject.activeSelf);
+		PlayerSaveData saved = SaveDataContainer.Load(SavePath).playerSaveData;
+		Assert.Equal(new[] { 50000, 50 }, new[] { saved.coins, saved.hearts });
+		Assert.Empty(Engine.Exceptions);
 	}
 
 	// J29: with ads on, the map offers to remove them; Remove can't buy from the unavailable store, Continue
@@ -290,8 +246,8 @@ public class JobsFTests : IDisposable
 	{
 		BootToMap(s => { s.playerSaveData.adsAway = false; s.levelSaveData.Add(new LevelSaveData { levelCode = 5018 }); });
 		Panel_RemoveAds popup = Panels.RemoveAdsPopups;
-		RunUntil(() => Top(popup));
-		Assert.Equal(Language.Get("T_INAPP_GETIT"), popup.transform.Find("Panel_RemoveAdsWindow/removeads/Buy_BG/Label_Price").GetComponent<UILabel>().text);
+		RunUntil(() => Opened(popup));
+		Assert.Equal(Language.Get("T_INAPP_GETIT"), Label(popup, "Panel_RemoveAdsWindow/removeads/Buy_BG/Label_Price"));
 
 		popup.Button_RemoveAds();
 		Assert.Equal(Language.Get("T_IAP_FAILED"), Notice);
@@ -299,36 +255,38 @@ public class JobsFTests : IDisposable
 		Assert.Same(Panels.MenuHUD, Panels.getTopPanel());
 		Assert.Equal(1, Player.removeAdsPopupIndex);
 		Assert.InRange(new DateTime(Player.removeAdsPopupTimeout) - DateTime.Now, TimeSpan.FromMinutes(89), TimeSpan.FromMinutes(90));
-		Assert.False(GameController.Instance.RemoveAdsPopupController.Show());
+		Assert.False(Game.RemoveAdsPopupController.Show());
 
 		NativeMessageHandler.CreateMessage(AdManager.Instance, (int)AdConnector.CallbackMethods.CALLBACK_REMOVE_AD_BUTTON_PRESSED, "MyAds01");
-		Run(2);
+		Engine.RunFrames(2);
 		Assert.False(Player.adsAway);
 		DeliverPurchase("com.hg.sdl.removeads");
-		Assert.True(SaveDataContainer.Load(GameController.GetSaveGamePath()).playerSaveData.adsAway);
-		Assert.True(GameController.Instance.GetAdsAway());
+		Assert.True(SaveDataContainer.Load(SavePath).playerSaveData.adsAway);
+		Assert.True(Game.GetAdsAway());
 		Assert.Empty(Engine.Exceptions);
 	}
 
 	// J30: the first map visit on the next day opens the calendar on day 2; Collect (pressed twice while its
-	// animation plays) grants that day's 50 coins and 1 heart once, and the save keeps them.
+	// animation plays) grants that day's 50 coins and 1 heart once, the top bar counts the coins up, the save keeps them.
 	[Fact]
 	public void DailyRewardGrantsTheNextDayOnce()
 	{
 		BootToMap();
 		Player.dailyTimer = DateTime.Now.AddDays(-1).Ticks;
-		GameController.Instance.WriteSaveGame(false);
-		Boot.Start(save, address);
-		Assert.True(Boot.RunToFirstMenu(null));
-		RunUntil(() => Top(Panels.Daily));
+		Game.WriteSaveGame(false);
+		BootToFirstMenu();
+		RunUntil(() => Opened(Panels.Daily));
 		Assert.True(Panels.Daily.transform.Find("Background/Day 2/Sphere").gameObject.activeSelf);
 		Assert.True(Panels.Daily.transform.Find("Background/Day 3/QuestionMark").gameObject.activeSelf);
 
 		Panels.Daily.Button_Close();
 		Panels.Daily.Button_Close();
-		Run(40);
+		List<string> shown = new List<string>();
+		for (int i = 0; i < 40; i++, Engine.Step()) shown.Add(Panels.MenuHUD.coinCounterLabel.text);
+		Assert.Contains(shown, x => x != "0" && x != "50");
+		Assert.Equal("50", Panels.MenuHUD.coinCounterLabel.text);
 
-		PlayerSaveData saved = SaveDataContainer.Load(GameController.GetSaveGamePath()).playerSaveData;
+		PlayerSaveData saved = SaveDataContainer.Load(SavePath).playerSaveData;
 		Assert.Equal(new[] { 50, 26, 2 }, new[] { saved.coins, saved.hearts, saved.dailyIndex });
 		Assert.False(Panels.Daily.gameObject.activeSelf);
 		Assert.Empty(Engine.Exceptions);

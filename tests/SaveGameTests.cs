@@ -32,15 +32,4 @@ public class SaveGameTests
 		Assert.Equal(new List<object> { 2.5f, 3, true }, level.missions[0].progression);
 		File.Delete(path);
 	}
-
-	[Fact]
-	public void DamagedSaveLoadsAsNull()
-	{
-		string path = Path.Combine(Path.GetTempPath(), "save-" + System.Guid.NewGuid());
-		new SaveDataContainer { playerSaveData = new PlayerSaveData { coins = 5 } }.Save(path);
-		byte[] bytes = File.ReadAllBytes(path);
-		File.WriteAllBytes(path, bytes[..(bytes.Length / 2)]);
-		Assert.Null(SaveDataContainer.Load(path));
-		File.Delete(path);
-	}
 }

@@ -20,9 +20,6 @@ namespace UnityEngine
 		public void SetBool(string name, bool value) { parameters[name] = value; }
 		public void SetFloat(string name, float value) { parameters[name] = value; }
 		public void SetInteger(string name, int value) { parameters[name] = value; }
-		public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && v is bool b && b; }
-		public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) && v is float f ? f : 0f; }
-		public int GetInteger(string name) { return parameters.TryGetValue(name, out object v) && v is int i ? i : 0; }
 
 		public void Play(string stateName) { Start(stateName, 0f); }
 		public void Play(int stateNameHash) { Play(stateNameHash, -1, 0f); }

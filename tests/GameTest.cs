@@ -1,0 +1,114 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The engine is global state: no two tests may run at once.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// What the tests that start the game share: a fresh save folder, the content server, the boot (example/) and the ways
+// a player goes from it; Boot.Reset when done, so the next test finds the game as a new process would.
+public abstract class GameTest : IDisposable
+{
+	protected readonly string save = Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid());
+	protected readonly ContentServer server = new ContentServer();
+	protected readonly string address;
+
+	protected GameTest() { address = server.Start(); }
+
+	public void Dispose()
+	{
+		Boot.Reset();
+		server.Dispose();
+		if (Directory.Exists(save)) Directory.Delete(save, true);
+	}
+
+	protected static GameController Game { get { return GameController.Instance; } }
+	protected static PanelsController Panels { get { return PanelsController.Instance; } }
+	protected static PlayerSaveData Player { get { return Game.GetSaveDataContainer().playerSaveData; } }
+	protected static PlayerControl_Default Runner { get { return Game.Player.GetComponent<PlayerControl_Default>(); } }
+	protected string SavePath { get { return Path.Combine(save, "saveData"); } }
+
+	// Runs frames until done holds (it must within frames), the game's code throwing nothing.
+	protected static void RunUntil(Func<bool> done, int frames = 3000)
+	{
+		for (int i = 0; i < frames && !done(); i++) Engine.Step();
+		Assert.True(done());
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	// The open panel on top (false while the scene's objects are gone: two destroyed objects compare equal).
+	protected static bool Opened(Panel panel) { return panel && Panels.getTopPanel() == panel && panel.currentState == Panel.States.Opened; }
+	protected static bool Settled(Panel panel) { return Opened(panel) && !Panels.IsFading(); }
+
+	protected static string Label(Component parent, string path) { return parent.transform.Find(path).GetComponent<UILabel>().text; }
+
+	protected void BootToFirstMenu()
+	{
+		Boot.Start(save, address);
+		Assert.True(Boot.RunToFirstMenu(null));
+	}
+
+	// A returning player (character made, the introductions to the map, the backstage and endless levels read): the
+	// first boot's save, so and as edit has it, then the game started afresh on it up to the world map.
+	protected void BootToMap(Action<SaveDataContainer> edit = null)
+	{
+		BootToFirstMenu();
+		Player.characterCustomization = false;
+		Player.SeenWMTutorial = Player.SeenBS1Tutorial = Player.SeenEndlessTutorial = true;
+		if (edit != null) edit(Game.GetSaveDataContainer());
+		Game.WriteSaveGame(false);
+		BootToFirstMenu();
+	}
+
+	// The player taps a level's marker on the map (once its unlock animation is over) and its popup opens.
+	protected static Transform TapOnMap(string level, Panel opens)
+	{
+		WorldMapLevel marker = GameObject.Find("Map/Levels/" + level).GetComponent<WorldMapLevel>();
+		RunUntil(() => !marker.IsDisabled(), 120);
+		marker.OnMouseUpAsButton();
+		RunUntil(() => Settled(opens), 60);
+		return opens.transform;
+	}
+
+	// The map's backstage button: the bus drives to the level, then the backstage hub loads.
+	protected static void ToBackstage()
+	{
+		Panels.MenuHUD.Button_Backstage();
+		RunUntil(() => Application.loadedLevelName == "Menu" && Settled(Panels.Backstage));
+	}
+
+	// The level menu of a level as the map loads it, analytics answered (it is asked once).
+	protected static void LoadLevel(string continent, int id)
+	{
+		Game.SetLevelInfo(continent, id);
+		Game.LoadGameRoom();
+		RunUntil(() => Application.loadedLevelName == "Game" && (Opened(Panels.Analytics) || Player.analyticsEnabled != -1 && Settled(Panels.MainMenu)));
+		if (Opened(Panels.Analytics)) Panels.Analytics.Button_Yes();
+		RunUntil(() => Settled(Panels.MainMenu), 60);
+	}
+
+	// Play and the stage-exit animation (its clip is the test's): the world scrolls.
+	protected static void Play()
+	{
+		Panels.MainMenu.Button_Play();
+		Engine.Step();
+		GameObject.Find("Player_Rig").GetComponent<Animator>().Play("StageExit");
+		Engine.RunFrames(40);
+		Assert.True(Game.ScrollController.GetScrollSpeed() > 0f);
+	}
+
+	protected static void StartLevel(string continent, int id)
+	{
+		LoadLevel(continent, id);
+		Play();
+	}
+
+	// The runner falls into a gap and the player declines the revive.
+	protected static void CrashAndGiveUp()
+	{
+		Runner.Crash("Obstacle_Gap");
+		Engine.RunFrames(10);
+		Panels.Revive.Back();
+	}
+}
