@@ -19,8 +19,10 @@ public class DBTests : IDisposable
 			.Where(t => t.GetCustomAttributes(typeof(AutoDiscoverMission), true).Length > 0)
 			.Select(t => int.Parse(t.Name.Substring(7))));
 		SerializeLevelController patterns = new SerializeLevelController();
+		DBCategory levels = DB.instance.GetCategory(4);
+		Assert.Equal(new[] { 5060, 5061, 5070 }, levels.getItemsFromSubCategory(levels.subCategory.IndexOf("North America")).Select(x => x.code));
 
-		foreach (DBItem level in DB.instance.GetCategory(4).items)
+		foreach (DBItem level in levels.items)
 		{
 			DBItemTypeBase data = level.GetItemType();
 			Assert.Equal(3, data.levelMissions.Count);

@@ -28,6 +28,8 @@ public abstract class GameTest : IDisposable
 	protected static PlayerSaveData Player { get { return Game.GetSaveDataContainer().playerSaveData; } }
 	protected static PlayerControl_Default Runner { get { return Game.Player.GetComponent<PlayerControl_Default>(); } }
 	protected string SavePath { get { return Path.Combine(save, "saveData"); } }
+	protected PlayerSaveData Saved { get { return SaveDataContainer.Load(SavePath).playerSaveData; } }
+	protected static string Notice { get { return GameNotification.instance.GetComponentInChildren<UILabel>().text; } }
 
 	// Runs frames until done holds (it must within frames), the game's code throwing nothing.
 	protected static void RunUntil(Func<bool> done, int frames = 3000)
@@ -42,6 +44,32 @@ public abstract class GameTest : IDisposable
 	protected static bool Settled(Panel panel) { return Opened(panel) && !Panels.IsFading(); }
 
 	protected static string Label(Component parent, string path) { return parent.transform.Find(path).GetComponent<UILabel>().text; }
+
+	// Keys (or a pad button's codes) pressed for a frame and released (Back acts on the release).
+	protected static void Press(params KeyCode[] keys)
+	{
+		foreach (KeyCode key in keys) Input.SetKey(key, true);
+		Engine.Step();
+		foreach (KeyCode key in keys) Input.SetKey(key, false);
+		Engine.Step();
+	}
+
+	// An input axis (a stick, the mouse wheel) pushed for a frame and let go, then what it starts.
+	protected static void Stick(string axis, float value)
+	{
+		Input.SetAxis(axis, value);
+		Engine.Step();
+		Input.SetAxis(axis, 0f);
+		Engine.RunFrames(10);
+	}
+
+	// A scene load through the loading screen, then frames until done holds in the new scene.
+	protected static void Load(Action load, Func<bool> done)
+	{
+		int loads = Engine.LoadedScenes.Count;
+		load();
+		RunUntil(() => Engine.LoadedScenes.Count >= loads + 2 && done());
+	}
 
 	protected void BootToFirstMenu()
 	{
@@ -71,19 +99,18 @@ public abstract class GameTest : IDisposable
 		return opens.transform;
 	}
 
-	// The map's backstage button: the bus drives to the level, then the backstage hub loads.
-	protected static void ToBackstage()
+	// The backstage button: on the map the bus drives to the level, then the backstage hub loads and settles with the
+	// backstage (or the prompt opens names) on top.
+	protected static void ToBackstage(Func<Panel> opens = null)
 	{
-		Panels.MenuHUD.Button_Backstage();
-		RunUntil(() => Application.loadedLevelName == "Menu" && Settled(Panels.Backstage));
+		Load(Panels.MenuHUD.Button_Backstage, () => Application.loadedLevelName == "Menu" && Settled(opens == null ? Panels.Backstage : opens()));
 	}
 
 	// The level menu of a level as the map loads it, analytics answered (it is asked once).
 	protected static void LoadLevel(string continent, int id)
 	{
 		Game.SetLevelInfo(continent, id);
-		Game.LoadGameRoom();
-		RunUntil(() => Application.loadedLevelName == "Game" && (Opened(Panels.Analytics) || Player.analyticsEnabled != -1 && Settled(Panels.MainMenu)));
+		Load(Game.LoadGameRoom, () => Application.loadedLevelName == "Game" && (Opened(Panels.Analytics) || Player.analyticsEnabled != -1 && Settled(Panels.MainMenu)));
 		if (Opened(Panels.Analytics)) Panels.Analytics.Button_Yes();
 		RunUntil(() => Settled(Panels.MainMenu), 60);
 	}

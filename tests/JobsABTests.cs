@@ -38,7 +38,7 @@ public class JobsABTests : GameTest
 	}
 
 	[Fact]
-	public void J2_TheBackstageButtonLeadsThroughLoadingToTheBackstageAndItsMusic()
+	public void J2_RoomsChangeThroughLoadingWithTheirMusic()
 	{
 		BootToMap();
 		Engine.RunFrames(30);
@@ -51,7 +51,10 @@ public class JobsABTests : GameTest
 		Assert.Equal(GameController.Scenes.WorldMap, Game.lastScene);
 		Assert.True(Panels.PanelIsInStack(Panels.Backstage));
 		Assert.Equal("Menu", MasterAudio.OnlyPlaylistController.PlaylistName);
-		Assert.Empty(Engine.Exceptions);
+
+		Game.LoadWorldRoom();   // and back to the map the same way
+		RunUntil(() => Application.loadedLevelName == "WorldMap");
+		Assert.Equal(new[] { "Menu", "Loading", "WorldMap" }, Engine.LoadedScenes.Skip(Engine.LoadedScenes.Count - 3));
 	}
 
 	[Fact]
@@ -89,7 +92,7 @@ public class JobsABTests : GameTest
 
 		Assert.Same(Panels.CharacterCustomization, Panels.getTopPanel());
 		Assert.Equal(25, Player.hearts);
-		Assert.Equal(25, SaveDataContainer.Load(SavePath).playerSaveData.hearts);
+		Assert.Equal(25, Saved.hearts);
 	}
 
 	// Turkish has no column of its own: the first column's texts and the default font. Thai has its font, chosen (by
@@ -177,7 +180,7 @@ public class JobsABTests : GameTest
 		Assert.Equal(5001, Game.CurrentLevel.code);
 		Assert.True(Panels.Tutorial.gameObject.activeSelf);
 		Engine.SendApplicationPause(true);
-		Assert.False(SaveDataContainer.Load(SavePath).playerSaveData.characterCustomization);
+		Assert.False(Saved.characterCustomization);
 		Assert.Empty(Engine.Exceptions);
 	}
 
@@ -250,9 +253,7 @@ public class JobsABTests : GameTest
 		Input.SetJoystickNames("Gamepad");
 		Engine.RunFrames(180);   // the controller-connected notice waits out the level's first seconds
 		Panels.Analytics.Button_Yes();
-		Input.SetKey(KeyCode.Joystick1Button0, true);
-		Engine.Step();
-		Input.SetKey(KeyCode.Joystick1Button0, false);
+		Press(KeyCode.Joystick1Button0);
 		Panels.MainMenu.Button_Play();
 		Engine.RunFrames(90);
 

@@ -162,10 +162,7 @@ public class JobsDTests : GameTest
 		Engine.RunFrames(30);
 		Panels.PausePanel.Button_Continue();
 		Engine.RunFrames(15);
-		Input.SetKey(KeyCode.Escape, true);
-		Engine.Step();
-		Input.SetKey(KeyCode.Escape, false);
-		Engine.Step();   // Back acts on the key's release
+		Press(KeyCode.Escape);
 		Assert.False(Panels.CountingDown);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.InRange(Game.ScrollController.GetScrollSpeed(), speed, speed + 0.1f);

@@ -137,16 +137,16 @@ public class JobsEHTests : GameTest
 	{
 		BootToHallOfFame();
 		Transform view = Panels.HallOfFame.transform.Find("Content/Scroll View");
-		Wheel(-0.1f);
+		Stick("Mouse ScrollWheel", -0.1f);
 		Assert.Equal(141.42f, view.localPosition.y, 2);   // 25 * 2^2.5 for a notch down
 		((Panel_HallOfFame)Panels.HallOfFame).Button_Options();
 		Engine.RunFrames(20);
-		Wheel(-0.1f);
+		Stick("Mouse ScrollWheel", -0.1f);
 		Assert.Equal(141.42f, view.localPosition.y, 2);
 		Panels.TriggerBack();
 		Engine.RunFrames(20);
 		Assert.Same(Panels.HallOfFame, Panels.getTopPanel());
-		Wheel(0.1f);
+		Stick("Mouse ScrollWheel", 0.1f);
 		Assert.Equal(0f, view.localPosition.y, 2);
 		Assert.Empty(Engine.Exceptions);
 	}
@@ -224,13 +224,6 @@ public class JobsEHTests : GameTest
 		Assert.Equal(0, Game.GetHearts());
 		Assert.Equal(new[] { "Loading", "MiniGame" }, Engine.LoadedScenes.Skip(Engine.LoadedScenes.Count - 2));
 		Assert.Empty(Engine.Exceptions);
-	}
-
-	static void Wheel(float notch)
-	{
-		Input.SetAxis("Mouse ScrollWheel", notch);
-		Engine.Step();
-		Input.SetAxis("Mouse ScrollWheel", 0f);
 	}
 
 	static void Tap()

@@ -27,8 +27,6 @@ public class JobsFTests : GameTest
 
 	static Panel_Popup Popup { get { return (Panel_Popup)Panels.PopUp; } }
 
-	static string Notice { get { return GameNotification.instance.GetComponentInChildren<UILabel>().text; } }
-
 	static void DeliverPurchase(string item)
 	{
 		NativeMessageHandler.CreateMessage(BillingManager.Instance, (int)BillingConnector.CallbackMethods.CALLBACK_FIRE_ON_COMPLETE_TRANSACTION, "MyBillingModule", item, "1");
@@ -208,6 +206,8 @@ public class JobsFTests : GameTest
 	public void InAppShopListsPacksAndCreditsAPaidPurchase()
 	{
 		BootToMap();
+		Assert.IsType<BillingBackendDummy>(BillingManager.Instance.GetModule("MyBillingModule"));   // the configured module
+		Assert.Equal("com.hg.sdl.coins2", BillingManager.Instance.GetBackendData("MyBillingModule")["billingmanager.consumable.item.4"]);
 		Panels.MenuHUD.Button_InApp();
 		RunUntil(() => Opened(Panels.InApp));
 		Transform rows = Panels.InApp.transform.Find("Content/Scroll View");
@@ -234,7 +234,7 @@ public class JobsFTests : GameTest
 		DeliverPurchase("com.hg.sdl.hearts1");
 		Assert.Equal("50000", Panels.MenuHUD.coinCounterLabel.text);
 		Assert.False(coins.Find("Spinner").gameObject.activeSelf);
-		PlayerSaveData saved = SaveDataContainer.Load(SavePath).playerSaveData;
+		PlayerSaveData saved = Saved;
 		Assert.Equal(new[] { 50000, 50 }, new[] { saved.coins, saved.hearts });
 		Assert.Empty(Engine.Exceptions);
 	}
@@ -261,7 +261,7 @@ public class JobsFTests : GameTest
 		Engine.RunFrames(2);
 		Assert.False(Player.adsAway);
 		DeliverPurchase("com.hg.sdl.removeads");
-		Assert.True(SaveDataContainer.Load(SavePath).playerSaveData.adsAway);
+		Assert.True(Saved.adsAway);
 		Assert.True(Game.GetAdsAway());
 		Assert.Empty(Engine.Exceptions);
 	}
@@ -286,7 +286,7 @@ public class JobsFTests : GameTest
 		Assert.Contains(shown, x => x != "0" && x != "50");
 		Assert.Equal("50", Panels.MenuHUD.coinCounterLabel.text);
 
-		PlayerSaveData saved = SaveDataContainer.Load(SavePath).playerSaveData;
+		PlayerSaveData saved = Saved;
 		Assert.Equal(new[] { 50, 26, 2 }, new[] { saved.coins, saved.hearts, saved.dailyIndex });
 		Assert.False(Panels.Daily.gameObject.activeSelf);
 		Assert.Empty(Engine.Exceptions);

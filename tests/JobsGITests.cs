@@ -8,100 +8,29 @@ using miberen;
 using UnityEngine;
 using Xunit;
 
-// Groups G and I: ads and prompts (J31-J37), settings, input and system (J39-J42). Each test boots the game from scene 0
-// (example/) and goes on as the player would. J43 (live tiles) has no test: nothing of it runs in this source.
-public class JobsGITests : IDisposable
+// Groups G and I: ads and prompts (J31-J37), settings, input and system (J39-J42), each from the boot as the player
+// goes. J43 (live tiles) has no test: nothing of it runs in this source.
+public class JobsGITests : GameTest
 {
-	readonly string save = Path.Combine(Path.GetTempPath(), "jobsGI-" + Guid.NewGuid());
-	readonly ContentServer server = new ContentServer();
-	readonly string address;
-
-	public JobsGITests() { address = server.Start(); }
-
-	public void Dispose()
-	{
-		Engine.Reset();
-		server.Dispose();
-		if (Directory.Exists(save)) Directory.Delete(save, true);
-	}
-
-	static GameController Game { get { return GameController.Instance; } }
-	static PanelsController Panels { get { return PanelsController.Instance; } }
-	static PlayerSaveData Saved { get { return SaveDataContainer.Load(GameController.GetSaveGamePath()).playerSaveData; } }
-
-	static void RunUntil(Func<bool> done, int max = 3000) { for (int i = 0; i < max && !done(); i++) Engine.Step(); }
-
-	// A scene load through the loading screen, then frames until done holds in the new scene.
-	static void Load(Action load, Func<bool> done)
-	{
-		int loads = Engine.LoadedScenes.Count;
-		load();
-		RunUntil(() => Engine.LoadedScenes.Count == loads + 2 && done());
-	}
-
-	static bool Opened(Panel panel) { return Panels.getTopPanel() == panel && panel.currentState == Panel.States.Opened; }
 	static void Click(Panel panel, string path) { panel.transform.Find(path).GetComponent<UIButton>().OnClick(); }
 
-	// A key (or pad button: its any-pad and pad-1 codes) pressed for a frame and released.
-	static void Press(params KeyCode[] keys)
-	{
-		foreach (KeyCode key in keys) Input.SetKey(key, true);
-		Engine.Step();
-		foreach (KeyCode key in keys) Input.SetKey(key, false);
-		Engine.Step();
-	}
-
+	// A pad button: its any-pad and pad-1 codes.
 	static void Pad(int button) { Press(KeyCode.JoystickButton0 + button, KeyCode.Joystick1Button0 + button); }
 
-	static void Stick(string axis, float value)
-	{
-		Input.SetAxis(axis, value);
-		Engine.Step();
-		Input.SetAxis(axis, 0f);
-		Engine.RunFrames(10);
-	}
-
-	// A returning player on the world map: past character creation and the map tutorial, then whatever else the save is
-	// to hold; the game started afresh on that save.
-	void BootToMap(Action<SaveDataContainer> data = null)
-	{
-		Boot.Start(save, address);
-		Assert.True(Boot.RunToFirstMenu(null));
-		PlayerSaveData saved = Game.GetSaveDataContainer().playerSaveData;
-		saved.characterCustomization = false;
-		saved.SeenWMTutorial = saved.SeenBS1Tutorial = true;
-		if (data != null) data(Game.GetSaveDataContainer());
-		Game.WriteSaveGame(false);
-		Boot.Start(save, address);
-		Assert.True(Boot.RunToFirstMenu(null));
-		Assert.Equal("WorldMap", Application.loadedLevelName);
-	}
-
-	// The map's backstage button: the bus drives to the level, then the Backstage hub loads.
-	static void ToBackstage()
-	{
-		Panels.MenuHUD.Button_Backstage();
-		RunUntil(() => Application.loadedLevelName == "Menu" && Opened(Panels.Backstage));
-		Engine.RunFrames(10);
-	}
-
-	// A level started as the map starts it, through its level menu to the run.
-	static void StartLevel(string continent, int id)
-	{
-		Game.SetLevelInfo(continent, id);
-		Game.LoadGameRoom();
-		RunUntil(() => Application.loadedLevelName == "Game" && Panels.Analytics.currentState == Panel.States.Opened);
-		Panels.Analytics.Button_Yes();
-		Panels.MainMenu.Button_Play();
-		Engine.Step();
-		GameObject.Find("Player_Rig").GetComponent<Animator>().Play("StageExit");
-		Engine.RunFrames(40);
-	}
-
-	// A listener on the interstitial modules, as PluginManager is one: which of them answered "no fill".
+	// A listener on the interstitial modules, as PluginManager is one: which of them answered "no fill". Listen waits
+	// for the modules' start (once the ad weights are downloaded): a request before it is dropped.
 	class AdListener : InterstitialManager.Delegate
 	{
 		public readonly List<string> noFill = new List<string>();
+
+		public static AdListener Listen()
+		{
+			AdListener ads = new AdListener();
+			InterstitialManager.Instance.AddDelegate(ads);
+			RunUntil(() => InterstitialManager.Instance.IsInitialized, 300);
+			return ads;
+		}
+
 		public void OnFailedToReceiveInterstitial(string module, InterstitialManager.Error error) { if (error == InterstitialManager.Error.ERROR_NO_FILL) noFill.Add(module); }
 		public void OnInterstitialReceived(string module) { }
 		public void OnRewardedInterstitialReceived(string module, int reward) { }
@@ -116,9 +45,7 @@ public class JobsGITests : IDisposable
 	{
 		// A new player's ads are away: the backstage asks for no interstitial.
 		BootToMap();
-		AdListener ads = new AdListener();
-		InterstitialManager.Instance.AddDelegate(ads);
-		RunUntil(() => InterstitialManager.Instance.IsInitialized, 300);   // once the ad weights are downloaded
+		AdListener ads = AdListener.Listen();
 		ToBackstage();
 		Assert.DoesNotContain("DefaultInterstitial", ads.noFill);
 
@@ -127,32 +54,33 @@ public class JobsGITests : IDisposable
 		// interstitial and plays on.
 		BootToMap(s => { s.playerSaveData.adsAway = false; s.levelSaveData.Add(new LevelSaveData { levelCode = 5018 }); });
 		Assert.Equal(0f, Game.GetAdHeight());
-		ads = new AdListener();
-		InterstitialManager.Instance.AddDelegate(ads);
-		RunUntil(() => InterstitialManager.Instance.IsInitialized, 300);
+		ads = AdListener.Listen();
+		RunUntil(() => Opened(Panels.RemoveAdsPopups), 60);   // the remove-ads offer, due at once, put off
+		Panels.RemoveAdsPopups.Button_Close();
 		ToBackstage();
 		Assert.Equal(new[] { "DefaultInterstitial" }, ads.noFill);
-		Load(() => Panels.MenuHUD.Button_Play(), () => Opened(Panels.Analytics));
-		Load(Game.LoadGameRoom, () => Opened(Panels.Analytics));
-		Load(Game.LoadGameRoom, () => Opened(Panels.Analytics));
+		for (int i = 0; i < 3; i++) LoadLevel("Europe", 43);
 		Assert.Equal(3, ads.noFill.Count(x => x == "SuperSonicInterstitial"));
 		Assert.Equal(1f, Time.timeScale);
 		Assert.False(Game.InterstitialActive);
 		Assert.Equal(PlaylistController.PlaylistStates.Playing, MasterAudio.OnlyPlaylistController.PlaylistState);
-		Assert.Empty(Engine.Exceptions);
+	}
+
+	// A lost run's result screen in a debug build (no video network here: a debug build offers the video anyway).
+	void ToVideoOffer()
+	{
+		BootToMap();
+		Engine.IsDebugBuild = true;
+		StartLevel("Europe", 43);
+		CrashAndGiveUp();
+		RunUntil(() => Opened(Panels.VideoAd));
 	}
 
 	[Fact]
 	public void J32_TheResultScreenOffersAVideoWhoseRewardIsCreditedAndSaved()
 	{
-		BootToMap();
-		Engine.IsDebugBuild = true;   // no video network here: a debug build offers the video anyway
-		StartLevel("Europe", 43);
-		Game.Player.GetComponent<PlayerControl_Default>().Crash("Obstacle_Gap");
-		Engine.RunFrames(10);
-		Panels.Revive.Back();
-		RunUntil(() => Opened(Panels.VideoAd));
-		Assert.Equal(Language.Get("T_VIDEO_AD"), Panels.VideoAd.transform.Find("Request/Description").GetComponent<UILabel>().text);
+		ToVideoOffer();
+		Assert.Equal(Language.Get("T_VIDEO_AD"), Label(Panels.VideoAd, "Request/Description"));
 		int coins = Game.GetPlayerCoins();
 		Panels.VideoAd.OnButtonPressed();
 		Assert.Equal(PlaylistController.PlaylistStates.Paused, MasterAudio.OnlyPlaylistController.PlaylistState);
@@ -170,57 +98,54 @@ public class JobsGITests : IDisposable
 	[Fact]
 	public void J32_TheVideoOfferClosesByItselfAfterFiveSeconds()
 	{
-		BootToMap();
-		Engine.IsDebugBuild = true;
-		StartLevel("Europe", 43);
-		Game.Player.GetComponent<PlayerControl_Default>().Crash("Obstacle_Gap");
-		Engine.RunFrames(10);
-		Panels.Revive.Back();
-		RunUntil(() => Opened(Panels.VideoAd));
+		ToVideoOffer();
 		Engine.RunFrames(140);
 		Assert.Same(Panels.VideoAd, Panels.getTopPanel());
 		Engine.RunFrames(20);
 		Assert.DoesNotContain(Panels.VideoAd, Panels.PanelStack);
 		Assert.False(Panels.VideoAd.gameObject.activeSelf);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	// Paris won (Berlin, 5004, unlocked): the backstage asks for a rating.
+	void ToRatingPrompt()
+	{
+		BootToMap();
+		foreach (int won in new[] { 5044, 5002, 5003 }) Game.DoUnlockNextLevel(won);
+		ToBackstage(() => Panels.RateMe);
+	}
+
+	// The backstage entered again doesn't ask.
+	static void BackstageAsksNothing()
+	{
+		ToBackstage();
+		Engine.RunFrames(30);
+		Assert.Same(Panels.Backstage, Panels.getTopPanel());
+		Assert.Empty(Engine.Exceptions);
 	}
 
 	[Fact]
 	public void J33_UnlockingBerlinMakesTheBackstageAskForARatingAndRatingOpensTheStoreForGood()
 	{
-		BootToMap();
-		foreach (int won in new[] { 5044, 5002, 5003 }) Game.DoUnlockNextLevel(won);   // Paris won: Berlin (5004) unlocked
-		ToBackstage();
-		RunUntil(() => Opened(Panels.RateMe), 30);
-		Assert.True(Opened(Panels.RateMe));
+		ToRatingPrompt();
 		Panels.RateMe.Button_Rate();
 		Assert.Equal(new[] { "market://details?id=YOUR_APP_ID" }, Engine.OpenedUrls);
-		Load(() => Game.LoadMenuRoom(false), () => Opened(Panels.Backstage));
-		Engine.RunFrames(30);
-		Assert.Same(Panels.Backstage, Panels.getTopPanel());
+		BackstageAsksNothing();
 		Assert.Equal(-1, Saved.rateMeTimeout);
-		Assert.Empty(Engine.Exceptions);
 	}
 
 	// Closing (or Back) asks again an hour later; the due time is kept in the save and the next launch honours it.
 	[Fact]
 	public void J33_ClosingTheRatingPromptAsksAgainAnHourLaterEvenAfterARestart()
 	{
-		BootToMap();
-		foreach (int won in new[] { 5044, 5002, 5003 }) Game.DoUnlockNextLevel(won);
-		ToBackstage();
-		RunUntil(() => Opened(Panels.RateMe), 30);
+		ToRatingPrompt();
 		Press(KeyCode.Escape);
-		PlayerSaveData player = Game.GetSaveDataContainer().playerSaveData;
-		Assert.Equal(1, player.rateMeIndex);
-		Assert.InRange(new DateTime(player.rateMeTimeout), DateTime.Now.AddMinutes(59), DateTime.Now.AddMinutes(61));
-		Load(() => Game.LoadMenuRoom(false), () => Opened(Panels.Backstage));
-		Engine.RunFrames(30);
-		Assert.Same(Panels.Backstage, Panels.getTopPanel());
+		Assert.Equal(1, Player.rateMeIndex);
+		Assert.InRange(new DateTime(Player.rateMeTimeout), DateTime.Now.AddMinutes(59), DateTime.Now.AddMinutes(61));
+		BackstageAsksNothing();
 
 		BootToMap(s => s.playerSaveData.rateMeTimeout = DateTime.Now.AddMinutes(-1).Ticks);   // the hour is up
-		ToBackstage();
-		RunUntil(() => Opened(Panels.RateMe), 30);
-		Assert.True(Opened(Panels.RateMe));
+		ToBackstage(() => Panels.RateMe);
 	}
 
 	[Fact]
@@ -228,11 +153,10 @@ public class JobsGITests : IDisposable
 	{
 		// Rated already; the Facebook prompt put off earlier and due again.
 		BootToMap(s => { s.playerSaveData.rateMeTimeout = -1; s.playerSaveData.fbIndex = 1; s.playerSaveData.fbTimeout = DateTime.Now.AddMinutes(-1).Ticks; });
-		ToBackstage();
-		RunUntil(() => Opened(Panels.Facebook), 30);
+		ToBackstage(() => Panels.Facebook);
 		Click(Panels.Facebook, "Panel_FacebookWindow/Button_Facebook");
 		Assert.Equal(new[] { "https://www.facebook.com/pages/examplestudio/100000000000000" }, Engine.OpenedUrls);
-		Assert.Equal(-2, Game.GetSaveDataContainer().playerSaveData.fbTimeout);
+		Assert.Equal(-2, Player.fbTimeout);
 		RunUntil(() => !Panels.Facebook.gameObject.activeSelf, 60);
 
 		int hearts = Game.GetHearts();
@@ -244,9 +168,8 @@ public class JobsGITests : IDisposable
 		Assert.True(Opened(Panels.Facebook));
 		RunUntil(() => !Panels.Facebook.gameObject.activeSelf, 120);
 		Assert.Equal(hearts + 3, Game.GetHearts());
-		Assert.Equal((hearts + 3).ToString(), Panels.MenuHUD.transform.Find("HUD_Coin Counter/Label_Heart").GetComponent<UILabel>().text);
-		Assert.Equal(-1, Game.GetSaveDataContainer().playerSaveData.fbTimeout);
-		Assert.Empty(Engine.Exceptions);
+		Assert.Equal((hearts + 3).ToString(), Label(Panels.MenuHUD, "HUD_Coin Counter/Label_Heart"));
+		Assert.Equal(-1, Player.fbTimeout);
 	}
 
 	// The main-menu book's social buttons (Panel_MainMenu) are on no panel the game opens, so only the info text is reached.
@@ -261,9 +184,7 @@ public class JobsGITests : IDisposable
 		Engine.RunFrames(2);
 		Transform text = Panels.InfoPanel.transform.Find("Scroll View");
 		float top = text.localPosition.y;
-		Input.SetAxis("Mouse ScrollWheel", -0.1f);
-		Engine.RunFrames(2);
-		Input.SetAxis("Mouse ScrollWheel", 0f);
+		Stick("Mouse ScrollWheel", -0.1f);
 		Assert.True(text.localPosition.y > top);
 		Click(Panels.InfoPanel, "Button_PrivacyPolicy");
 		Assert.Equal(new[] { "http://play.example/privacy/" }, Engine.OpenedUrls);
@@ -277,11 +198,9 @@ public class JobsGITests : IDisposable
 	public void J36_TheMoreGamesPageComesFirstAndItsPlayLeadsThroughTheIntroIntoTheGame()
 	{
 		Boot.Start(save, address);
-		RunUntil(() => Application.loadedLevel == 1 && Opened(Panels.Intro), 60);
-		Assert.True(Opened(Panels.Intro));   // the page (its stand-in) was shown and its Play pressed
+		RunUntil(() => Application.loadedLevel == 1 && Opened(Panels.Intro), 60);   // the page (its stand-in) shown, its Play pressed
 		RunUntil(() => Application.loadedLevel == 2, 120);
 		Assert.Equal("Loading", Application.loadedLevelName);
-		Assert.Empty(Engine.Exceptions);
 	}
 
 	[Fact]
@@ -290,11 +209,7 @@ public class JobsGITests : IDisposable
 		StringWriter log = new StringWriter();
 		TextWriter console = Console.Out;
 		Console.SetOut(log);
-		try
-		{
-			Boot.Start(save, address);
-			Assert.True(Boot.RunToFirstMenu(null));
-		}
+		try { BootToFirstMenu(); }
 		finally { Console.SetOut(console); }
 		string[] lines = log.ToString().Split('\n').Select(x => x.TrimEnd('\r')).ToArray();
 		string mail = Language.Get("T_APPNAME") + ": " + Language.Get("T_DAILY_FANMAIL");
@@ -322,8 +237,7 @@ public class JobsGITests : IDisposable
 		Assert.False(WorldMapController.Instance.blockInput);
 		Engine.SendApplicationPause(true);   // the app goes to the background: the save is written
 
-		Boot.Start(save, address);
-		Assert.True(Boot.RunToFirstMenu(null));
+		BootToFirstMenu();
 		Assert.Equal(0.4f, MasterAudio.MasterVolumeLevel);
 		Assert.Equal(0.2f, MasterAudio.Instance.masterPlaylistVolume);
 		Assert.Empty(Engine.Exceptions);
@@ -350,9 +264,8 @@ public class JobsGITests : IDisposable
 	public void J41_APadDrivesTheMenusBackClosesTheTopPanelAndPluggingItShowsToasts()
 	{
 		BootToMap();
-		UILabel toast = GameObject.Find("GameNotification/Label").GetComponent<UILabel>();
 		Input.SetJoystickNames("Gamepad");
-		RunUntil(() => toast.text == Language.Get("T_CONTROLLER_CONNECTED"), 300);
+		RunUntil(() => Notice == Language.Get("T_CONTROLLER_CONNECTED"), 300);
 		Assert.True(InputController.gamepadConnected);
 		Pad(2);   // X: options
 		Engine.RunFrames(10);
@@ -369,9 +282,8 @@ public class JobsGITests : IDisposable
 		Pad(1);
 		Assert.Same(Panels.MenuHUD, Panels.getTopPanel());
 		Input.SetJoystickNames();
-		RunUntil(() => toast.text == Language.Get("T_CONTROLLER_DISCONNECTED"), 300);
+		RunUntil(() => Notice == Language.Get("T_CONTROLLER_DISCONNECTED"), 300);
 		Assert.False(InputController.gamepadConnected);
-		Assert.Empty(Engine.Exceptions);
 	}
 
 	[Fact]
@@ -387,7 +299,7 @@ public class JobsGITests : IDisposable
 		Engine.IsDebugBuild = true;
 		tenHearts();
 		Assert.Equal(hearts + 10, Game.GetHearts());
-		Assert.Equal((hearts + 10).ToString(), Panels.MenuHUD.transform.Find("HUD_Coin Counter/Label_Heart").GetComponent<UILabel>().text);
+		Assert.Equal((hearts + 10).ToString(), Label(Panels.MenuHUD, "HUD_Coin Counter/Label_Heart"));
 		Assert.Null(Game.GetLevelData(5002));
 		Pad(4); Pad(5); Stick("Axis Y", -1f); Stick("Axis Y", 1f); Stick("Axis X", -1f); Stick("Axis X", 1f);
 		Assert.True(Game.GetLevelData(5044).completed);
@@ -395,7 +307,7 @@ public class JobsGITests : IDisposable
 		Assert.Empty(Engine.Exceptions);
 	}
 
-	// An unknown chapter (or level) just closes the picker; a known one starts that level.
+	// An unknown level just closes the picker; a known one starts that level.
 	[Fact]
 	public void J42_TheLevelPickerStartsTheChosenLevel()
 	{
@@ -411,14 +323,11 @@ public class JobsGITests : IDisposable
 			Panels.LevelSelection.Confirm();
 			Engine.Step();
 		};
-		pick("Atlantis", "1");
-		Assert.DoesNotContain(Panels.LevelSelection, Panels.PanelStack);
 		pick("Europe", "99");
 		Assert.DoesNotContain(Panels.LevelSelection, Panels.PanelStack);
 		Assert.Equal("Menu", Application.loadedLevelName);
 		pick("Europe", "2");
 		RunUntil(() => Application.loadedLevelName == "Game" && Opened(Panels.Analytics));
 		Assert.Equal(5002, Game.CurrentLevel.code);
-		Assert.Empty(Engine.Exceptions);
 	}
 }

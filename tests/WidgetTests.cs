@@ -7,14 +7,6 @@ using Xunit;
 // The menus' shared widgets (gamepad grid moves, badges, toasts), reached from the boot.
 public class WidgetTests : GameTest
 {
-	static void Stick(string axis, float value)
-	{
-		Input.SetAxis(axis, value);
-		Engine.Step();
-		Input.SetAxis(axis, 0f);
-		Engine.RunFrames(10);
-	}
-
 	// A grid item leaves by its notify handlers: the character creation's grid moves along its row.
 	[Fact]
 	public void APadMovesAlongTheCharacterCreationGrid()
@@ -22,9 +14,7 @@ public class WidgetTests : GameTest
 		BootToFirstMenu();
 		Input.SetJoystickNames("Pad");
 		RunUntil(() => InputController.gamepadConnected, 300);
-		Input.SetKey(KeyCode.Joystick1Button0, true);   // a press makes the pad drive the menus
-		Engine.Step();
-		Input.SetKey(KeyCode.Joystick1Button0, false);
+		Press(KeyCode.Joystick1Button0);   // a press makes the pad drive the menus
 		List<Transform> items = Panels.CharacterCustomization.GetComponentsInChildren<CustomizationItem>().Select(x => x.transform).ToList();
 		GamePadMenuController pad = Panels.GamepadController;
 		pad.SelectElement(items[0].GetComponent<GPSelectableElement>());
