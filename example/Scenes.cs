@@ -580,7 +580,7 @@ public static class Scenes
 			go.AddComponent<MiniGameOrb>().SetField("explodedSprites", new[] { new Sprite(), new Sprite() });
 			go.At("Glow", typeof(SpriteRenderer));
 		});
-		game.GetComponent<MiniGameController>().SetField("orbPrefab", orb).SetField("orbSpawn", spawn.transform)
+		game.GetComponent<MiniGameController>().SetField("patternManager", game.GetComponentInChildren<MiniGamePatternManager>()).SetField("orbPrefab", orb).SetField("orbSpawn", spawn.transform)
 			.SetField("hand", game.Get<MiniGameHand>("Hand")).SetField("guitarString", guitar.GetComponent<MiniGameString>())
 			.SetField("gauge", game.Get<MiniGameGauge>("Gauge")).SetField("neon", game.Get<MiniGameNeon>("Neon"));
 		game.At("Gauge/Radial_Renderer", typeof(Renderer));

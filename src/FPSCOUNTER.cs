@@ -22,8 +22,7 @@ public class FPSCOUNTER : MonoBehaviour
 		float elapsed = Time.realtimeSinceStartup - since;
 		if (elapsed < 0.5f)
 			return;
-		if (label != null)
-			label.text = Mathf.RoundToInt(frames / elapsed) + " FPS";
+		label.text = Mathf.RoundToInt(frames / elapsed) + " FPS";
 		Reset();
 	}
 

@@ -36,7 +36,6 @@ public class FontSwitcher : MonoBehaviour
 
 	private void Apply()
 	{
-		if (fonts != null && (int)selected < fonts.Length)
-			activeFont = fonts[(int)selected];
+		activeFont = fonts[(int)selected];
 	}
 }

@@ -8,24 +8,17 @@ public class GPIcon : MonoBehaviour
 {
 	public enum ButtonType
 	{
-		A,
-		B,
-		X,
-		Y
+		A
 	}
 
 	public ButtonType button;
 
 	/// <summary>
-	/// The glyph of the active pad: "spr_GP_PS_A" on a Sony pad, "spr_GP_Default_A" on any other.
+	/// The glyph of the button in the default pad profile, e.g. "spr_GP_Default_A".
 	/// </summary>
 	public static string GetSpriteNameForProfile(ButtonType type)
 	{
-		string[] names = Input.GetJoystickNames();
-		int id = InputController.ActiveJoystickID;
-		string pad = id > 0 && id <= names.Length ? names[id - 1].ToUpper() : string.Empty;
-		string profile = pad.Contains("SONY") || pad.Contains("PLAYSTATION") ? "PS" : "Default";
-		return "spr_GP_" + profile + "_" + type;
+		return "spr_GP_Default_" + type;
 	}
 
 	public void Refresh()

@@ -52,8 +52,7 @@ public class GPSelectableElement : MonoBehaviour
 
 	private GPSelectableElement Leave(EventDelegate notify, GPSelectableElement neighbour)
 	{
-		if (notify != null)
-			notify.Execute();
+		notify.Execute();
 		return neighbour;
 	}
 

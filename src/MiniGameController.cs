@@ -48,8 +48,6 @@ public class MiniGameController : MonoBehaviour
 	private void Awake()
 	{
 		Instance = this;
-		if (patternManager == null)
-			patternManager = GetComponentInChildren<MiniGamePatternManager>();
 	}
 
 	private void Start()
@@ -151,7 +149,7 @@ public class MiniGameController : MonoBehaviour
 
 	public float GetPercentage()
 	{
-		return spawnTimes == null || spawnTimes.Count == 0 ? 0f : hits * 100f / spawnTimes.Count;
+		return hits * 100f / spawnTimes.Count;
 	}
 
 	public bool GetGameStarted()
@@ -192,8 +190,6 @@ public class MiniGameController : MonoBehaviour
 	{
 		AudioController.Instance.PlaySound(SoundClip.ButtonClick);
 		GameController.Instance.GetSaveDataContainer().playerSaveData.miniGameFirstRun = false;
-		Panel top = PanelsController.Instance.getTopPanel();
-		if (top is Panel_Introduction || top is Panel_Infotext)
-			PanelsController.Instance.ClosePanel(top);
+		PanelsController.Instance.ClosePanel(PanelsController.Instance.getTopPanel());
 	}
 }

@@ -273,10 +273,5 @@ public class Panel_MenuHUD : Panel
 		PanelsController.Instance.OpenPanel(useMissionsButton ? PanelsController.Instance.PausePanel : PanelsController.Instance.OptionsInMenu);
 	}
 
-	public void Button_Back()
-	{
-		PanelsController.Instance.TriggerBack();
-	}
-
 	#endregion
 }

@@ -67,8 +67,8 @@ public class Panel_Offers : Panel
 			this.pluginManager = GameController.Instance.PluginManager;
 		}
 		Dictionary<string, BillingManager.PurchaseItem> iAPItems = new Dictionary<string, BillingManager.PurchaseItem>(this.pluginManager.GetIAPItems());
-		// With no loaded purchase items, names from the list are added (to the copy) with null
-		// values so buttons still appear, priced as "get it".
+		// With no loaded purchase items, names from the list are added with null values so buttons
+		// still appear, priced as "get it".
 		if (iAPItems.Count == 0)
 		{
 			List<string> iAPNameList = this.pluginManager.GetIAPNameList();

@@ -50,9 +50,7 @@ public class ScoreScreenStar : MonoBehaviour
 		if (!MissionDone())
 			return;
 		Mission next = MissionController.instance.SelectNewMission(index);
-		Panel_EndlessMissionScore panel = GetComponentInParent<Panel_EndlessMissionScore>();
-		if (panel != null)
-			panel.InitMisison(next, index);
+		GetComponentInParent<Panel_EndlessMissionScore>().InitMisison(next, index);
 		Init();
 	}
 

@@ -52,8 +52,7 @@ public class ShowBuyableCount : MonoBehaviour
 
 	public bool IsTweening()
 	{
-		UITweener tween = GetComponent<UITweener>();
-		return tween != null && tween.enabled;
+		return GetComponent<UITweener>().enabled;
 	}
 
 	public float GetTweenFactor()
@@ -69,8 +68,6 @@ public class ShowBuyableCount : MonoBehaviour
 	private void RefreshTween()
 	{
 		UITweener tween = GetComponent<UITweener>();
-		if (tween == null)
-			return;
 		bool run = tweenAllowed && count > 0;
 		if (!run)
 			tween.ResetToBeginning();

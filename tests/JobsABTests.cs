@@ -261,7 +261,7 @@ public class JobsABTests : GameTest
 		Assert.True(pad.gameObject.activeSelf);
 		Assert.Equal(new[] { "Press ", " to jump" }, new[] { "LabelLeft", "LabelRight" }.Select(x => Label(pad, x)));
 		Assert.True(pad.Find("GPIcon").GetComponent<UISprite>().enabled);
-		Assert.Equal("spr_GP_Default_A", pad.Find("GPIcon").GetComponent<UISprite>().spriteName);   // not a Sony pad
+		Assert.Equal("spr_GP_Default_A", pad.Find("GPIcon").GetComponent<UISprite>().spriteName);
 		Assert.Empty(Engine.Exceptions);
 	}
 

@@ -13,11 +13,7 @@ namespace galrerel
 		/// Sent as the ordinal in native messages.
 		/// </summary>
 		public enum Error {
-			ERROR_NO_ERROR = 0,
-			ERROR_NETWORK,
-			ERROR_NO_FILL,
-			ERROR_INVALID_REQUEST,
-			ERROR_UNKNOWN
+			ERROR_NO_FILL
 		}
 
 		public interface Delegate {
@@ -74,11 +70,6 @@ namespace galrerel
 			if (module != null) {
 				module.StopRemoveAdButtonAnimation(resetButton);
 			}
-		}
-
-		private AdConnector Module(string moduleIdentifier)
-		{
-			return IsInitialized ? GetModule(moduleIdentifier) : null;
 		}
 
 		/// <summary>

@@ -4,7 +4,7 @@ using miberen;
 namespace galrerel
 {
 	/// <summary>
-	/// Analytics: views and events go to every module once initialized.
+	/// Analytics: views and events go to every module.
 	/// </summary>
 	public class AnalyticsManager : AbstractManager<AnalyticsManager, AnalyticsConnector, object>
 	{
@@ -24,8 +24,7 @@ namespace galrerel
 
 		private List<AnalyticsConnector> Modules()
 		{
-			List<string> identifiers = IsInitialized ? GetModules() : new List<string>();
-			return identifiers.ConvertAll(moduleIdentifier => GetModule(moduleIdentifier));
+			return GetModules().ConvertAll(moduleIdentifier => GetModule(moduleIdentifier));
 		}
 
 		protected override AnalyticsConnector CreateDummyConnector(string moduleIdentifier)

@@ -16,7 +16,7 @@ namespace galrerel
 		/// </summary>
 		public void LoadExpansionFiles(string moduleIdentifier)
 		{
-			ApkExpansionFilesConnector module = IsInitialized ? GetModule(moduleIdentifier) : null;
+			ApkExpansionFilesConnector module = Module(moduleIdentifier);
 			if (module != null) {
 				module.LoadExpansionFiles();
 			}

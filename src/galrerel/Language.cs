@@ -30,12 +30,7 @@ namespace galrerel
 			currentLocale = new Locale();
 			currentLocale.LanguageCode = code.Split('-')[0].ToLowerInvariant();
 			texts = new Dictionary<string, string>();
-			TextAsset asset = Resources.Load(resourcePath) as TextAsset;
-			if (asset == null) {
-				Debug.LogWarning("No localization table at Resources/" + resourcePath);
-				return;
-			}
-			string[] lines = asset.text.Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+			string[] lines = ((TextAsset) Resources.Load(resourcePath)).text.Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
 			int column = Math.Max(1, Array.IndexOf(lines[0].Split('\t'), currentLocale.LanguageCode));
 			for (int i = 1; i < lines.Length; i++) {
 				string[] fields = lines[i].Split('\t');

@@ -20,13 +20,11 @@ namespace galrerel
 		}
 
 		private static AbstractPlatform instance;
-		private static RuntimePlatform instancePlatform;
 
 		public static AbstractPlatform Instance {
 			get {
-				if (instance == null || instancePlatform != Application.platform) {
-					instancePlatform = Application.platform;
-					Type type = Array.Find(typeof(AbstractPlatform).Assembly.GetTypes(), t => t.IsSubclassOf(typeof(AbstractPlatform)) && t.Name == instancePlatform.ToString());
+				if (instance == null) {
+					Type type = Array.Find(typeof(AbstractPlatform).Assembly.GetTypes(), t => t.IsSubclassOf(typeof(AbstractPlatform)) && t.Name == Application.platform.ToString());
 					instance = type != null ? (AbstractPlatform) Activator.CreateInstance(type) : new OtherPlatform();
 				}
 				return instance;

@@ -44,13 +44,8 @@ namespace galrerel
 					type.GetMethod("RegisterPlugin", BindingFlags.Public | BindingFlags.Static, null, Type.EmptyTypes, null).Invoke(null, null);
 				}
 			}
-			TextAsset asset = Resources.Load(CONFIGURATION_PATH) as TextAsset;
-			if (asset == null) {
-				Debug.LogWarning("No plugin module configuration at Resources/" + CONFIGURATION_PATH);
-				return;
-			}
 			XmlDocument document = new XmlDocument();
-			document.LoadXml(asset.text);
+			document.LoadXml(((TextAsset) Resources.Load(CONFIGURATION_PATH)).text);
 			foreach (XmlElement element in document.DocumentElement.GetElementsByTagName("module")) {
 				ModuleConfiguration module = new ModuleConfiguration();
 				module.Identifier = element.GetAttribute("id");

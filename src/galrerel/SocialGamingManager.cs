@@ -116,11 +116,6 @@ namespace galrerel
 			}
 		}
 
-		private SocialGamingConnector Module(string moduleIdentifier)
-		{
-			return IsInitialized ? GetModule(moduleIdentifier) : null;
-		}
-
 		/// <summary>
 		/// Achievement messages carry the achievement identifier, score messages the leaderboard
 		/// and the score as decimal text; other ids are ignored.

@@ -10,7 +10,7 @@ namespace galrerel
 		public static string GetStringProperty(string key, Dictionary<string, string> properties, string defaultValue = null)
 		{
 			string value;
-			if (properties != null && properties.TryGetValue(key, out value)) {
+			if (properties.TryGetValue(key, out value)) {
 				return value;
 			}
 			return defaultValue;
@@ -19,7 +19,7 @@ namespace galrerel
 		/// <summary>
 		/// The default also stands for a value that is not an integer.
 		/// </summary>
-		public static int GetIntegerProperty(string key, Dictionary<string, string> properties, int defaultValue = 0)
+		public static int GetIntegerProperty(string key, Dictionary<string, string> properties, int defaultValue)
 		{
 			int value;
 			return int.TryParse(GetStringProperty(key, properties), out value) ? value : defaultValue;

@@ -17,7 +17,7 @@ namespace galrerel
 		/// </summary>
 		public void RequestOffers(string moduleIdentifier)
 		{
-			VirtualCurrencyConnector module = IsInitialized ? GetModule(moduleIdentifier) : null;
+			VirtualCurrencyConnector module = Module(moduleIdentifier);
 			if (module != null) {
 				module.RequestOffers();
 			}

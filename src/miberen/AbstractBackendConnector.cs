@@ -17,8 +17,18 @@ namespace miberen
 		public string ModuleIdentifier { get; private set; }
 		public string ModuleClass { get; private set; }
 
-		public abstract bool Init();
-		public abstract void Dispose();
+		/// <summary>
+		/// A backend with nothing to set up starts at once; one with nothing to release does
+		/// nothing on Dispose.
+		/// </summary>
+		public virtual bool Init()
+		{
+			return true;
+		}
+
+		public virtual void Dispose()
+		{
+		}
 
 		/// <summary>
 		/// The backend data as the argument of the native init call: a snapshot of the string map.

@@ -128,6 +128,14 @@ namespace miberen
 		}
 
 		/// <summary>
+		/// GetModule, but null before initialization.
+		/// </summary>
+		protected TConnector Module(string moduleIdentifier)
+		{
+			return IsInitialized ? GetModule(moduleIdentifier) : null;
+		}
+
+		/// <summary>
 		/// A listener is added once per identifier; null listeners are ignored.
 		/// </summary>
 		public void AddDelegate(TDelegate listener, string moduleIdentifier = null)

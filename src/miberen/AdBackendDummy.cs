@@ -12,15 +12,6 @@ namespace miberen
 		{
 		}
 
-		public override bool Init()
-		{
-			return true;
-		}
-
-		public override void Dispose()
-		{
-		}
-
 		public override void RequestAd()
 		{
 			int error = (int) AdManager.Error.ERROR_NO_FILL;

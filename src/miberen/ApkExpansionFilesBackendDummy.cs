@@ -11,15 +11,6 @@ namespace miberen
 		{
 		}
 
-		public override bool Init()
-		{
-			return true;
-		}
-
-		public override void Dispose()
-		{
-		}
-
 		public override void LoadExpansionFiles()
 		{
 			NativeMessageHandler.CreateMessage(ApkExpansionFiles.Instance, (int) CallbackMethods.CALLBACK_EXPANSION_FILE_LOADED, ModuleIdentifier);

@@ -11,15 +11,6 @@ namespace miberen
 		{
 		}
 
-		public override bool Init()
-		{
-			return true;
-		}
-
-		public override void Dispose()
-		{
-		}
-
 		public override void Login()
 		{
 			Send(CallbackMethods.CALLBACK_LOGIN_FAILED);

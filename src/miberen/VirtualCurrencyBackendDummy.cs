@@ -11,15 +11,6 @@ namespace miberen
 		{
 		}
 
-		public override bool Init()
-		{
-			return true;
-		}
-
-		public override void Dispose()
-		{
-		}
-
 		public override void RequestOffers()
 		{
 			NativeMessageHandler.CreateMessage(VirtualCurrencyManager.Instance, (int) CallbackMethods.CALLBACK_OFFERWALL_CLOSED, ModuleIdentifier);

@@ -9,16 +9,10 @@ using System.Threading.Tasks;
 
 public sealed class ContentServer : IDisposable
 {
-	// The data file shipped beside the stand-ins.
-	public static readonly string DefaultXmlPath = Path.Combine(AppContext.BaseDirectory, "ContentServer", "downloadableContent.xml");
-
 	HttpListener mListener;
 
-	// What every request gets; change it to serve other content.
-	public string Xml;
-
-	public ContentServer() : this(File.ReadAllText(DefaultXmlPath)) { }
-	public ContentServer(string xml) { Xml = xml; }
+	// What every request gets (at first the data file shipped beside the stand-ins); change it to serve other content.
+	public string Xml = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "ContentServer", "downloadableContent.xml"));
 
 	// Starts listening and returns the base address, e.g. "http://127.0.0.1:5123".
 	public string Start()
@@ -54,12 +48,10 @@ public sealed class ContentServer : IDisposable
 		}
 	}
 
-	public void Stop()
+	public void Dispose()
 	{
 		if (mListener == null) return;
 		mListener.Close();
 		mListener = null;
 	}
-
-	public void Dispose() { Stop(); }
 }

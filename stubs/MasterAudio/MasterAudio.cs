@@ -1,4 +1,4 @@
-// Stand-in for the Master Audio asset (DarkTonic.MasterAudio): keeps volumes, buses, sound groups, playlists and what is playing; plays nothing
+// Stand-in for the Master Audio asset (DarkTonic.MasterAudio): keeps volumes, buses, playlists and what is playing; plays nothing
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -13,10 +13,6 @@ namespace DarkTonic.MasterAudio
 	public class PlaySoundResult
 	{
 		public string SoundGroupName;
-		public float VolumePercentage;
-		public float? Pitch;
-		public float DelaySoundTime;
-		public bool IsPaused;
 	}
 
 	// The mixer: its state lives on the MasterAudio object of the scene (found when first asked for);
@@ -49,7 +45,6 @@ namespace DarkTonic.MasterAudio
 		public readonly List<PlaySoundResult> Playing = new List<PlaySoundResult>();
 		readonly List<string> busNames = new List<string>();
 		readonly Dictionary<string, GroupBus> buses = new Dictionary<string, GroupBus>();
-		readonly Dictionary<string, float> groupVolumes = new Dictionary<string, float>();
 
 		// The asset lists two placeholder entries before the buses.
 		public List<string> BusNames
@@ -81,12 +76,11 @@ namespace DarkTonic.MasterAudio
 		}
 
 		// Null when no group is named or there is no mixer.
-		public static PlaySoundResult PlaySound(string sType, float volumePercentage = 1f, float? pitch = null, float delaySoundTime = 0f,
-			string variationName = null, bool isChaining = false, bool isSingleSubscribedPlay = false)
+		public static PlaySoundResult PlaySound(string sType, float volumePercentage, float? pitch = null, float delaySoundTime = 0f)
 		{
 			MasterAudio m = Mixer;
 			if (m == null || string.IsNullOrEmpty(sType)) return null;
-			PlaySoundResult result = new PlaySoundResult { SoundGroupName = sType, VolumePercentage = volumePercentage, Pitch = pitch, DelaySoundTime = delaySoundTime };
+			PlaySoundResult result = new PlaySoundResult { SoundGroupName = sType };
 			m.Playing.Add(result);
 			return result;
 		}
@@ -119,20 +113,9 @@ namespace DarkTonic.MasterAudio
 			if (bus != null) bus.volume = newVolume;
 		}
 
-		public static float GetGroupVolume(string sType)
-		{
-			MasterAudio m = Mixer;
-			float volume;
-			return m != null && m.groupVolumes.TryGetValue(sType, out volume) ? volume : 1f;
-		}
-
-		public static void SetGroupVolume(string sType, float volumeLevel)
-		{
-			MasterAudio m = Mixer;
-			if (m != null) m.groupVolumes[sType] = volumeLevel;
-		}
-
-		public static void FadeSoundGroupToVolume(string sType, float newVolume, float fadeTime) { SetGroupVolume(sType, newVolume); }
+		// Nothing is heard, so sound groups keep no volume or pause.
+		public static void SetGroupVolume(string sType, float volumeLevel) { }
+		public static void FadeSoundGroupToVolume(string sType, float newVolume, float fadeTime) { }
 
 		public static void StopAllOfSound(string sType)
 		{
@@ -140,21 +123,15 @@ namespace DarkTonic.MasterAudio
 			if (m != null) m.Playing.RemoveAll(r => r.SoundGroupName == sType);
 		}
 
-		public static void PauseSoundGroup(string sType) { SetPaused(sType, true); }
-		public static void UnpauseSoundGroup(string sType) { SetPaused(sType, false); }
+		public static void PauseSoundGroup(string sType) { }
+		public static void UnpauseSoundGroup(string sType) { }
 
-		static void SetPaused(string sType, bool paused)
-		{
-			MasterAudio m = Mixer;
-			if (m == null) return;
-			foreach (PlaySoundResult r in m.Playing)
-				if (r.SoundGroupName == sType) r.IsPaused = paused;
-		}
-
-		public static void ChangePlaylistByName(string playlistName, bool playFirstClip = true)
+		public static void ChangePlaylistByName(string playlistName, bool playFirstClip)
 		{
 			PlaylistController pc = OnlyPlaylistController;
-			if (pc != null) pc.ChangePlaylist(playlistName, playFirstClip);
+			if (pc == null) return;
+			pc.PlaylistName = playlistName;
+			pc.PlaylistState = playFirstClip ? PlaylistController.PlaylistStates.Playing : PlaylistController.PlaylistStates.Stopped;
 		}
 
 		public static void PausePlaylist() { SetPlaylistState(PlaylistController.PlaylistStates.Playing, PlaylistController.PlaylistStates.Paused); }
@@ -186,20 +163,8 @@ namespace DarkTonic.MasterAudio
 		public float PlaylistVolume { get { return playlistVolume; } set { playlistVolume = value; } }
 		public PlaylistStates PlaylistState = PlaylistStates.Stopped;
 		public string PlaylistName;
-		public int SongIndex;
 
-		public void ChangePlaylist(string playlistName, bool playFirstClip)
-		{
-			PlaylistName = playlistName;
-			SongIndex = 0;
-			PlaylistState = playFirstClip ? PlaylistStates.Playing : PlaylistStates.Stopped;
-		}
-
-		public void PlayNextSong()
-		{
-			SongIndex++;
-			PlaylistState = PlaylistStates.Playing;
-		}
+		public void PlayNextSong() { PlaylistState = PlaylistStates.Playing; }
 
 		// The heard volume would follow MasterAudio.PlaylistMasterVolume; nothing is heard.
 		public void UpdateMasterVolume() { }

@@ -4,9 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-public class UIWidgetContainer : MonoBehaviour { }
-
-public class UIButtonColor : UIWidgetContainer
+public class UIButtonColor : MonoBehaviour
 {
 	public enum State { Normal, Hover, Pressed, Disabled }
 
@@ -15,7 +13,6 @@ public class UIButtonColor : UIWidgetContainer
 	State mState;
 
 	public State state { get { return mState; } set { SetState(value, false); } }
-	public virtual bool isEnabled { get { return enabled; } set { enabled = value; } }
 
 	protected virtual void Awake()
 	{
@@ -25,11 +22,10 @@ public class UIButtonColor : UIWidgetContainer
 	public virtual void SetState(State state, bool instant) { mState = state; }
 }
 
-// The host or a test clicks a button with OnPress(true), OnPress(false), OnClick(), as the UI camera would.
+// The host or a test clicks a button with OnClick(), as the UI camera would.
 public class UIButton : UIButtonColor
 {
 	public static bool buttonIsPressed;
-	public static UIButton current;
 
 	public List<EventDelegate> onClick = new List<EventDelegate>();
 	string mNormal;
@@ -44,7 +40,7 @@ public class UIButton : UIButtonColor
 	}
 
 	// A button with a disabled collider (a disabled panel's) takes no input.
-	public override bool isEnabled
+	public bool isEnabled
 	{
 		get { Collider c = GetComponent<Collider>(); return enabled && (c == null || c.enabled); }
 		set
@@ -69,19 +65,9 @@ public class UIButton : UIButtonColor
 		ShowSprite(string.IsNullOrEmpty(name) ? mNormal : name);
 	}
 
-	public void OnPress(bool isPressed)
-	{
-		if (!isEnabled) return;
-		buttonIsPressed = isPressed;
-		SetState(isPressed ? State.Pressed : State.Normal, false);
-	}
-
 	public void OnClick()
 	{
-		if (!isEnabled || !UICamera.Reachable(gameObject)) return;
-		current = this;
-		try { EventDelegate.Execute(onClick); }
-		finally { current = null; }
+		if (isEnabled && UICamera.Reachable(gameObject)) EventDelegate.Execute(onClick);
 	}
 
 	UISprite Sprite() { return (tweenTarget != null ? tweenTarget : gameObject).GetComponent<UISprite>(); }
@@ -109,7 +95,7 @@ public class UIEventListener : MonoBehaviour
 	}
 }
 
-public class UIProgressBar : UIWidgetContainer
+public class UIProgressBar : MonoBehaviour
 {
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 	float mValue = 1f;
@@ -133,9 +119,9 @@ public class UISlider : UIProgressBar { }
 public class UIScrollBar : UISlider { }
 
 // Arranges its children in rows of maxPerLine (0: one row), cellWidth apart to the right and cellHeight down.
-public class UIGrid : UIWidgetContainer
+public class UIGrid : MonoBehaviour
 {
-	public enum Sorting { None, Alphabetic, Horizontal, Vertical, Custom }
+	public enum Sorting { None, Horizontal = 2, Custom = 4 }
 
 	public Sorting sorting = Sorting.None;
 	public int maxPerLine;
@@ -156,9 +142,7 @@ public class UIGrid : UIWidgetContainer
 		IEnumerable<Transform> sorted = children;
 		switch (sorting)
 		{
-			case Sorting.Alphabetic: sorted = children.OrderBy(t => t.name, StringComparer.Ordinal); break;
 			case Sorting.Horizontal: sorted = children.OrderBy(t => t.localPosition.x); break;
-			case Sorting.Vertical: sorted = children.OrderBy(t => -t.localPosition.y); break;
 			case Sorting.Custom:
 				if (onCustomSort != null) sorted = children.OrderBy(t => t, Comparer<Transform>.Create(onCustomSort));
 				break;
@@ -174,7 +158,7 @@ public class UIGrid : UIWidgetContainer
 		return index >= 0 && index < list.size ? list[index] : null;
 	}
 
-	public virtual void Reposition()
+	public void Reposition()
 	{
 		repositionNow = false;
 		BetterList<Transform> list = GetChildList();
@@ -186,9 +170,9 @@ public class UIGrid : UIWidgetContainer
 		}
 	}
 
-	protected virtual void Start() { Reposition(); }
+	void Start() { Reposition(); }
 
-	protected virtual void Update() { if (repositionNow) Reposition(); }
+	void Update() { if (repositionNow) Reposition(); }
 }
 
 // Scrolling moves the scroll view's own transform; content bounds are not simulated.
@@ -198,7 +182,7 @@ public class UIScrollView : MonoBehaviour
 	Vector3 mStart;
 	bool mStartKnown;
 
-	protected virtual void Awake() { Remember(); }
+	void Awake() { Remember(); }
 
 	void Remember()
 	{
@@ -218,7 +202,7 @@ public class UIScrollView : MonoBehaviour
 		transform.localPosition = mStart;
 	}
 
-	public virtual void MoveRelative(Vector3 relative)
+	public void MoveRelative(Vector3 relative)
 	{
 		Remember();
 		transform.localPosition += relative;
@@ -248,10 +232,9 @@ public class UICenterOnChild : MonoBehaviour
 public class SpringPanel : MonoBehaviour
 {
 	public Vector3 target;
-	public float strength = 10f;
-	protected virtual void Update()
+	void Update()
 	{
-		float step = Mathf.Clamp01(strength * RealTime.deltaTime);
+		float step = Mathf.Clamp01(10f * RealTime.deltaTime);
 		Vector3 position = Vector3.Lerp(transform.localPosition, target, step);
 		if (Vector3.Distance(position, target) < 0.01f)
 		{

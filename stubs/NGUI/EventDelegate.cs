@@ -1,6 +1,5 @@
 // Stand-in for the NGUI-style UI toolkit: EventDelegate (calls its target's method by name), BetterList, NGUITools, RealTime
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -31,9 +30,8 @@ public class EventDelegate
 		methodName = null;
 	}
 
-	// Calls the callback, or the target's method by name (found as the engine finds messages: the most
-	// derived class that has one, its overload with the fewest parameters; they get their default
-	// values). False when there is nothing to call.
+	// Calls the callback, or the target's method by name (found as the engine finds messages: the overload
+	// with the fewest parameters; they get their default values). False when there is nothing to call.
 	public bool Execute()
 	{
 		if (mCallback != null)
@@ -42,10 +40,7 @@ public class EventDelegate
 			return true;
 		}
 		if (target == null || string.IsNullOrEmpty(methodName)) return false;
-		MethodInfo best = null;
-		for (Type t = target.GetType(); best == null && t != null; t = t.BaseType)
-			foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				if (m.Name == methodName && (best == null || m.GetParameters().Length < best.GetParameters().Length)) best = m;
+		MethodInfo best = Engine.FindMethod(target.GetType(), methodName);
 		if (best == null)
 		{
 			Debug.LogError("EventDelegate: " + target.GetType().Name + " has no method " + methodName);
@@ -79,17 +74,15 @@ public class EventDelegate
 	}
 }
 
-public class BetterList<T> : IEnumerable<T>
+public class BetterList<T>
 {
 	readonly List<T> mList = new List<T>();
 
 	public int size { get { return mList.Count; } }
-	public T this[int i] { get { return mList[i]; } set { mList[i] = value; } }
+	public T this[int i] { get { return mList[i]; } }
 	public void Add(T item) { mList.Add(item); }
 	public int IndexOf(T item) { return mList.IndexOf(item); }
 	public void Clear() { mList.Clear(); }
-	public IEnumerator<T> GetEnumerator() { return mList.GetEnumerator(); }
-	IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
 }
 
 public static class NGUITools

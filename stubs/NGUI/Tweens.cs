@@ -2,8 +2,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// Runs while enabled: each Update moves tweenFactor by the frame's time / duration (real time when
-// ignoreTimeScale) after the delay and applies the value. A Once tween that reaches its end disables
+// Runs while enabled: each Update moves tweenFactor by the frame's real time (time scale ignored) / duration
+// after the delay and applies the value. A Once tween that reaches its end disables
 // itself and then runs onFinished, which may play it again.
 public abstract class UITweener : MonoBehaviour
 {
@@ -11,10 +11,8 @@ public abstract class UITweener : MonoBehaviour
 
 	public Style style = Style.Once;
 	public AnimationCurve animationCurve;  // null: linear
-	public bool ignoreTimeScale = true;
 	public float delay;
 	public float duration = 1f;
-	public int tweenGroup;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 
 	float mFactor;
@@ -42,9 +40,9 @@ public abstract class UITweener : MonoBehaviour
 		Sample(mFactor);
 	}
 
-	protected virtual void Update()
+	void Update()
 	{
-		float dt = ignoreTimeScale ? RealTime.deltaTime : Time.deltaTime;
+		float dt = RealTime.deltaTime;
 		if (!mStarted)
 		{
 			mStarted = true;
@@ -93,9 +91,7 @@ public class TweenScale : UITweener
 	public Vector3 from = Vector3.one;
 	public Vector3 to = Vector3.one;
 
-	public Vector3 value { get { return transform.localScale; } set { transform.localScale = value; } }
-
-	protected override void OnUpdate(float factor) { value = from + (to - from) * factor; }
+	protected override void OnUpdate(float factor) { transform.localScale = from + (to - from) * factor; }
 }
 
 public class TweenPosition : UITweener
@@ -118,60 +114,41 @@ public class TweenAlpha : UITweener
 {
 	public float from = 1f;
 	public float to = 1f;
-	float mValue = 1f;
-
-	public float value
-	{
-		get { UIRect rect = GetComponent<UIRect>(); return rect != null ? rect.alpha : mValue; }
-		set { mValue = value; UIRect rect = GetComponent<UIRect>(); if (rect != null) rect.alpha = value; }
-	}
-
-	protected override void OnUpdate(float factor) { value = from + (to - from) * factor; }
-}
-
-// Fills the sprite on its object.
-public class TweenFillAmount : UITweener
-{
-	public float from;
-	public float to = 1f;
 
 	protected override void OnUpdate(float factor)
 	{
-		UIBasicSprite sprite = GetComponent<UIBasicSprite>();
-		if (sprite != null) sprite.fillAmount = from + (to - from) * factor;
+		UIRect rect = GetComponent<UIRect>();
+		if (rect != null) rect.alpha = from + (to - from) * factor;
 	}
 }
 
-// Moves the screen-relative offset of the anchor on its object.
+// Fills the sprite on its object, empty to full.
+public class TweenFillAmount : UITweener
+{
+	protected override void OnUpdate(float factor)
+	{
+		UIBasicSprite sprite = GetComponent<UIBasicSprite>();
+		if (sprite != null) sprite.fillAmount = factor;
+	}
+}
+
+// Moves the screen-relative offset of the anchor on its object from none to 'to'.
 public class TweenOffset : UITweener
 {
-	public Vector2 from;
 	public Vector2 to;
 
 	protected override void OnUpdate(float factor)
 	{
 		UIAnchor anchor = GetComponent<UIAnchor>();
-		if (anchor != null) anchor.relativeOffset = from + (to - from) * factor;
+		if (anchor != null) anchor.relativeOffset = to * factor;
 	}
 }
 
-// Plays the tweens of tweenGroup on tweenTarget (this object when empty) and, with includeChildren, below it.
+// Plays the tweens on its object.
 public class UIPlayTween : MonoBehaviour
 {
-	public GameObject tweenTarget;
-	public int tweenGroup;
-	public bool includeChildren;
-	public bool resetOnPlay;
-
 	public void HG_TriggerPlay(bool forward)
 	{
-		GameObject target = tweenTarget != null ? tweenTarget : gameObject;
-		UITweener[] tweens = includeChildren ? target.GetComponentsInChildren<UITweener>() : target.GetComponents<UITweener>();
-		foreach (UITweener tween in tweens)
-		{
-			if (tween.tweenGroup != tweenGroup) continue;
-			tween.Play(forward);
-			if (resetOnPlay) tween.ResetToBeginning();
-		}
+		foreach (UITweener tween in GetComponents<UITweener>()) tween.Play(forward);
 	}
 }

@@ -5,7 +5,6 @@ public abstract class UIRect : MonoBehaviour
 {
 	public class AnchorPoint
 	{
-		public Transform target;
 		public int absolute;
 		public int absolute_wrapper { get { return absolute; } set { absolute = value; } }
 	}
@@ -18,26 +17,23 @@ public abstract class UIRect : MonoBehaviour
 	public abstract float alpha { get; set; }
 
 	// The nearest rect above this one.
-	public UIRect parent
+	public UIRect parent { get { return Nearest<UIRect>(transform.parent); } }
+
+	// Anchored to t with no offsets; nothing is laid out, so t is not kept.
+	public void SetAnchor(Transform t)
 	{
-		get
-		{
-			for (Transform t = transform.parent; t != null; t = t.parent)
-			{
-				UIRect r = t.GetComponent<UIRect>();
-				if (r != null) return r;
-			}
-			return null;
-		}
+		foreach (AnchorPoint a in new[] { leftAnchor, rightAnchor, bottomAnchor, topAnchor }) a.absolute = 0;
 	}
 
-	public virtual void SetAnchor(Transform t)
+	// The first T on t or above it, inactive objects included.
+	internal static T Nearest<T>(Transform t) where T : Component
 	{
-		foreach (AnchorPoint a in new[] { leftAnchor, rightAnchor, bottomAnchor, topAnchor })
+		for (; t != null; t = t.parent)
 		{
-			a.target = t;
-			a.absolute = 0;
+			T c = t.GetComponent<T>();
+			if (c != null) return c;
 		}
+		return null;
 	}
 
 	public void ResetAnchors() { }
@@ -50,24 +46,13 @@ public class UIWidget : UIRect
 	public int height = 100;
 	public int depth;
 	public Vector2 pivotOffset = new Vector2(0.5f, 0.5f);
-	public virtual Material material { get; set; }
-	public virtual Shader shader { get; set; }
+	public Material material { get; set; }
+	public Shader shader { get; set; }
 
 	public override float alpha { get { return color.a; } set { color.a = Mathf.Clamp01(value); } }
 
 	// The panel this widget is drawn by: the nearest one on it or above it.
-	public UIPanel panel
-	{
-		get
-		{
-			for (Transform t = transform; t != null; t = t.parent)
-			{
-				UIPanel p = t.GetComponent<UIPanel>();
-				if (p != null) return p;
-			}
-			return null;
-		}
-	}
+	public UIPanel panel { get { return Nearest<UIPanel>(transform); } }
 
 	public void SetDimensions(int w, int h)
 	{

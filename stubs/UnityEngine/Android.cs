@@ -1,16 +1,10 @@
-// Stand-in for the Unity engine (UnityEngine): AndroidJavaObject/AndroidJavaClass; plain, simulates nothing (no Java side: calls do nothing, results are default)
+// Stand-in for the Unity engine (UnityEngine): AndroidJavaClass; plain, simulates nothing (no Java side: calls do nothing, results are default)
 namespace UnityEngine
 {
-	public class AndroidJavaObject : System.IDisposable
+	public class AndroidJavaClass
 	{
-		public AndroidJavaObject(string className, params object[] args) { }
+		public AndroidJavaClass(string className) { }
 		public void CallStatic(string methodName, params object[] args) { }
 		public T CallStatic<T>(string methodName, params object[] args) { return default(T); }
-		public void Dispose() { }
-	}
-
-	public class AndroidJavaClass : AndroidJavaObject
-	{
-		public AndroidJavaClass(string className) : base(className) { }
 	}
 }

@@ -4,47 +4,45 @@ using System.Text;
 
 namespace UnityEngine
 {
-	// Keeps the parameters and triggers set and the state last started by Play/CrossFade.
-	// Triggers and bools cause no transitions; a state runs for one second of engine time (normalizedTime 0..1..).
+	// Keeps the state last started by Play/CrossFade; parameters and triggers cause no transitions.
+	// A state runs for one second of engine time (normalizedTime 0..1..).
 	public class Animator : Behaviour
 	{
 		static readonly Dictionary<int, string> names = new Dictionary<int, string>();
-		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
 		[System.NonSerialized] string state;
-		[System.NonSerialized] float started, advanced;
+		[System.NonSerialized] float started;
 		[System.NonSerialized] bool playback;
 		public float speed = 1f;
 
-		public void SetTrigger(string name) { parameters[name] = true; }
-		public void ResetTrigger(string name) { parameters[name] = false; }
-		public void SetBool(string name, bool value) { parameters[name] = value; }
-		public void SetFloat(string name, float value) { parameters[name] = value; }
-		public void SetInteger(string name, int value) { parameters[name] = value; }
+		public void SetTrigger(string name) { }
+		public void ResetTrigger(string name) { }
+		public void SetBool(string name, bool value) { }
+		public void SetFloat(string name, float value) { }
+		public void SetInteger(string name, int value) { }
 
 		public void Play(string stateName) { Start(stateName, 0f); }
 		public void Play(int stateNameHash) { Play(stateNameHash, -1, 0f); }
 		public void Play(int stateNameHash, int layer, float normalizedTime)
 		{
 			string n;
-			lock (names) if (!names.TryGetValue(stateNameHash, out n)) n = "#" + stateNameHash;
+			if (!names.TryGetValue(stateNameHash, out n)) n = "#" + stateNameHash;
 			Start(n, normalizedTime);
 		}
 		public void CrossFade(string stateName, float t, int layer, float normalizedTime) { Start(stateName, normalizedTime); }
 		void Start(string stateName, float normalizedTime)
 		{
 			state = stateName;
-			started = Time.time - (float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime);
-			advanced = 0f;
+			started = Time.time - normalizedTime;
 		}
 
 		// an update in playback mode goes back to the default state
-		public void Update(float deltaTime) { if (playback) state = null; else advanced += deltaTime; }
+		public void Update(float deltaTime) { if (playback) state = null; }
 		public void StartPlayback() { playback = true; }
 		public void StopPlayback() { playback = false; }
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{
-			return new AnimatorStateInfo(state, state == null ? 0f : Time.time - started + advanced);
+			return new AnimatorStateInfo(state, state == null ? 0f : Time.time - started);
 		}
 
 		// CRC-32 of the name, as Unity hashes; the name is remembered so Play(hash) knows the state
@@ -57,7 +55,7 @@ namespace UnityEngine
 				for (int k = 0; k < 8; k++) c = (c >> 1) ^ (0xEDB88320u & (uint)-(int)(c & 1));
 			}
 			int h = (int)~c;
-			lock (names) names[h] = name;
+			names[h] = name;
 			return h;
 		}
 	}

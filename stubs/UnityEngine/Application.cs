@@ -3,8 +3,8 @@ using System.IO;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, WP8Player = 21 }
-	public enum ThreadPriority { Low = 0, BelowNormal = 1, Normal = 2, High = 4 }
+	public enum RuntimePlatform { OSXEditor = 0, WindowsEditor = 7, Android = 11 }
+	public enum ThreadPriority { Normal = 2, High = 4 }
 	public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
 	public delegate void LogCallback(string condition, string stackTrace, LogType type);
 
@@ -13,7 +13,6 @@ namespace UnityEngine
 		internal static LogCallback logCallback;
 
 		public static bool isPlaying { get { return true; } }
-		public static bool isEditor { get { return false; } }
 		public static RuntimePlatform platform { get { return Engine.Platform; } }
 		public static string persistentDataPath { get { Directory.CreateDirectory(Engine.PersistentDataPath); return Engine.PersistentDataPath; } }
 		public static int loadedLevel { get; internal set; }
@@ -25,7 +24,6 @@ namespace UnityEngine
 		public static void LoadLevel(int index) { Engine.RequestLoad(index, null); }
 		public static void LoadLevel(string name) { Engine.RequestLoad(-1, name); }
 		public static AsyncOperation LoadLevelAsync(int index) { return Engine.RequestLoad(index, null); }
-		public static AsyncOperation LoadLevelAsync(string levelName) { return Engine.RequestLoad(-1, levelName); }
 
 		public static void OpenURL(string url) { System.Console.WriteLine("[Application.OpenURL] " + url); Engine.OpenedUrls.Add(url); }
 		public static void Quit() { System.Console.WriteLine("[Application.Quit]"); Engine.QuitRequested = true; }

@@ -5,8 +5,6 @@ namespace UnityEngine
 {
 	public static class Debug
 	{
-		static bool inCallback;
-
 		public static bool isDebugBuild { get { return Engine.IsDebugBuild; } }
 		public static void Log(object message) { Write(LogType.Log, message, ""); }
 		public static void LogWarning(object message) { Write(LogType.Warning, message, ""); }
@@ -17,10 +15,7 @@ namespace UnityEngine
 		{
 			string text = message == null ? "Null" : message.ToString();
 			Console.WriteLine(type == LogType.Log ? text : type == LogType.Exception ? text + "\n" + stackTrace : type + ": " + text);
-			if (Application.logCallback == null || inCallback) return;
-			inCallback = true;
-			try { Application.logCallback(text, stackTrace ?? "", type); }
-			finally { inCallback = false; }
+			if (Application.logCallback != null) Application.logCallback(text, stackTrace ?? "", type);
 		}
 	}
 }

@@ -44,15 +44,12 @@ namespace UnityEngine
 			Engine.SyncTree(this);
 		}
 
-		public bool CompareTag(string tag) { return this.tag == tag; }
-
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component AddComponent(Type componentType)
 		{
 			if (componentType == typeof(Transform)) return transform;
 			foreach (RequireComponent r in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (var t in new[] { r.m_Type0, r.m_Type1 })
-					if (t != null && !t.IsAbstract && GetComponent(t) == null) AddComponent(t);
+				if (GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
 			var c = (Component)Activator.CreateInstance(componentType, true);
 			c.gameObject = this;
 			if (c is MonoBehaviour) Engine.SerializedDefaults(c, 0);
@@ -62,7 +59,6 @@ namespace UnityEngine
 		}
 
 		public Component GetComponent(Type type) { return components.FirstOrDefault(type.IsInstanceOfType); }
-		public Component GetComponent(string type) { return components.FirstOrDefault(c => c.GetType().Name == type); }
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
 		public T[] GetComponents<T>() where T : Component { return components.OfType<T>().ToArray(); }
 
@@ -76,13 +72,6 @@ namespace UnityEngine
 			for (var t = transform; t != null; t = t.parentT)
 				if (t.gameObject.activeInHierarchy && t.gameObject.GetComponent<T>() is T c) return c;
 			return null;
-		}
-
-		// calls the method on every script of this object, as Unity's SendMessage
-		public void SendMessage(string methodName, object value = null)
-		{
-			foreach (var b in components.OfType<MonoBehaviour>().ToArray())
-				if (value == null) Engine.Send(b, methodName); else Engine.Send(b, methodName, value);
 		}
 
 		// active scene objects only; a name with '/' is a path ("/Root/Child" from a root, "A/B" anywhere)
@@ -100,7 +89,6 @@ namespace UnityEngine
 			return !rooted || t == null;
 		}
 
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 		public static GameObject FindGameObjectWithTag(string tag) { return Engine.objects.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy); }
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.objects.Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
 	}

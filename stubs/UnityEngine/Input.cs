@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): Input. The host or a test sets the values (SetKey, SetAxis, SetTouches, ...);
+// Stand-in for the Unity engine (UnityEngine): Input. The host or a test sets the values (SetKey, SetAxis, SetMouseButton, SetJoystickNames);
 // GetKeyDown/GetKeyUp report the change since the previous frame.
 using System.Collections.Generic;
 
@@ -8,10 +8,8 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position, deltaPosition;
 		public float deltaTime;
-		public int tapCount;
 		public TouchPhase phase;
 	}
 
@@ -21,10 +19,10 @@ namespace UnityEngine
 		static readonly bool[] mouse = new bool[3], lastMouse = new bool[3];
 		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		static string[] joysticks = new string[0];
-		static Touch[] touches = new Touch[0];
+		static readonly Touch[] touches = new Touch[0];   // no touch screen here
 
-		public static Vector3 mousePosition { get; set; }
-		public static Vector3 acceleration { get; set; }
+		public static Vector3 mousePosition { get; }
+		public static Vector3 acceleration { get; }
 		public static int touchCount { get { return touches.Length; } }
 		public static Touch GetTouch(int index) { return touches[index]; }
 		public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out var v) ? v : 0f; }
@@ -41,7 +39,6 @@ namespace UnityEngine
 		public static void SetMouseButton(int button, bool down) { mouse[button] = down; }
 		public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
 		public static void SetJoystickNames(params string[] names) { joysticks = names ?? new string[0]; }
-		public static void SetTouches(params Touch[] current) { touches = current ?? new Touch[0]; }
 
 		internal static void EndFrame()
 		{
@@ -53,8 +50,7 @@ namespace UnityEngine
 		{
 			keys.Clear(); lastKeys.Clear(); axes.Clear();
 			for (int i = 0; i < 3; i++) mouse[i] = lastMouse[i] = false;
-			joysticks = new string[0]; touches = new Touch[0];
-			mousePosition = acceleration = new Vector3(0f, 0f, 0f);
+			joysticks = new string[0];
 		}
 	}
 }

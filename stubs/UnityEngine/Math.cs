@@ -116,7 +116,6 @@ namespace UnityEngine
 				}
 				return new Vector3(Angle(ex), Angle(ey), Angle(ez));
 			}
-			set { this = Euler(value); }
 		}
 		static float Angle(double rad) { float a = Mathf.Repeat((float)(rad * Mathf.Rad2Deg), 360f); return a >= 359.9999f ? 0f : a; }
 
@@ -246,7 +245,7 @@ namespace UnityEngine
 	{
 		public Vector3 center, extents;
 		public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
-		public Vector3 size { get { return extents * 2f; } set { extents = value * 0.5f; } }
+		public Vector3 size { get { return extents * 2f; } }
 		public Vector3 min { get { return center - extents; } }
 		public Vector3 max { get { return center + extents; } }
 	}

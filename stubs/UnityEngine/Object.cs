@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine (UnityEngine): Object — names, ids, == null for destroyed objects, Instantiate, Destroy
-using System;
 using System.Linq;
 
 namespace UnityEngine
@@ -27,23 +26,17 @@ namespace UnityEngine
 		public static bool operator ==(Object x, Object y) { bool gx = Gone(x), gy = Gone(y); return gx || gy ? gx && gy : ReferenceEquals(x, y); }
 		public static bool operator !=(Object x, Object y) { return !(x == y); }
 
-		internal Object CloneObject() { var c = (Object)MemberwiseClone(); c.id = ++nextId; return c; }
-
 		public static Object Instantiate(Object original) { return Engine.Clone(original, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Clone(original, position, rotation); }
-		public static void Destroy(Object obj) { Engine.Destroy(obj, 0f); }
-		public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
-		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
+		public static void Destroy(Object obj) { Engine.Destroy(obj); }
 
 		public static void DontDestroyOnLoad(Object target)
 		{
-			var go = target as GameObject ?? (target as Component)?.gameObject;
+			var go = (GameObject)target;
 			if (go) go.transform.root.gameObject.keepOnLoad = true;
 		}
 
 		public static T[] FindObjectsOfType<T>() where T : Object { return Engine.FindObjects(typeof(T)).Cast<T>().ToArray(); }
 		public static T FindObjectOfType<T>() where T : Object { return (T)Engine.FindObjects(typeof(T)).FirstOrDefault(); }
-		public static Object[] FindObjectsOfType(Type type) { return Engine.FindObjects(type).ToArray(); }
-		public static Object FindObjectOfType(Type type) { return Engine.FindObjects(type).FirstOrDefault(); }
 	}
 }

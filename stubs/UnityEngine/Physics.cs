@@ -1,19 +1,16 @@
 // Stand-in for the Unity engine (UnityEngine): rigidbodies, colliders, joints, Physics2D queries, contacts; plain, simulates nothing
 namespace UnityEngine
 {
-	public enum ForceMode2D { Force, Impulse }
+	public enum ForceMode2D { Impulse = 1 }
 
-	// stores what is set; nothing moves it. A force changes the velocity once, scaled by the mass
+	// stores what is set; nothing moves it, forces included
 	public sealed class Rigidbody2D : Component
 	{
 		public Vector2 velocity;
 		public float angularVelocity, gravityScale = 1f, mass = 1f;
 		public bool isKinematic, fixedAngle;
-		public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
-		{
-			velocity += force * ((mode == ForceMode2D.Impulse ? 1f : Time.fixedDeltaTime) / mass);
-		}
-		public void AddForceAtPosition(Vector2 force, Vector2 position) { AddForce(force); }
+		public void AddForce(Vector2 force, ForceMode2D mode) { }
+		public void AddForceAtPosition(Vector2 force, Vector2 position) { }
 		public void AddTorque(float torque) { }
 	}
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum TransparencySortMode { Default, Perspective, Orthographic }
+	public enum TransparencySortMode { Orthographic = 2 }
 
 	public class Renderer : Component
 	{
@@ -19,7 +19,6 @@ namespace UnityEngine
 		public Material material
 		{
 			get { if (!own) { shared = shared != null ? new Material(shared) : new Material((Shader)null); own = true; } return shared; }
-			set { shared = value; own = true; }
 		}
 		public Material[] materials { get { return new[] { material }; } }
 	}
@@ -35,9 +34,8 @@ namespace UnityEngine
 
 	public sealed class LineRenderer : Renderer
 	{
-		Vector3[] positions = new Vector3[0];
-		public void SetVertexCount(int count) { System.Array.Resize(ref positions, count); }
-		public void SetPosition(int index, Vector3 position) { positions[index] = position; }
+		public void SetVertexCount(int count) { }
+		public void SetPosition(int index, Vector3 position) { }
 	}
 
 	public sealed class Sprite : Object
@@ -51,18 +49,17 @@ namespace UnityEngine
 		static readonly Dictionary<string, int> ids = new Dictionary<string, int>();
 		public static int PropertyToID(string name)
 		{
-			lock (ids) { if (!ids.TryGetValue(name, out int id)) ids[name] = id = ids.Count + 1; return id; }
+			if (!ids.TryGetValue(name, out int id)) ids[name] = id = ids.Count + 1;
+			return id;
 		}
 	}
 
 	public class Material : Object
 	{
-		Shader shader;
 		public Color color = Color.white;
-		public Material(Shader shader) { this.shader = shader; }
-		public Material(Material source) { shader = source.shader; color = source.color; name = source.name; }
-		public Material(string contents) { }
-		public void SetColor(string name, Color c) { if (name == "_Color") color = c; }
+		public Material(Shader shader) { }
+		public Material(Material source) { color = source.color; name = source.name; }
+		public void SetColor(string name, Color c) { }
 		public void SetFloat(string name, float v) { }
 		public void SetFloat(int id, float v) { }
 		public void SetTextureOffset(string name, Vector2 o) { }

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): Resources (registered prefabs and assets, else data files as TextAsset), TextAsset
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -11,44 +10,29 @@ namespace UnityEngine
 	{
 		readonly byte[] data;
 		internal TextAsset(string name, byte[] data) { this.name = name; this.data = data; }
-		public byte[] bytes { get { return data; } }
 		public string text { get { using (var r = new StreamReader(new MemoryStream(data), Encoding.UTF8, true)) return r.ReadToEnd(); } }
 		public override string ToString() { return text; }
 	}
 
 	public static class Resources
 	{
-		public static Object Load(string path) { return Load(path, typeof(Object)); }
-		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
-		public static Object Load(string path, Type systemTypeInstance)
+		public static Object Load(string path) { return Load<Object>(path); }
+		public static T Load<T>(string path) where T : Object
 		{
 			Engine.assets.TryGetValue(path, out var asset);
-			return Fit(asset ?? ReadFile(path), systemTypeInstance);
+			return (asset ?? ReadFile(path)) as T;
 		}
 
-		public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
-		public static T[] LoadAll<T>(string path) where T : Object { return LoadAll(path, typeof(T)).Cast<T>().ToArray(); }
-		public static Object[] LoadAll(string path, Type systemTypeInstance)
+		// the registered assets below the folder
+		public static Object[] LoadAll(string path) { return LoadAll<Object>(path); }
+		public static T[] LoadAll<T>(string path) where T : Object
 		{
 			string folder = path.TrimEnd('/') + "/";
-			var found = Engine.assets.Where(a => a.Key.Equals(path, StringComparison.OrdinalIgnoreCase) || a.Key.StartsWith(folder, StringComparison.OrdinalIgnoreCase))
-				.Select(a => a.Value).ToList();
-			string dir = Path.Combine(Engine.ResourcesFolder, path);
-			if (Directory.Exists(dir))
-				foreach (var f in Directory.GetFiles(dir).OrderBy(f => f, StringComparer.Ordinal))
-					found.Add(new TextAsset(Path.GetFileNameWithoutExtension(f), File.ReadAllBytes(f)));
-			return found.Select(o => Fit(o, systemTypeInstance)).Where(o => o != null).ToArray();
+			return Engine.assets.Where(a => a.Key.StartsWith(folder, StringComparison.OrdinalIgnoreCase)).Select(a => a.Value).OfType<T>().ToArray();
 		}
 
 		public static void UnloadAsset(Object assetToUnload) { }
-		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true, progress = 1f }; }
-
-		static Object Fit(Object o, Type type)
-		{
-			if (!o) return null;
-			if (type.IsInstanceOfType(o)) return o;
-			return o is GameObject go && typeof(Component).IsAssignableFrom(type) ? go.GetComponent(type) : null;
-		}
+		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
 
 		// <ResourcesFolder>/<path>.<any extension>
 		static TextAsset ReadFile(string path)

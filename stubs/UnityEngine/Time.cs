@@ -3,18 +3,18 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		internal static double now, real, fixedTime, levelStart;
+		internal static double now, real, fixedTime;
 		internal static bool inFixed;
-		static float delta, scale = 1f, fixedDelta = 0.02f;
+		const float fixedDelta = 0.02f;
+		static float delta, scale = 1f;
 
 		public static float time { get { return (float)now; } }
 		public static float deltaTime { get { return inFixed ? fixedDelta : delta; } }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float realtimeSinceStartup { get { return (float)real; } }
-		public static float timeSinceLevelLoad { get { return (float)(now - levelStart); } }
 		public static int frameCount { get; private set; }
 		public static float timeScale { get { return scale; } set { scale = value < 0f ? 0f : value; } }
-		public static float fixedDeltaTime { get { return fixedDelta; } set { fixedDelta = value; } }
+		public static float fixedDeltaTime { get { return fixedDelta; } }
 
 		internal static void Advance(float dt)
 		{
@@ -27,10 +27,10 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
-			now = real = fixedTime = levelStart = 0;
+			now = real = fixedTime = 0;
 			delta = unscaledDeltaTime = 0f;
 			frameCount = 0;
-			scale = 1f; fixedDelta = 0.02f; inFixed = false;
+			scale = 1f; inFixed = false;
 		}
 	}
 }

@@ -52,7 +52,6 @@ namespace UnityEngine
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 
-		public void SetParent(Transform parent) { SetParent(parent, true); }
 		public void SetParent(Transform parent, bool worldPositionStays)
 		{
 			if (parent == parentT) return;
@@ -69,8 +68,6 @@ namespace UnityEngine
 			}
 			Engine.SyncTree(gameObject);
 		}
-
-		public void DetachChildren() { foreach (var c in children.ToArray()) c.SetParent(null, true); }
 
 		// a path of child names, "A/B/C"; inactive children count too
 		public Transform Find(string name)
