@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using Target = MissionInfo.MissionMissInfo.Target;
 
 public static class Prefabs
 {
@@ -16,7 +17,8 @@ public static class Prefabs
 		{ 1052, new[] { typeof(SpecialCrowd) } }, { 1053, new[] { typeof(SpecialCrowd) } },
 		{ 1054, new[] { typeof(SpecialCrowd) } }, { 1055, new[] { typeof(SpecialCrowd) } },
 		{ 1073, new[] { typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(ShockWave) } },
-		{ 1075, new[] { typeof(SpriteRenderer) } },
+		{ 1075, new[] { typeof(SpriteRenderer), typeof(ObstacleWarning) } },
+		{ 1002, new[] { typeof(ColliderSerializer) } }, { 1090, new[] { typeof(Animator), typeof(ThrowObject) } },
 		{ 1078, new[] { typeof(BoxCollider2D), typeof(Powerup) } },
 		{ 1100, new[] { typeof(ObstacleVolcano) } },
 		{ 4020, new[] { typeof(Stage) } },
@@ -24,6 +26,11 @@ public static class Prefabs
 		{ 4035, new[] { typeof(LevelEndBarrier) } },
 		{ 4037, new[] { typeof(Stone) } },
 	};
+
+	// The items a thrower throws (ThrowObject's codes) and what dodging each counts as.
+	static readonly int[] thrown = { 1089, 1092, 1093, 1094, 1095, 1096, 1107, 1108 };
+	static readonly Target[] dodged = { Target.ThrownTomato, Target.ThrownBottle, Target.ThrownBanana, Target.ThrownBowling, Target.ThrownRugby,
+		Target.ThrownShoe, Target.ThrownCurl, Target.ThrownIceskate };
 
 	public static void RegisterAll()
 	{
@@ -69,7 +76,24 @@ public static class Prefabs
 			go.At("Pivot/CoinPivot/Coin", typeof(MeshRenderer));
 		}
 		else if (code == 1100)
-			go.At("Flame", typeof(Animator), typeof(BoxCollider2D));
+			go.At("Flame", typeof(Animator), typeof(BoxCollider2D)).tag = "Obstacle_Fire";
+		else if (code == 1002)
+			go.tag = "Obstacle_Walkable";   // a scaffold: its pattern gives its colliders
+		else if (code == 1075)   // a thrower's warning
+		{
+			go.At("Glow", typeof(SpriteRenderer));
+			go.tag = "ObstacleWarning";
+		}
+		else if (code == 1090)
+			go.SetActive(false);   // saved inactive: a copy's OnEnable arms its throw when a pattern takes it from the pool
+		else if (Array.IndexOf(thrown, code) >= 0)   // saved inactive, as the thrower: a copy flies from its throw on
+		{
+			go.At("", typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(ThrownNonLethal)).GetComponent<ThrownNonLethal>()
+				.SetField("hasCircleCollider", true).SetField("target", dodged[Array.IndexOf(thrown, code)]);
+			go.At("Explosion").SetActive(false);
+			go.tag = "Obstacle_Harmless";
+			go.SetActive(false);
+		}
 		else if (code == 1078)
 			foreach (string part in new[] { "Icon", "BubbleIdle", "Gadget", "BubbleBurst" }) go.At(part, typeof(SpriteRenderer));
 		else if (go.GetComponent<Crowd>())   // a group of four

@@ -56,6 +56,7 @@ public class DBTests : IDisposable
 		GameObject[] children = thrower.GetComponent<LevelObjects>().GetChilds();
 		Assert.Equal(new[] { 1003, 1003, 1003, 1090 }, children.Select(x => x.GetComponent<DBItemID>().itemCode));
 		Assert.Equal(new Vector3(42, 0, 0), children[3].transform.position);
+		Assert.Equal(new object[] { -3.5f, 7f, 0.25f, false }, children[3].GetComponent<ThrowObject>().Serialize());
 		Assert.Equal(StateSwitcher.PowerUps.Balloon, pickup.GetComponentInChildren<Powerup>().GetPower());
 		Assert.Empty(Engine.Exceptions);
 	}
