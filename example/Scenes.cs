@@ -470,7 +470,6 @@ public static class Scenes
 		new GameObject("CoinBar", typeof(UISprite), typeof(CoinBar)).At("Lightning", typeof(UISprite));
 		panels.CountdownEffect.gameObject.At("Text", typeof(UILabel), typeof(TweenScale), typeof(TweenAlpha));
 		panels.CountdownEffect.gameObject.SetActive(true);   // it shows the last ten seconds of a timed level
-		panels.PopUp.SetField("PanelOpeningTweens", new List<UITweener> { Tween<TweenScale>(panels.PopUp.gameObject.At("Panel_PopupWindow"), 0.2f) });
 		Revive(panels.Revive);
 		Pause(panels.PausePanel);
 		LevelScore(panels.LevelScore);
