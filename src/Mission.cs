@@ -54,7 +54,8 @@ public abstract class Mission {
 
 	/// <summary>
 	/// Clamped to 0..100, so the score screens can test for exactly 100. Reaching 100 during a
-	/// started game is reported to analytics and, with notify, shown by the mission banner.
+	/// started game is reported to analytics and shown by the mission banner. Callers pass the
+	/// second argument or not alike (on completing, resetting and restoring); it changes nothing.
 	/// </summary>
 	public void SetProgress(float progress, bool notify = false) {
 		bool wasComplete = IsComplete();
@@ -64,7 +65,7 @@ public abstract class Mission {
 		if (controller != null)
 			controller.Log("Mission " + id + " completed");
 		GameController.Instance.TrackEvent("MISSION", "MISSION_COMPLETED", GetAnalyticsName());
-		if (notify && MissionNotification.instance != null)
+		if (MissionNotification.instance != null)
 			MissionNotification.instance.Show(this);
 	}
 

@@ -39,17 +39,20 @@ public class JobsDTests : GameTest
 		RunUntil(() => Panels.LevelScore.gameObject.activeInHierarchy);
 		Assert.IsType<PlayerControl_LevelEnd>(Game.stateSwitcher.GetCurrentControl());
 		Assert.True(Game.ScrollController.GetMeters() > 200);
+		Assert.Equal(3, Game.GetSaveDataContainer().hallOfFameSaveData.collection[(int)HOFInfo.HOFCollectionInfo.Target.Coins]);   // each coin once (J21)
 		Assert.Empty(Engine.Exceptions);
 	}
 
-	// A coin past a mission's goal (30 coins in London) counts it exactly complete: the score screens count only 100.
+	// A coin past a mission's goal (30 coins in London) counts it exactly complete (the score screens count only 100)
+	// and its banner slides in (J19).
 	[Fact]
-	public void ACoinPastAMissionsGoalCountsItExactlyComplete()
+	public void ACoinPastAMissionsGoalCountsItExactlyCompleteWithItsBanner()
 	{
 		BootToLevel("Europe", 43);
 		Game.IncrementPlayerInGameCoins(30);
 		CollectCoins(1);
 		Assert.Equal(100f, MissionController.instance.GetActiveMissions()[1].GetProgress());
+		Assert.Equal("Collect 30 coins", Label(MissionNotification.instance, "Description"));
 	}
 
 	[Fact]

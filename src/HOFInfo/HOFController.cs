@@ -61,11 +61,10 @@ public class HOFController : MonoBehaviour
 	public void GameEnded()
 	{
 		if (debug) UnityEngine.Debug.Log("GameEnded");
-		// The Overall segment and the run's coins are sent before Save so they are counted in this
+		// The Overall segment is sent before Save so it is counted in this
 		// run's data. The Overall call passes false, so it only closes a segment that is already
 		// open.
 		SendInfo(new HOFDistanceInfo(HOFDistanceInfo.Target.Overall,new object[]{false,GameController.Instance.ScrollController.GetMetersF()}));
-		SendInfo(new HOFCollectionInfo(HOFCollectionInfo.Target.Coins,new object[]{GameController.Instance.GetPlayerGameCoins()}));	
 
 		GameController.Instance.SaveGameTime();
 		Save();
