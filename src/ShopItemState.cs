@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The purchase state of a shop item; New and Available both come before Bought. The shop calls a
-/// New item it first tries on InTryOn, and the seen one it still sells OneTimeBuy.
+/// The purchase state of a shop item; New and Available both come before Bought.
 /// </summary>
 public enum ShopItemState
 {
@@ -10,6 +9,7 @@ public enum ShopItemState
     New,
     Available,
     Bought,
+    // The shop's other names for New and Available.
     InTryOn = New,
     OneTimeBuy = Available
 }

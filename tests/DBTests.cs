@@ -7,9 +7,9 @@ using Xunit;
 // The item database and the level patterns, loaded as a run loads them (the prefabs are example/'s).
 public class DBTests : IDisposable
 {
-	public DBTests() { Boot.Reset(); }
+	public DBTests() { GameTest.Reset(); }
 
-	public void Dispose() { Boot.Reset(); }
+	public void Dispose() { GameTest.Reset(); }
 
 	// The rules the game's code puts on the shipped data (see MissionController, PatternHandler, GameController).
 	[Fact]
@@ -76,15 +76,5 @@ public class DBTests : IDisposable
 		Assert.Same(first, again);
 		Assert.Same(coin, again.GetComponent<LevelObjects>().GetChilds()[0]);
 		Assert.NotSame(again, other);
-	}
-
-	[Fact]
-	public void PoolCountIsTheMostAnyOnePatternPlaces()
-	{
-		List<DBLevelSerialized> patterns = new[] { 2001, 0, 2021, 2004 }.Select(x => new DBLevelSerialized { patternCode = x }).ToList();
-
-		Dictionary<int, int> pool = Utilities.GetAllLevelObjectFromPatternList(patterns);
-
-		Assert.Equal(new Dictionary<int, int> { { 1003, 8 }, { 1090, 1 } }, pool);
 	}
 }

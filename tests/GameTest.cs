@@ -1,5 +1,10 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Loader;
 using UnityEngine;
 using Xunit;
 
@@ -7,7 +12,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // What the tests that start the game share: a fresh save folder, the content server, the boot (example/) and the ways
-// a player goes from it; Boot.Reset when done, so the next test finds the game as a new process would.
+// a player goes from it; Reset when done, so the next test finds the game as a new process would.
 public abstract class GameTest : IDisposable
 {
 	protected readonly string save = Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid());
@@ -18,7 +23,7 @@ public abstract class GameTest : IDisposable
 
 	public void Dispose()
 	{
-		Boot.Reset();
+		Reset();
 		server.Dispose();
 		if (Directory.Exists(save)) Directory.Delete(save, true);
 	}
@@ -73,6 +78,7 @@ public abstract class GameTest : IDisposable
 
 	protected void BootToFirstMenu()
 	{
+		Reset();
 		Boot.Start(save, address);
 		Assert.True(Boot.RunToFirstMenu(null));
 	}
@@ -137,5 +143,43 @@ public abstract class GameTest : IDisposable
 		Runner.Crash("Obstacle_Gap");
 		Engine.RunFrames(10);
 		Panels.Revive.Back();
+	}
+
+	// What a new process gives: a fresh engine, and the game's statics (which outlive Engine.Reset) at their values in a
+	// pristine load of the game's assembly. Plain values are copied, collections that start empty emptied, the rest
+	// (tables, helpers) kept. BootToFirstMenu starts from it, and every test ends with it.
+	static List<Action> freshStatics;
+
+	public static void Reset()
+	{
+		Engine.Reset();
+		if (freshStatics == null)
+		{
+			freshStatics = new List<Action>();
+			Assembly game = typeof(GameController).Assembly;
+			Assembly pristine = new AssemblyLoadContext("pristine").LoadFromAssemblyPath(game.Location);
+			HashSet<Type> seen = new HashSet<Type>();
+			foreach (Type type in game.GetTypes())
+				for (Type t = type; t != null && t.Assembly == game && !t.ContainsGenericParameters && seen.Add(t); t = t.BaseType)
+					foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					{
+						if (f.IsLiteral || f.IsInitOnly) continue;
+						object value = Twin(pristine, game, t).GetField(f.Name, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).GetValue(null);
+						if (f.FieldType.IsEnum) value = Enum.ToObject(f.FieldType, Convert.ToInt64(value));
+						if (value == null || value is string || f.FieldType.IsValueType && (f.FieldType.IsEnum || f.FieldType.Assembly != game))
+							freshStatics.Add(() => f.SetValue(null, value));
+						else if (value is ICollection c && c.Count == 0 && !(value is Array))
+							freshStatics.Add(() => { if (f.GetValue(null) is IDictionary d) d.Clear(); else if (f.GetValue(null) is IList l) l.Clear(); });
+					}
+		}
+		foreach (Action reset in freshStatics) reset();
+	}
+
+	// The type in the pristine load that stands for t (closed generic types included).
+	static Type Twin(Assembly pristine, Assembly game, Type t)
+	{
+		if (t.Assembly != game) return t;
+		if (!t.IsConstructedGenericType) return pristine.GetType(t.FullName, true);
+		return Twin(pristine, game, t.GetGenericTypeDefinition()).MakeGenericType(t.GetGenericArguments().Select(a => Twin(pristine, game, a)).ToArray());
 	}
 }

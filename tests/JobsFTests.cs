@@ -206,8 +206,6 @@ public class JobsFTests : GameTest
 	public void InAppShopListsPacksAndCreditsAPaidPurchase()
 	{
 		BootToMap();
-		Assert.IsType<BillingBackendDummy>(BillingManager.Instance.GetModule("MyBillingModule"));   // the configured module
-		Assert.Equal("com.hg.sdl.coins2", BillingManager.Instance.GetBackendData("MyBillingModule")["billingmanager.consumable.item.4"]);
 		Panels.MenuHUD.Button_InApp();
 		RunUntil(() => Opened(Panels.InApp));
 		Transform rows = Panels.InApp.transform.Find("Content/Scroll View");

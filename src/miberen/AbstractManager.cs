@@ -63,11 +63,7 @@ namespace miberen
 				AddModule(module.Identifier, connector ?? CreateDummyConnector(module.Identifier));
 			}
 			foreach (string moduleIdentifier in GetModules()) {
-				if (!modules[moduleIdentifier].Init()) {
-					modules[moduleIdentifier].Dispose();
-					AddModule(moduleIdentifier, CreateDummyConnector(moduleIdentifier));
-					modules[moduleIdentifier].Init();
-				}
+				modules[moduleIdentifier].Init();
 			}
 			IsInitialized = true;
 		}
