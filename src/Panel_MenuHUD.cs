@@ -213,6 +213,9 @@ public class Panel_MenuHUD : Panel
 			GameController.Instance.LoadGameRoom();
 			return;
 		}
+		// The run waits for the analytics answer (PlayerControl_Stage.StartRunning), so the menus stay.
+		if (GameController.Instance.GetSaveDataContainer().playerSaveData.analyticsEnabled == -1)
+			return;
 		PanelsController.Instance.ClosePanel(PanelsController.Instance.MainMenu);
 		PanelsController.Instance.ClosePanel(this);
 		PanelsController.Instance.OpenPanel(PanelsController.Instance.HudPanel);

@@ -305,4 +305,18 @@ public class JobsABTests : GameTest
 		Assert.True(Game.GetGameStarted());
 		Assert.Empty(Engine.Exceptions);
 	}
+
+	// Play under the unanswered prompt starts no run and leaves the level menu; once answered, Play starts the run.
+	[Fact]
+	public void J9_PlayUnderTheAnalyticsPromptKeepsTheLevelMenu()
+	{
+		EnterTutorialLevel();
+		Panels.MainMenu.Button_Play();
+		Engine.RunFrames(5);
+		Assert.False(Game.GetGameStarted());
+		Assert.Same(Panels.Analytics, Panels.getTopPanel());
+		Assert.True(Panels.PanelIsInStack(Panels.MainMenu) && Panels.MainMenu.gameObject.activeSelf);
+		Panels.Analytics.Button_Yes();
+		Play();
+	}
 }
