@@ -153,6 +153,7 @@ public static class Scenes
 		hud.coinCounterLabel = counter.Get<UILabel>("Label_Coin");
 		counter.At("Label_Heart", typeof(UILabel));
 		hud.SetField("coinCounter", counter.GetComponent<UIButton>());
+		hud.SetField("backButton", Click(hud, "Button_Back").gameObject);
 	}
 
 	// The shop and the character creation: item grids (the shop's per category, below categories), the shop player

@@ -268,6 +268,20 @@ public class Panel_MenuHUD : Panel
 		PanelsController.Instance.OpenPanel(PanelsController.Instance.InApp);
 	}
 
+	/// <summary>
+	/// The top panel's Back; a shop that faded in over a panel (FadeToPanel deactivates it) fades
+	/// out again, so that panel is shown once more.
+	/// </summary>
+	public void Button_Back()
+	{
+		PanelsController panels = PanelsController.Instance;
+		Panel shop = panels.getTopPanel();
+		panels.TriggerBack();
+		Panel below = panels.getTopPanel();
+		if ((shop == panels.InApp || shop == panels.Offers) && below != null && !below.gameObject.activeSelf)
+			panels.FadeClosePanel(shop, Color.black);
+	}
+
 	public void Button_Options()
 	{
 		if (PanelsController.Instance.IsFading())

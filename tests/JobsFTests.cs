@@ -200,6 +200,19 @@ public class JobsFTests : GameTest
 		Assert.Empty(Engine.Exceptions);
 	}
 
+	// J27 from the backstage: the shop fades in over Upgrade, and the menu HUD's back fades it out onto Upgrade again.
+	[Fact]
+	public void TheShopOpenedFromUpgradeClosesBackOntoUpgrade()
+	{
+		BootToBackstageAndOpen(b => b.Button_Upgrade(), p => p.Upgrade);
+		Panels.Upgrade.Button_InApp();
+		RunUntil(() => Opened(Panels.InApp));
+		Panels.MenuHUD.Button_Back();
+		RunUntil(() => Panels.getTopPanel() == Panels.Upgrade && Panels.Upgrade.gameObject.activeSelf && !Panels.IsFading(), 60);
+		Assert.False(Panels.InApp.gameObject.activeSelf);
+		Assert.True(Panels.MenuHUD.transform.Find("HUD_Coin Counter").GetComponent<UIButton>().isEnabled);   // the shop's own close ran
+	}
+
 	// J27: the shop lists its packs; the unpaid store refuses a purchase, and the store's own success
 	// messages credit the coins (the top bar shows them) and the hearts, and the save keeps them.
 	[Fact]
