@@ -53,6 +53,7 @@ public class MiniGameController : MonoBehaviour
 	private void Start()
 	{
 		spawnTimes = patternManager.GetSpawnTimes();
+		AudioController.Instance.PlayMusic(MusicPlaylist.MiniGame);
 		PanelsController.Instance.OpenPanel(PanelsController.Instance.MiniGameUI);
 	}
 
