@@ -112,6 +112,7 @@ public static class Scenes
 		foreach (string column in new[] { "Text", "Numbers" }) panels.HallOfFame.gameObject.At("Content/Scroll View", typeof(UIScrollView)).At(column, typeof(UILabel));
 		Tutorial(panels.Tutorial);
 		Popups(panels);
+		panels.IntroductionPanel.DefaultSelectedButton = Click(panels.IntroductionPanel, "Button_Okay");
 		Button(panels.MainMenu, "playButton", "Button_Play");
 		Button(panels.MainMenu, "miniGameButton", "Button_MiniGame");
 		panels.MainMenu.SetField("backstageCounter", Counter(panels.MainMenu.gameObject.At("Button_Backstage"), "All"));
@@ -153,6 +154,7 @@ public static class Scenes
 		hud.coinCounterLabel = counter.Get<UILabel>("Label_Coin");
 		counter.At("Label_Heart", typeof(UILabel));
 		hud.SetField("coinCounter", counter.GetComponent<UIButton>());
+		counter.GetComponent<UIButton>().onClick.Add(new EventDelegate(hud, "Button_InApp"));
 		hud.SetField("backButton", Click(hud, "Button_Back").gameObject);
 	}
 
@@ -174,12 +176,17 @@ public static class Scenes
 				page.GetComponent<UIDragScrollView>().scrollView = page.GetComponent<UIScrollView>();
 				page.At("Item Scroll View", typeof(UIGrid));
 				panel.GetComponent<Panel_Customization>().SetField("Category" + category, page.transform);
-				counters.Add(Counter(panel.At("Button_" + category, typeof(UISprite), typeof(UIButton), typeof(GPSelectableElement)), category));
+				counters.Add(Counter(Click(panel.GetComponent<Panel>(), "Button_" + category).gameObject, category));
 			}
 			panel.GetComponent<Panel_Customization>().SetField("counters", counters.ToArray());
 		}
 		foreach (string button in new[] { "Button_Random", "Button_ChangeGenderName", "Button_Color", "Button_Play", "HUD_Title" })
 			panel.At(button, typeof(UISprite), typeof(UIButton), typeof(GPSelectableElement));
+		Panel owner = panel.GetComponent<Panel>();
+		Click(owner, "Button_Random", "Button_Randomize");
+		Click(owner, "Button_ChangeGenderName", "Button_Gender");
+		Click(owner, "Button_Color");
+		if (categories == null) Click(owner, "Button_Play");   // the character creation's confirm
 		PlayerCustomization player = Player(panel.At("Background/ShopPlayer/ShopPlayer"), "Player_Rig", true);
 		panel.GetComponent<Panel_CustomizationBase>().shopPlayer = player;
 	}
@@ -195,10 +202,10 @@ public static class Scenes
 		return player;
 	}
 
-	// A gamepad-selectable button of the panel, set in its field.
+	// A gamepad-selectable button calling the panel's method named as it, set in its field.
 	static void Button(Panel panel, string field, string name)
 	{
-		panel.SetField(field, panel.gameObject.At(name, typeof(UISprite), typeof(UIButton), typeof(GPSelectableElement)).GetComponent<GPSelectableElement>());
+		panel.SetField(field, Click(panel, name));
 	}
 
 	// A button calling the panel's method (by default the one named as the button).
@@ -418,8 +425,8 @@ public static class Scenes
 		missions.At("Sprite_MissionFlag", typeof(UI2DSprite));
 		missions.At("Button_UnlockLevel");
 		for (int i = 1; i <= 3; i++) MissionRow(missions, i).At("FixedMission/Star", typeof(UISprite));
-		panels.Airport.SetField("buttonFly", panels.Airport.gameObject.At("Button_Fly", typeof(UISprite), typeof(UIButton), typeof(GPSelectableElement)).GetComponent<UIButton>());
-		panels.Airport.gameObject.At("Button_Abort", typeof(UISprite), typeof(UIButton), typeof(GPSelectableElement));
+		panels.Airport.SetField("buttonFly", Click(panels.Airport, "Button_Fly").GetComponent<UIButton>());
+		Click(panels.Airport, "Button_Abort", "ButtonClose");
 	}
 
 	// Scene 5: the run. The player with its controls and rig, the camera, the effects and colliders the game finds by
@@ -464,7 +471,7 @@ public static class Scenes
 			hud.At(counter, typeof(UILabel));
 		}
 		hud.At("Counter_Time/FillBar", typeof(UISprite));
-		hud.At("Button_Options", typeof(UISprite), typeof(UIButton));
+		hud.At("Button_Options", typeof(UISprite), typeof(UIButton)).GetComponent<UIButton>().onClick.Add(new EventDelegate(panels.HudPanel, "Button_Options"));
 		hud.SetActive(true);
 		player.tag = "Player";   // what a coin's trigger checks
 		player.GetComponent<PlayerControl_SmashGuitar>().SetField("ExitAnimStateName", "StageExit");
@@ -482,6 +489,7 @@ public static class Scenes
 	static void Revive(Panel_Revive revive)
 	{
 		GameObject button = revive.gameObject.At("Popup/Button_Revive", typeof(UISprite), typeof(UIButton), typeof(TweenAlpha));
+		button.GetComponent<UIButton>().onClick.Add(new EventDelegate(revive, "Button_Revive"));
 		Tween<TweenScale>(button, 0.3f).onFinished.Add(new EventDelegate(revive, "Revive"));
 		revive.gameObject.At("Popup/Counter_Time/FillBar", typeof(UISprite));
 		revive.gameObject.At("Popup/Counter_Time/Progress", typeof(UILabel));
@@ -595,6 +603,6 @@ public static class Scenes
 		collected.At("Bubble1/Sprite", typeof(UISprite));
 		ui.SetField("collected1", collected).SetField("PowerUp", ui.gameObject.At("PowerUp", typeof(UISprite)));
 		foreach (string button in new[] { "btn_Continue", "btn_Pause" })
-			ui.SetField(button, ui.gameObject.At(button, typeof(UISprite), typeof(UIButton), typeof(GPSelectableElement)));
+			ui.SetField(button, Click(ui, button, button.Replace("btn_", "Button_")).gameObject);
 	}
 }
