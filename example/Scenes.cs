@@ -595,7 +595,10 @@ public static class Scenes
 		game.GetComponentInChildren<MiniGameGauge>().SetField("AlphaAdjustment", new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f)));
 		game.At("Neon/Glow", typeof(SpriteRenderer));
 		new GameObject("Lines", typeof(MiniGameLineSpawner));
-		Panel_MiniGameUI ui = Ui().MiniGameUI;
+		PanelsController panels = Ui();
+		// The introduction's Okay goes where its Back goes in this scene.
+		panels.IntroductionPanel.DefaultSelectedButton.GetComponent<UIButton>().onClick[0].Set(game.GetComponent<MiniGameController>(), "Button_InfoOK");
+		Panel_MiniGameUI ui = panels.MiniGameUI;
 		GameObject coins = ui.gameObject.At("Counter_Coins", typeof(UISprite), typeof(UIButton));
 		foreach (string label in new[] { "Label", "Label_Heart" }) coins.At(label, typeof(UILabel));
 		ui.SetField("coinCounter", coins);
