@@ -213,6 +213,9 @@ public class Panel_MenuHUD : Panel
 			GameController.Instance.LoadGameRoom();
 			return;
 		}
+		// The run waits for the analytics answer (PlayerControl_Stage.StartRunning), so the menus stay.
+		if (GameController.Instance.GetSaveDataContainer().playerSaveData.analyticsEnabled == -1)
+			return;
 		PanelsController.Instance.ClosePanel(PanelsController.Instance.MainMenu);
 		PanelsController.Instance.ClosePanel(this);
 		PanelsController.Instance.OpenPanel(PanelsController.Instance.HudPanel);
@@ -263,6 +266,20 @@ public class Panel_MenuHUD : Panel
 			return;
 		AudioController.Instance.PlaySound(SoundClip.ButtonClick);
 		PanelsController.Instance.OpenPanel(PanelsController.Instance.InApp);
+	}
+
+	/// <summary>
+	/// The top panel's Back; a shop that faded in over a panel (FadeToPanel deactivates it) fades
+	/// out again, so that panel is shown once more.
+	/// </summary>
+	public void Button_Back()
+	{
+		PanelsController panels = PanelsController.Instance;
+		Panel shop = panels.getTopPanel();
+		panels.TriggerBack();
+		Panel below = panels.getTopPanel();
+		if ((shop == panels.InApp || shop == panels.Offers) && below != null && !below.gameObject.activeSelf)
+			panels.FadeClosePanel(shop, Color.black);
 	}
 
 	public void Button_Options()
