@@ -77,15 +77,15 @@ public enum ShopCategoryList
 	Character = 2
 }
 /// <summary>
-/// The customization sub-categories whose items can't be taken off, numbered as the shop panels
-/// check them (5, 7, 8 and 10).
+/// The customization sub-categories whose items character creation won't take off: the hats and
+/// trinkets (the shop's own check, 5, 7, 8 and 10, is its tops and pants).
 /// </summary>
 public enum Subcategory
 {
-	UniHat = 5,
-	FemaleHat = 7,
-	MaleHat = 8,
-	Trinket = 10
+	UniHat = 1,
+	FemaleHat = 11,
+	MaleHat = 12,
+	Trinket = 13
 }
 /// <summary>
 /// The ShoppedItemClass.status of an item the player owns.

@@ -165,8 +165,10 @@ public class JobsABTests : GameTest
 
 		creator.Button_Gender();
 		Assert.Equal(1, Game.GetCustomizationValues()[0]);
-		creator.Button_SelectItem(creator.GetComponentsInChildren<CustomizationItem>().First(x => x.itemCode == 3041).gameObject);
+		foreach (int code in new[] { 3041, 3012, 3012 })   // a hat, tapped again, stays on
+			creator.Button_SelectItem(creator.GetComponentsInChildren<CustomizationItem>().First(x => x.itemCode == code).gameObject);
 		Assert.Contains(3041, Game.GetCustomizationValues());
+		Assert.Contains(3012, Game.GetCustomizationValues());
 		for (int i = 0; i < 10; i++)
 		{
 			creator.Button_Randomize();
