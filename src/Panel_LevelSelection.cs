@@ -17,7 +17,7 @@ public class Panel_LevelSelection : Panel {
         lvlIndex--;
         // An unknown chapter or an out-of-range level closes the picker instead of starting play.
         if (chapterId != -1 && lvlIndex < DB.instance.GetCategory(CATEGORY.WORLDS).getItemsFromSubCategory(chapterId).Count && lvlIndex >= 0) {
-            GameController.Instance.SetLevelInfo(chapter, lvlIndex);
+            GameController.Instance.SetLevelInfo(chapter, DB.instance.GetCategory(CATEGORY.WORLDS).getItemsFromSubCategory(chapterId)[lvlIndex].code - 5001);
             PanelsController.Instance.MenuHUD.Button_Play();
         } else {
             Decline();

@@ -326,8 +326,8 @@ public class JobsGITests : GameTest
 		pick("Europe", "99");
 		Assert.DoesNotContain(Panels.LevelSelection, Panels.PanelStack);
 		Assert.Equal("Menu", Application.loadedLevelName);
-		pick("Europe", "2");
+		pick("North America", "1");
 		RunUntil(() => Application.loadedLevelName == "Game" && Opened(Panels.Analytics));
-		Assert.Equal(5002, Game.CurrentLevel.code);
+		Assert.Equal(5060, Game.CurrentLevel.code);
 	}
 }
