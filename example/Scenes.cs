@@ -391,18 +391,24 @@ public static class Scenes
 		for (int c = 1; c < category.subCategory.Count; c++)
 		{
 			WorldMapContinent continent = map.At("Continent " + category.subCategory[c], typeof(WorldMapContinent)).GetComponent<WorldMapContinent>();
-			foreach (DBItem item in category.getItemsFromSubCategory(c))
+			// The continent's markers stand in a row across the middle of the borders the map holds its camera in.
+			Type border = c == 1 ? typeof(WorldMapController.Border_Europe) : typeof(WorldMapController.Border_N_America);
+			Func<string, string, float> middle = (min, max) => ((int)Enum.Parse(border, min) + (int)Enum.Parse(border, max)) / 2f;
+			List<DBItem> items = category.getItemsFromSubCategory(c);
+			for (int i = 0; i < items.Count; i++)
 			{
+				DBItem item = items[i];
 				bool airport = item.name.StartsWith("Airport");
 				GameObject level = levels.At(item.name, airport ? typeof(WorldMapAirport) : typeof(WorldMapLevel));
-				level.transform.localPosition = new Vector3(item.code % 100 * 10f, c * 100f, 0f);
+				level.transform.localPosition = new Vector3(middle("MIN_X", "MAX_X") + (i - (items.Count - 1) / 2f) * 25f, middle("MIN_Y", "MAX_Y"), 0f);
 				level.At("Content", typeof(SpriteRenderer), typeof(BoxCollider2D));
 				foreach (string part in new[] { "Flag", "Star 1", "Star 2", "Star 3" }) level.At("Content/" + part, typeof(SpriteRenderer));
 				if (airport) continent.airport = level.GetComponent<WorldMapAirport>();
-				int from;   // the dotted path the bus drives from the level this one requires first
-				if (int.TryParse(item.GetItemType().levelRequirement.Split(',')[0], out from))
+				// the dotted path the bus drives from the level this one requires first
+				int from = items.FindIndex(x => x.code.ToString() == item.GetItemType().levelRequirement.Split(',')[0]);
+				if (from >= 0)
 					for (int d = 1; d <= 2; d++)
-						level.At("Path 1/Dot " + d, typeof(SpriteRenderer)).transform.localPosition = new Vector3((from % 100 - item.code % 100) * 10f * d / 3f, 0f, 0f);
+						level.At("Path 1/Dot " + d, typeof(SpriteRenderer)).transform.localPosition = new Vector3((from - i) * 25f * d / 3f, 0f, 0f);
 			}
 		}
 		Common();

@@ -20,7 +20,7 @@ public class DBTests : IDisposable
 			.Select(t => int.Parse(t.Name.Substring(7))));
 		SerializeLevelController patterns = new SerializeLevelController();
 		DBCategory levels = DB.instance.GetCategory(4);
-		Assert.Equal(new[] { 5060, 5061, 5070 }, levels.getItemsFromSubCategory(levels.subCategory.IndexOf("North America")).Select(x => x.code));
+		Assert.Equal(new[] { 5060, 5061, 5054 }, levels.getItemsFromSubCategory(levels.subCategory.IndexOf("North America")).Select(x => x.code));
 
 		foreach (DBItem level in levels.items)
 		{

@@ -57,10 +57,13 @@ public class JobsCTests : GameTest
 		Assert.Same(Map("London").GetComponent<WorldMapLevel>(), WorldMapController.Instance.GetActiveLevel());
 	}
 
+	// London done opens Europe's airport.
+	void BootToMapWithAirport() { BootToMap(s => Game.DoUnlockNextLevel(5044)); }
+
 	[Fact]
-	public void J11_FlyingFromTheAirportMovesTheMapToTheOtherContinent()
+	public void J11_FlyingFromTheAirportToTheOtherContinentAndBack()
 	{
-		BootToMap();
+		BootToMapWithAirport();
 		// A seasoned player's save: 60 missions done.
 		for (int i = 0; i < 60; i++)
 			Game.GetLevelData(5054).missions.Add(new MissionSaveData.MissionSaveItem { priority = new MissionsInternal.MissionPriority() });
@@ -69,14 +72,21 @@ public class JobsCTests : GameTest
 		RunUntil(() => WorldMapController.Instance.GetActiveContinent().ID == 2);
 		Assert.Contains(MasterAudio.Instance.Playing, x => x.SoundGroupName == "sfx_plane");
 		Assert.Equal("North America Tour", Label(Panels.MenuHUD, "title"));
-		Assert.Equal(5070, Player.lastPlayedLevel);
-		Assert.Equal(Map("Airport North America").position.x, Camera.main.transform.position.x);
+		Assert.Equal(5054, Player.lastPlayedLevel);
+		Engine.RunFrames(30);
+		Assert.Equal(Map("Airport North America").position.x, Camera.main.transform.position.x, 2);
+		Assert.True(Map("New York City").GetComponent<WorldMapLevel>().IsDisabled());   // behind the airport, hidden
+
+		TapOnMap("Airport North America", Panels.Airport);
+		Panels.Airport.Button_Fly();
+		RunUntil(() => WorldMapController.Instance.GetActiveContinent().ID == 1);
+		Assert.Equal(5006, Player.lastPlayedLevel);
 	}
 
 	[Fact]
 	public void WithTooFewStarsFlyIsDimmedAndOnlyAbortCanBeFocused()
 	{
-		BootToMap();
+		BootToMapWithAirport();
 		TapOnMap("Airport Europe", Panels.Airport);
 		UIButton fly = Panels.Airport.transform.Find("Button_Fly").GetComponent<UIButton>();
 		Assert.False(fly.enabled);
