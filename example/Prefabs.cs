@@ -21,7 +21,7 @@ public static class Prefabs
 		{ 1002, new[] { typeof(ColliderSerializer) } }, { 1090, new[] { typeof(Animator), typeof(ThrowObject) } },
 		{ 1078, new[] { typeof(BoxCollider2D), typeof(Powerup) } },
 		{ 1100, new[] { typeof(ObstacleVolcano) } },
-		{ 4020, new[] { typeof(Stage) } },
+		{ 4020, new[] { typeof(Stage) } }, { 4030, new[] { typeof(CrowdWaveScript_OtherDevices) } },
 		{ 4031, new[] { typeof(PlayerBalloonBundleScript) } },
 		{ 4035, new[] { typeof(LevelEndBarrier) } },
 		{ 4037, new[] { typeof(Stone) } },
@@ -42,11 +42,12 @@ public static class Prefabs
 		Engine.RegisterPrefab("Misc/GUIText", go => go.AddComponent<GUIText>());
 		foreach (string part in new[] { "Face", "Hair", "Hat", "Shirt", "Pants" })
 			Engine.RegisterPrefab("Menu/Customization" + part + "Item", CustomizationItem);
-		Engine.RegisterPrefab("Powerups/Magnet01_Pivot", null);
-		Engine.RegisterPrefab("Powerups/Shield", go => go.AddComponent<ShieldEffect>());
+		Engine.RegisterPrefab("Powerups/Magnet01_Pivot", go => Rings(go.AddComponent<MagnetEffect>(), 3));
+		Engine.RegisterPrefab("Powerups/Shield", go => Rings(go.AddComponent<ShieldEffect>(), 2));   // a ring a layer
 		Engine.RegisterPrefab("Powerups/InvincibleEffect", go => go.At("", typeof(SpriteRenderer), typeof(InvincibleEffect)));
-		foreach (string fx in new[] { "Fx_DoubleJump", "Fx_RunningCloud", "Fx_DeadPyro", "Fx_Sparks" })
+		foreach (string fx in new[] { "Fx_DoubleJump", "Fx_RunningCloud", "Fx_DeadPyro" })
 			Engine.RegisterPrefab("Player/" + fx, null);
+		Engine.RegisterPrefab("Player/Fx_Sparks", go => go.AddComponent<ParticleSystem>());   // the surfboard switches its emission
 		Engine.RegisterPrefab("LevelObjects/Revive", go => go.At("", typeof(Animator), typeof(AnimationEvents)));   // its clip's event revives the player
 		foreach (string path in new[] { "LevelObjects/GuitarSmash", "LevelObjects/BrokenGuitar", "MiniGame/BGStroke" })
 			Engine.RegisterPrefab(path, null);
@@ -104,6 +105,30 @@ public static class Prefabs
 			go.At("FrontSupportBack", typeof(SpriteRenderer));
 			go.SetActive(false);
 		}
+		else if (code == 4030)   // the surfboard's wave: its arms, the people coming up and the debris it throws
+		{
+			foreach (string part in new[] { "WaveFront", "WaveBack", "Upcomer1", "Upcomer2", "Upcomer3" })
+				go.GetComponent<CrowdWaveScript_OtherDevices>().SetField(part, go.At(part).transform);
+			for (int i = 1; i <= 6; i++)
+				go.GetComponent<CrowdWaveScript_OtherDevices>().SetField("Particle" + i, new GameObject("Debris0" + i, typeof(Rigidbody2D), typeof(throwhandWave)));
+		}
+		else if (code == 4031)   // twelve balloons, each on its own holder with its rope and sprite
+			for (int i = 1; i <= 12; i++)
+			{
+				GameObject balloon = go.At("Balloon" + i.ToString("00") + "/Balloon", typeof(Rigidbody2D), typeof(BalloonScript));
+				balloon.At("Rope", typeof(SpriteRenderer)).GetComponent<SpriteRenderer>().sprite = Blank("Rope");   // its height gives the rope's scale
+				balloon.At("Sprite", typeof(Animator));
+			}
+		else if (code == 4037)   // the sphere, the stone with its lava and its effect (a tween the stone plays)
+		{
+			go.At("Sphere/Sphere");
+			go.At("Stone/Stone", typeof(SpriteRenderer));
+			go.At("Stone/Lava", typeof(MeshRenderer));
+			UITweener fx = go.At("Stone/FX", typeof(SpriteRenderer), typeof(TweenAlpha)).GetComponent<TweenAlpha>();
+			fx.enabled = false;
+			go.GetComponent<Stone>().SetField("StoneFX", fx).SetField("ActivateStoneTweens", new List<UITweener>())
+				.SetField("SphereBounceTweens", new List<UITweener>()).SetField("glowCurve", new AnimationCurve());
+		}
 		else if (code == 4010)
 			go.At("Pivot/Sprite", typeof(SpriteRenderer));
 		else if (code == 4036)
@@ -134,6 +159,14 @@ public static class Prefabs
 		foreach (string tiles in new[] { "Beige", "Purple", "Red" })
 			foreach (string part in new[] { "Start", "End", "Balcony01", "Wall01", "Gallery01" }) Sprite("Background", tiles + part);
 		for (int i = 1; i <= 7; i++) Sprite("Fx", "spr_CollectCoin02_0" + i);
+		foreach (StateSwitcher.PowerUps power in Enum.GetValues(typeof(StateSwitcher.PowerUps)))   // the pickups' icons
+			if (Powerup.PowerupIconSpriteName(power).Length > 0) Sprite("powerup", Powerup.PowerupIconSpriteName(power));
+	}
+
+	// Blank rings under an effect, the smallest first.
+	static void Rings(Component effect, int count)
+	{
+		for (int i = 1; i <= count; i++) effect.gameObject.At("Ring0" + i, typeof(SpriteRenderer)).transform.localScale = Vector3.one * i;
 	}
 
 	// The loader keys a page's sprites by the name before the first dot.

@@ -42,6 +42,24 @@ public class JobsDTests : GameTest
 		Assert.Empty(Engine.Exceptions);
 	}
 
+	// The magnet the patterns place: taken, it draws the coins in until it runs out; a restart then starts the run afresh.
+	[Fact]
+	public void J14_TheMagnetRunsOutAndRestartStartsTheRunAfresh()
+	{
+		BootToLevel("Europe", 43);
+		Func<Powerup> magnet = () => UnityEngine.Object.FindObjectsOfType<Powerup>().FirstOrDefault(p => p.GetPower() == StateSwitcher.PowerUps.Magnet);
+		RunUntil(() => magnet() != null);
+		magnet().SendMessage("OnTriggerEnter2D", Game.Player.GetComponent<Collider2D>());
+		Assert.True(Game.stateSwitcher.HasMagnet());
+		RunUntil(() => !Game.stateSwitcher.HasMagnet(), 600);
+		Assert.True(Game.GetPlayerGameCoins() > 0);
+		CrashAndGiveUp();
+		RunUntil(() => Panels.LevelScore.gameObject.activeInHierarchy && !Panels.LevelScore.running);
+		Panels.LevelScore.Button_Restart();
+		RunUntil(() => Panels.MainMenu.currentState == Panel.States.Opened);
+		Assert.Equal(0, Game.GetPlayerGameCoins());
+	}
+
 	// A coin past a mission's goal (30 coins in London) counts it exactly complete: the score screens count only 100.
 	[Fact]
 	public void ACoinPastAMissionsGoalCountsItExactlyComplete()
