@@ -481,6 +481,8 @@ public static class Scenes
 		hud.SetActive(true);
 		player.tag = "Player";   // what a coin's trigger checks
 		player.GetComponent<PlayerControl_SmashGuitar>().SetField("ExitAnimStateName", "StageExit");
+		foreach (PlayerControl_Powerup control in new PlayerControl_Powerup[] { player.GetComponent<PlayerControl_Boat>(), player.GetComponent<PlayerControl_Boost>(), player.GetComponent<PlayerControl_Surfboard>() })
+			control.SetField("ExitAnimStateName", control.GetType().Name.Replace("PlayerControl_", "") + "Exit");   // the exit states that end them
 		new GameObject("CoinBar", typeof(UISprite), typeof(CoinBar)).At("Lightning", typeof(UISprite));
 		panels.CountdownEffect.gameObject.At("Text", typeof(UILabel), typeof(TweenScale), typeof(TweenAlpha));
 		panels.CountdownEffect.gameObject.SetActive(true);   // it shows the last ten seconds of a timed level
