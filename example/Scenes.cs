@@ -180,13 +180,13 @@ public static class Scenes
 			}
 			panel.GetComponent<Panel_Customization>().SetField("counters", counters.ToArray());
 		}
-		foreach (string button in new[] { "Button_Random", "Button_ChangeGenderName", "Button_Color", "Button_Play", "HUD_Title" })
-			panel.At(button, typeof(UISprite), typeof(UIButton), typeof(GPSelectableElement));
 		Panel owner = panel.GetComponent<Panel>();
 		Click(owner, "Button_Random", "Button_Randomize");
 		Click(owner, "Button_ChangeGenderName", "Button_Gender");
 		Click(owner, "Button_Color");
 		if (categories == null) Click(owner, "Button_Play");   // the character creation's confirm
+		foreach (string button in new[] { "Button_Play", "HUD_Title" })
+			panel.At(button, typeof(UISprite), typeof(UIButton), typeof(GPSelectableElement));
 		PlayerCustomization player = Player(panel.At("Background/ShopPlayer/ShopPlayer"), "Player_Rig", true);
 		panel.GetComponent<Panel_CustomizationBase>().shopPlayer = player;
 	}
