@@ -93,6 +93,8 @@ public class AssetLoaderSDL
 
                     pair.Value.RemoveAt(i);
                     i--;
+				} else if (pair.Value[i].itemID) {
+					pair.Value[i].itemID.arrayIndex = i;
 				}
 			}
 		}
