@@ -20,6 +20,12 @@ public class AtticSpotlight : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        // Skip if EnableSpotlight already initialized the references.
+        if (sRenderer != null)
+        {
+            return;
+        }
+
         sRenderer = GetComponent<SpriteRenderer>();
         sRenderer.enabled = false;
 
