@@ -40,6 +40,11 @@ public class BalloonScript : MonoBehaviour
     private BoxCollider2D boxCollider;
 
 
+    void Awake()
+    {
+        defaultLocalPos = transform.localPosition;
+    }
+
     void OnEnable()
     {
         if (GameController.Instance.GetGameStarted())
@@ -52,6 +57,9 @@ public class BalloonScript : MonoBehaviour
 
     void Update()
     {
+        if (ballonParent == null)
+            return;
+
         if (doHover)        // Let balloon fly around
             Hover(MovementDirection * Time.deltaTime);
         else
@@ -75,7 +83,7 @@ public class BalloonScript : MonoBehaviour
 
     void LateUpdate()
     {
-        if (HasRope)
+        if (HasRope && rope != null)
             AdjustRope();
     }
 
@@ -319,7 +327,9 @@ public class BalloonScript : MonoBehaviour
 
     void OnTriggerStay2D(Collider2D col)
     {
-        // Every frame of overlap repeats the full enter logic, including another Plop call.
+        // Every frame of overlap repeats the full enter logic until the balloon has plopped.
+        if (plopped)
+            return;
         OnTriggerEnter2D(col); // Will plop regardless if balloon is moving or not. Is also triggered by one time events when balloon is colliding with card already
     }
 
