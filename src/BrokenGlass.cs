@@ -61,7 +61,7 @@ public class BrokenGlass : MonoBehaviour
     void ActivateHighlight()
     {
         highlight.localEulerAngles = new Vector3(0, 0, UnityEngine.Random.Range(0f, 360f));
-        highlight.localScale = new Vector3(0, 0, UnityEngine.Random.Range(0.5f, 1f));
+        highlight.localScale = Vector3.one * UnityEngine.Random.Range(0.5f, 1f);
 
         // Picks one of the three preset spots for the highlight.
         int index = UnityEngine.Random.Range(0, positions.Length);
