@@ -223,7 +223,7 @@ public class CameraController : MonoBehaviour
         else
         {
             gameCamera.orthographicSize = defaultSize * zoomFactor;
-            gameCamera.transform.position = target;
+            gameCamera.transform.position = zoomPos;
 
             zoomDone = true;
         }
