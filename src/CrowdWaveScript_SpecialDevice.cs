@@ -41,13 +41,14 @@ public class CrowdWaveScript_SpecialDevice : CrowdWaveScript_Base {
 
     private float WaveFrontStartRot;
     private float WaveBackStartRot;
+    private bool startRotSaved = false;
     private float DebrisSpawnTimer = 0;
     private float overallSpeed = 1;
     private float yMin = -0.9f;
 
     /// <summary>
-    /// Setup is skipped if the game has not started, so Update then depends on these fields having
-    /// been set earlier.
+    /// Setup is skipped if the game has not started; Update then waits and runs it once the game
+    /// has started.
     /// </summary>
     private void OnEnable()
     {
@@ -57,12 +58,24 @@ public class CrowdWaveScript_SpecialDevice : CrowdWaveScript_Base {
         Particles = new GameObject[] { Particle1, Particle2, Particle3, Particle4, Particle5, Particle6 };
         PlayerTransform = GameController.Instance.Player.transform;
         WaveHeight = 32;
-        WaveFrontStartRot = WaveFront.localEulerAngles.z;
-        WaveBackStartRot = WaveBack.localEulerAngles.z;
+        exit = false;
+        exitTime = 0;
+        if (!startRotSaved)
+        {
+            WaveFrontStartRot = WaveFront.localEulerAngles.z;
+            WaveBackStartRot = WaveBack.localEulerAngles.z;
+            startRotSaved = true;
+        }
     }
 
     void Update()
     {
+        if (PlayerTransform == null)
+        {
+            if (!GameController.Instance.GetGameStarted())
+                return;
+            OnEnable();
+        }
         UpdateWaveArms();
         SpawnDebris();
         UpdateUpcomers();
