@@ -122,8 +122,9 @@ public class HOFController : MonoBehaviour
 		
 		for (int i = 0; i < saveData.distance.Length; i++)
 		{
-			if(distanceTracker.ContainsKey( (HOFDistanceInfo.Target) i)) saveData.distance[i] += distanceTracker[(HOFDistanceInfo.Target) i];
+			if(distanceTracker.ContainsKey( (HOFDistanceInfo.Target) i)) saveData.distance[i] += GameController.Instance.ScrollController.GetMetersF() - distanceTracker[(HOFDistanceInfo.Target) i];
 		}
+		distanceTracker.Clear();
 	}
 	
 	
