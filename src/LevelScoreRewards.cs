@@ -188,7 +188,10 @@ public class LevelScoreRewards : MonoBehaviour
                 GameController.Instance.IncrementPlayerCoins(coins);
                 // The counter animates from the old balance to the new one: with 150 coins after
                 // adding 50, it counts up from 100.
-                PanelsController.Instance.MenuHUD.StartCounting(GameController.Instance.GetPlayerCoins() - coins);
+                if ((UnityEngine.Object)PanelsController.Instance.MenuHUD != (UnityEngine.Object)null)
+                {
+                    PanelsController.Instance.MenuHUD.StartCounting(GameController.Instance.GetPlayerCoins() - coins);
+                }
                 break;
             }
         }
