@@ -72,6 +72,10 @@ public class Lightning : SerializeLevelObject
         lineRenderer.enabled = true;
         
         targetObjects = new List<Transform>();
+        // Arcs still attached from an earlier use, when only the obstacle went back to the pool, go back too.
+        foreach (DBItemID arcID in GetComponentsInChildren<DBItemID>(true))
+            if (arcID.itemCode == 1074)
+                AssetLoaderSDL.Instance.RemoveAsset(arcID.gameObject, true);
         animatedArcs = new List<GameObject>();
 
         if (GameController.Instance)
