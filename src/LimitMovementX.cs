@@ -11,8 +11,8 @@ public class LimitMovementX : MonoBehaviour
 		if (joint != null) {
 			// Keeps 0.75 units clear of each screen edge.
 			var limits = new JointTranslationLimits2D{
-				min = 0.75f,
-				max = ScreenInfo.screenWidth - 0.75f
+				min = -ScreenInfo.screenWidth * 0.5f + 0.75f,
+				max = ScreenInfo.screenWidth * 0.5f - 0.75f
 			};
 			joint.limits = limits;
 			// Anchored at screen centre relative to the camera, so the limits follow it.
