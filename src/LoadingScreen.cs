@@ -30,10 +30,10 @@ public class LoadingScreen : MonoBehaviour
         }
         else if (firstCheck)
         {
-            // On the first check, GameController.Instance is dereferenced here without a null
-            // test. Scene 4 is loaded when customization is off; scene 3 is loaded when it is on,
+            // On the first check, GameController.Instance is tested for null before use.
+            // Scene 4 is loaded when customization is off; scene 3 is loaded when it is on,
             // and firstCheck stays true so a later first-load pass checks again.
-            if (!GameController.Instance.GetCharacterCustomization())
+            if (GameController.Instance != null && !GameController.Instance.GetCharacterCustomization())
             {
                 firstCheck = false;
                 StartCoroutine(LoadLevel(4));
