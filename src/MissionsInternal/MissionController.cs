@@ -187,6 +187,8 @@ public class MissionController : MonoBehaviour {
 		
 		lData = GameController.Instance.GetCurrentLevelData();
 
+		System.Array.Clear(activeMissions, 0, activeMissions.Length);
+
 		for(int i = 0; i < missions.Count; i++) {
 
 			// Normal levels fill slots in list order, so at most three missions fit.
