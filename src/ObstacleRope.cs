@@ -78,7 +78,7 @@ public class ObstacleRope : MonoBehaviour {
 
 	void Update () 
 	{
-		if(GameController.Instance.stateSwitcher.GetCurrentControl().playerDead)
+		if(GameController.Instance.stateSwitcher.GetCurrentControl().playerDead && (state == RopeState.Idle || state == RopeState.Used))
 			return;
 
 		// State machine - 1: Idle (player can catch rope), 2: Swing, 3: let go, play ends, 4: used, awaits deletion
