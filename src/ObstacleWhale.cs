@@ -60,7 +60,7 @@ public class ObstacleWhale : MonoBehaviour
                 float targetY = distanceY < 0 ? 0 : Mathf.Min(distanceY, maxHeight);
                 // A player 1 unit above the target gets (2.25 - 1) * 7.5 = 9.375 upward velocity;
                 // at 2.25 or higher no velocity is set.
-                targetY = (maxHeight - distanceY) * 7.5f;
+                targetY = (maxHeight - targetY) * 7.5f;
                 
                 if (targetY > 0)
                     stateSwitcher.GetCurrentControl().SetVelocity(new Vector2(stateSwitcher.GetCurrentControl().GetVelocity().x, targetY));
