@@ -572,7 +572,7 @@ public abstract class Panel : MonoBehaviour
             List<EventDelegate> delegates = new List<EventDelegate>();
 
             EventDelegate eventDelegate;
-            if (direction)
+            if (direction && tweens != PanelClosingTweens)
             {
                 eventDelegate = new EventDelegate(this, "LastOpeningTweenHasFinished");
             }
