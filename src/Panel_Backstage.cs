@@ -47,6 +47,7 @@ public enum TransitionTarget
     private Animator backstagePlayer;
     private Camera gameCam;
     private bool lerpViewport;
+    private bool menuAdjusted;
 
     void Start()
     {
@@ -99,10 +100,9 @@ public enum TransitionTarget
         if (currentSequence.Count == 0)
         {
             // An empty tween list would never fire a finish event, so the panel is re-enabled here
-            // directly. The target passed is always Mainmenu, so this only takes effect when the
-            // current transition is also Mainmenu; for any other target TransitionFinished returns
-            // early and the panel stays disabled.
-            TransitionFinished(TransitionTarget.Mainmenu);
+            // directly. The current transition is passed so the target check in TransitionFinished
+            // matches.
+            TransitionFinished(transition);
             return;
         }
 
@@ -244,8 +244,9 @@ public enum TransitionTarget
     
 	private void AdjustMenu()
 	{
-        if (!GameController.Instance.UseAdjustedMenu())
+        if (!GameController.Instance.UseAdjustedMenu() || menuAdjusted)
             return;
+        menuAdjusted = true;
         
         // In the adjusted layout the room buttons are drawn at 80% size and the bar is moved 225
         // units left on both anchors, so its width is kept.
@@ -264,7 +265,7 @@ public enum TransitionTarget
         upgrade.localScale = Vector3.one * scale;
 
         var bar = transform.Find("Panel_Room/Bar");
-        // These offsets accumulate, so each call of AdjustMenu shifts the bar by another 225.
+        // These offsets accumulate, so they are applied only once.
         bar.GetComponent<UISprite>().leftAnchor.absolute_wrapper -= 225;
         bar.GetComponent<UISprite>().rightAnchor.absolute_wrapper -= 225;
 
