@@ -5,6 +5,7 @@ public class Panel_CharacterCustomization : Panel_CustomizationBase
 {
 	UICenterOnChild			ItemScrollviewCenterer;
 	Transform				ItemScrollview;
+	bool					menuAdjusted;
 	
 	private void Awake()
 	{
@@ -80,6 +81,13 @@ public class Panel_CharacterCustomization : Panel_CustomizationBase
 	{
         if (!GameController.Instance.UseAdjustedMenu())
             return;
+
+        if (menuAdjusted)
+        {
+            SetAllInfo();
+            return;
+        }
+        menuAdjusted = true;
 
 		//Painel background
 		transform.Find("Content").GetComponent<UISprite>().leftAnchor.absolute_wrapper -= 200;
