@@ -121,6 +121,11 @@ public class Panel_Consumables : Panel
 		for (int i = index + 1; i < this.items.Count; i++)
 		{
 			TweenPosition component = this.items[i].GetComponent<TweenPosition>();
+			if (component.enabled)
+			{
+				component.enabled = false;
+				component.transform.localPosition = component.to;
+			}
 			component.from = component.transform.localPosition;
 			component.to = component.from + Vector3.down * (this.unfoldOffset * (float)direction);
 			component.ResetToBeginning();

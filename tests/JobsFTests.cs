@@ -179,13 +179,19 @@ public class JobsFTests : GameTest
 		Assert.Equal(1000, Player.coins);
 	}
 
-	// J26: a row unfolds and pushes the rows below it down; another row takes over at once.
+	// J26: a row unfolds and pushes the rows below it down, and folds back; another row takes over at once.
 	[Fact]
 	public void ConsumablesUnfoldOneRowAtATime()
 	{
 		BootToBackstageAndOpen(b => b.Button_Consumables(), p => p.Consumables);
 		Panel_Consumables consumables = (Panel_Consumables)Panels.Consumables;
 		Transform Item(int i) { return consumables.transform.Find("Scroll View/Item" + i); }
+
+		consumables.Button_Unfold(Item(0).gameObject);   // tapped again while the rows still slide down: they slide back home
+		Engine.RunFrames(3);
+		consumables.Button_Unfold(Item(0).gameObject);
+		Engine.RunFrames(20);
+		Assert.Equal(new[] { 0, -230, -460 }, Enumerable.Range(0, 3).Select(i => Mathf.RoundToInt(Item(i).localPosition.y)));
 
 		consumables.Button_Unfold(Item(0).gameObject);
 		Engine.RunFrames(20);
