@@ -1300,7 +1300,7 @@ public class Panel_Customization : Panel_CustomizationBase
     private void SwitchButtonHighlight(Button newBtn)
     {
         int oldBtn = -1;
-        if (oldBtnSprite != string.Empty)
+        if (!string.IsNullOrEmpty(oldBtnSprite))
         {
             // The previous button gets its normal sprite back and is re-enabled before the new one
             // is chosen.
