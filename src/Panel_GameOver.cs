@@ -94,6 +94,7 @@ public class Panel_GameOver : Panel
                     fcoins -= Mathf.Max(coins * Time.deltaTime, 30f * Time.deltaTime);
                 else
                     fcoins -= coins * Time.deltaTime;
+                fcoins = Mathf.Max(fcoins, 0f);
 
                 // Coins shown = total minus what remains, rounded up so the label never overshoots
                 // the total.
@@ -135,10 +136,10 @@ public class Panel_GameOver : Panel
                     UpdateCoinLabel();
 
                 }
-            }else if (coins == 0)
+            }else if (coins == 0 && state == states.Coins && !IsInvoking("SpawnButtons"))
             {
-                // With zero coins there is nothing to count. This Invoke repeats every frame until
-                // SpawnButtons sets finished.
+                // With zero coins there is nothing to count. Once the time bar is done, SpawnButtons
+                // is invoked a single time.
                 Invoke("SpawnButtons", 0.25f);
             }
 
