@@ -28,6 +28,10 @@ public class Panel_HUD : Panel {
             GameObject feulCounter = transform.Find("Counter_Meters").gameObject;
             feulCounter.SetActive(false);
         }
+        else
+        {
+            transform.Find("Counter_Meters").gameObject.SetActive(true);
+        }
     }
 
     public override void Back()
