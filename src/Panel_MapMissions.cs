@@ -112,7 +112,7 @@ public class Panel_MapMissions : Panel
 	/// </summary>
 	private void SetMissionInfo(int id, Mission mission, bool missionCompleted = false)
 	{
-		if (missions != null)
+		if (missions != null && mission != null)
 		{
 			missions[id].Find("Description").GetComponent<UILabel>().text = mission.GetName();
 			missions[id].Find("IconBG/Icon").GetComponent<UISprite>().spriteName = mission.GetIconName();
