@@ -310,9 +310,9 @@ public class Panel_Options : Panel
                     float tmp = this.hapticsSlider.value - f > 0.35f ? f + .5f : f - .5f;
                     tmp = Mathf.Clamp(tmp, 0.0f, 1.0f);
                     GameController.Instance.SetHapticsVibrationStrength((VibrationStrength)(int)(tmp * 2.0f));
+                    f = tmp;
                 }
-                // The slider is set from the strength read before any change, so its position only
-                // catches up on the next call.
+                // The slider is set from the current strength, including any change made above.
                 this.hapticsSlider.value = f;
             }
         }
