@@ -70,8 +70,11 @@ public class Panel_Popup : Panel
 			return;
 		}
 		GameController.Instance.AudioController.PlaySound(SoundClip.ButtonClick, null, 0f, -1f);
-		// Calling with no callback set throws here.
-		this.result(false);
+		// The callback is optional here.
+		if (this.result != null)
+		{
+			this.result(false);
+		}
 		this.resultsSend = true;
 	}
 
@@ -82,7 +85,10 @@ public class Panel_Popup : Panel
 			return;
 		}
 		GameController.Instance.AudioController.PlaySound(SoundClip.ButtonClick, null, 0f, -1f);
-		this.result(true);
+		if (this.result != null)
+		{
+			this.result(true);
+		}
 		this.resultsSend = true;
 	}
 }
