@@ -623,7 +623,7 @@ public class PanelsController : MonoBehaviour {
                     btnbtn.normalSprite = "spr_ButtonMapStandard04";
                     btnbtn.pressedSprite = "spr_ButtonMapPressed04";
 
-                    if (buttonElement != null) {
+                    if (buttonElement != null && getTopPanel() != null) {
                         // getTopPanel can return null here if the top panel is disabled.
                         getTopPanel().DefaultSelectedButton = buttonElement;
                     }
@@ -641,7 +641,7 @@ public class PanelsController : MonoBehaviour {
                 if (btnbtn.normalSprite != "spr_ButtonPlayStandard01") {
                     btnbtn.normalSprite = "spr_ButtonPlayStandard01";
                     btnbtn.pressedSprite = "spr_ButtonPlayPressed01";
-                    if (buttonElement != null && GameController.Instance.sceneLoaded == GameController.Scenes.WorldMap) {
+                    if (buttonElement != null && getTopPanel() != null && GameController.Instance.sceneLoaded == GameController.Scenes.WorldMap) {
                         getTopPanel().DefaultSelectedButton = buttonElement.LEFT;
                         getTopPanel().LastSelectedElement = buttonElement.LEFT;
                     }                 
@@ -651,7 +651,7 @@ public class PanelsController : MonoBehaviour {
                 if (btnbtn.normalSprite != "spr_ButtonPlayStandard03") {
                     btnbtn.normalSprite = "spr_ButtonPlayStandard03";
                     btnbtn.pressedSprite = "spr_ButtonPlayPressed03";
-                    if (buttonElement != null) {
+                    if (buttonElement != null && getTopPanel() != null) {
                         getTopPanel().DefaultSelectedButton = buttonElement;
                         getTopPanel().LastSelectedElement = buttonElement;
                     }
@@ -669,7 +669,7 @@ public class PanelsController : MonoBehaviour {
                 if (btnbtn.normalSprite != "spr_ButtonRestartStandard03") {
                     btnbtn.normalSprite = "spr_ButtonRestartStandard03";
                     btnbtn.pressedSprite = "spr_ButtonRestartPressed03";
-                    if (buttonElement != null) {
+                    if (buttonElement != null && getTopPanel() != null) {
                         getTopPanel().DefaultSelectedButton = buttonElement;
                         getTopPanel().LastSelectedElement = buttonElement;
                     }
