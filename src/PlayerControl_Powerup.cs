@@ -68,8 +68,8 @@ public abstract class PlayerControl_Powerup : PlayerControl {
 	}
 
 	protected virtual void InitiateEndAnimation() {
-		// With no exit state name no trigger is fired, and WatchForEndAnimationEnding can then
-		// never find the state.
+		// With no exit state name no trigger is fired, and WatchForEndAnimationEnding then
+		// exits without waiting for a state.
 		if (ExitAnimStateName.Length > 0) {
 			animator.SetTrigger("TriggerPowerupEnd");
 		}
@@ -80,8 +80,9 @@ public abstract class PlayerControl_Powerup : PlayerControl {
 	protected virtual void WatchForEndAnimationEnding() {
 		AnimatorStateInfo stateInfo = animator.GetCurrentAnimatorStateInfo(0);
 		
-		if (stateInfo.normalizedTime >= 1 &&
-		    stateInfo.IsName(ExitAnimStateName)){
+		if (ExitAnimStateName.Length == 0 ||
+		    (stateInfo.normalizedTime >= 1 &&
+		    stateInfo.IsName(ExitAnimStateName))){
             MissionController.instance.SendInfo(new MissionInfo.MissionTimoutInfo(this.powerUp));
 		    stateSwitcher.ExitPowerup(powerUp);	
 		}
