@@ -402,6 +402,8 @@ public class PlayerControl_Surfboard : PlayerControl_Powerup
                 AudioController.Instance.StopSound(SoundClip.ScaffoldScrape);
                 break;
             case "Obstacle_GuitarNeck":
+                // Sparks stay on so FixedUpdate turns them off after sparkTime and fades the guitar scrape.
+                break;
             case "Obstacle_PianoKeys":
                 mySparks.particleSystem.enableEmission = false;
                 break;
