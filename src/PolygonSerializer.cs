@@ -35,10 +35,13 @@ public class PolygonSerializer : SerializeLevelObject
 
 		}
 		
-		// Every collider is read with the first collider's point count. For example, two 4-point
-		// colliders give 18 entries: numPoints = 8, and 18 / 9 = 2 colliders.
-		int numPoints = (int)objects[0] * 2;
-		int numColliders = objects.Count / (numPoints + 1);
+		// Every collider is read with its own point count. For example, a 4-point and a 3-point
+		// collider give 9 + 7 = 16 entries and 2 colliders.
+		int numPoints = 0;
+		int numColliders = 0;
+		for (int k = 0; k < objects.Count; k += (int)objects[k] * 2 + 1) {
+			numColliders++;
+		}
 		// Colliders above the count in the data are removed, so reloading with fewer shapes drops
 		// the extra ones.
 		for (int i = colliders.Length-1; i >= numColliders; i--) {
@@ -50,6 +53,7 @@ public class PolygonSerializer : SerializeLevelObject
 		int index = 0;
 		// Starting at 1 and stepping numPoints + 1 skips each count entry.
 		for (int i = 1; i < objects.Count; i += numPoints + 1) {
+			numPoints = (int)objects[i-1] * 2;
 			if( colliders[index] == null )
 			{
 				colliders[index] = gameObject.AddComponent<PolygonCollider2D>();
