@@ -137,14 +137,13 @@ namespace SDLAchievements
 
 
         /// <summary>
-        /// Returns current steps minus the stored value, then stores that difference rather than
-        /// the current total.
+        /// Returns current steps minus the stored value, then stores the current total.
         /// </summary>
         public int GetProgressSteps()
         {
-            int tempLastSteps = progressToStep();
-            tempLastSteps -= lastIncrementalSteps;
-            lastIncrementalSteps = tempLastSteps;
+            int currentSteps = progressToStep();
+            int tempLastSteps = currentSteps - lastIncrementalSteps;
+            lastIncrementalSteps = currentSteps;
             return tempLastSteps;
         }
 
