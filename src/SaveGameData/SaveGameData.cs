@@ -167,15 +167,12 @@ public class SaveDataContainer
     {
         try
         {
-            // Deletes the old file before writing; if serialization then fails, only a partial
-            // file or none is left.
-            if (System.IO.File.Exists(filename))
-            {
-                System.IO.File.Delete(filename);
-            }
+            // Writes to a temporary file first; the old file is replaced only once the new one is
+            // complete, so a failed write leaves the previous save in place.
+            string tempFilename = filename + ".tmp";
 
             // Open the file for a write operation...
-            using (System.IO.FileStream outputStream = System.IO.File.Open(filename, System.IO.FileMode.Create))
+            using (System.IO.FileStream outputStream = System.IO.File.Open(tempFilename, System.IO.FileMode.Create))
             {
                 // The CryptoStream must be disposed before the file stream so the final padded
                 // block is flushed; the nested using blocks guarantee that order.
@@ -188,6 +185,12 @@ public class SaveDataContainer
                     s.Serialize(encryptedStream, obj);
                 }
             }
+
+            if (System.IO.File.Exists(filename))
+            {
+                System.IO.File.Delete(filename);
+            }
+            System.IO.File.Move(tempFilename, filename);
         }
 
         catch (System.Exception ex)
