@@ -148,6 +148,7 @@ public class ScaffoldMovingHorizontal : SerializeLevelObject
 	void Update ()
 	{
         if (!init) Init();
+        if (!init) return;
 
         if (scaffold == null)
         {
