@@ -101,8 +101,8 @@ public class ScaffoldMovingVertical : SerializeLevelObject
 		}
 
 		foreach (Transform t in transform) {
-            // Every direct child not named exactly "Scaffold" is treated as a rail.
-            if (t.name != "Scaffold")
+            // Every direct child other than the scaffold is treated as a rail.
+            if (t != scaffold)
             {
 				if( railTop == null || railBottom == null )
 				{
