@@ -528,7 +528,7 @@ public class ScrollController : MonoBehaviour
         int typeI = (int)type;
         // With no anchor yet, the item keeps its current x; either way it becomes the new anchor
         // for its layer.
-        if (lastItemsArray[typeI][item.layer].gameObject != null)
+        if (lastItemsArray[typeI][item.layer] != null && lastItemsArray[typeI][item.layer].gameObject != null)
         {
             transform.position = new Vector3(lastItemsArray[typeI][item.layer].transform.position.x + lastItemsArray[typeI][item.layer].width, transform.position.y, transform.position.z);
         }
