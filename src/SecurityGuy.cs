@@ -97,7 +97,7 @@ public class SecurityGuy : MonoBehaviour
 		    this.spawned = true;
 		}
 		// Once the guard is on screen, the warning is reparented so it scrolls along with him.
-		if (this.transform.position.x <= this.sController.GetGameOffset() + ScreenInfo.cameraRight && !this.parented && this.warning.gameObject != null && !this.parented) {
+		if (this.transform.position.x <= this.sController.GetGameOffset() + ScreenInfo.cameraRight && !this.parented && this.warning != null && !this.parented) {
             this.warning.transform.parent = this.transform;
             this.parented = true;
         }
@@ -164,7 +164,7 @@ public class SecurityGuy : MonoBehaviour
 		this.transform.position += delta;
 
 		//Remove the warning sign if it hasn't been removed yet
-		if (this.warning.gameObject != null) {
+		if (this.warning != null) {
 			AssetLoaderSDL.Instance.RemoveAsset (this.warning.gameObject, true);
 		}
 
