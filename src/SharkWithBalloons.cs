@@ -33,6 +33,7 @@ public class SharkWithBalloons : MonoBehaviour {
 			myBalloons = GetComponentsInChildren<BalloonScript>();
 		}
 		ballonCounter = myBalloons.Length;
+		this.checkForBalloons = true;
 
 		foreach(var balloon in myBalloons) {
 			balloon.transform.parent.gameObject.SetActive(true);
