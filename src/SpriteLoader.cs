@@ -184,9 +184,14 @@ public class SpriteLoader
                 continue;
 
             // Keys are the name up to the first dot. For example, "hat.001" becomes "hat". A name
-            // without a dot makes IndexOf return -1 and Substring throw, and two names with the
-            // same prefix make Add throw.
-            info.index.Add(info.sprites[i].name.Substring(0, info.sprites[i].name.IndexOf(".")), i);
+            // without a dot is used whole, and of two names with the same prefix the first is
+            // kept.
+            string spriteKey = info.sprites[i].name;
+            int dot = spriteKey.IndexOf(".");
+            if (dot >= 0)
+                spriteKey = spriteKey.Substring(0, dot);
+            if (!info.index.ContainsKey(spriteKey))
+                info.index.Add(spriteKey, i);
         }
 
         // Add the page name
