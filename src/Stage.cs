@@ -31,6 +31,7 @@ public class Stage : MonoBehaviour {
 				if (!this.coins[i].gameObject.activeInHierarchy) {
 					GameObject newCoin = AssetLoaderSDL.Instance.GetAsset(1003);
 					
+					newCoin.transform.SetParent(this.transform, false);
 					this.coins[i] = newCoin.transform;
 					this.coins[i].localPosition = this.coinPositions[i];
 				}
