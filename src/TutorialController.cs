@@ -76,7 +76,7 @@ public class TutorialController
 			coinCounter++;
 			
 			// The solved flag limits each run to one check mark, however many coins follow.
-			if (coinCounter >= CoinsForPattern[index] && !solvedPattern)
+			if (index < CoinsForPattern.Length && coinCounter >= CoinsForPattern[index] && !solvedPattern)
 			{
 				if (tutorialPanel == null)
 					tutorialPanel = PanelsController.Instance.Tutorial;
