@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 using System.Collections.Generic;
 
 public class WorldMapController : MonoBehaviour 
@@ -903,7 +904,7 @@ public class WorldMapController : MonoBehaviour
     {
         if (PanelsController.Instance.IsFading())
         {
-            FlyToContinent(target);
+            StartCoroutine(WaitForFadeThenFly(target));
         }
         else
         {
@@ -928,6 +929,15 @@ public class WorldMapController : MonoBehaviour
             RefreshBorders();
             ResetColliderPosition();
         }
+    }
+
+    private IEnumerator WaitForFadeThenFly(WorldMapContinent target)
+    {
+        while (PanelsController.Instance.IsFading())
+        {
+            yield return null;
+        }
+        FlyToContinent(target);
     }
 
     public void NewLevelUnlocked(WorldMapLevel level)
