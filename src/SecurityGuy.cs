@@ -201,7 +201,7 @@ public class SecurityGuy : MonoBehaviour
 			if (this.midAirTimer <= 0f) {
 				// Crashes the player when the mid-air time runs out, passing the guard's tag as
 				// the cause.
-				this.player.GetComponent<StateSwitcher>().GetCurrentControl().Crash(this.transform.tag);
+				this.player.GetComponent<StateSwitcher>().GetCurrentControl().Crash(this.transform.tag, null, true);
 			}
 		}
 		float newJumpHeight = player.position.y + playerYOffset;

@@ -114,6 +114,22 @@ public class JobsDTests : GameTest
 		Assert.Empty(Engine.Exceptions);
 	}
 
+	// The security guard's catch holds the player in the air for a moment, then crashes him: the revive is offered.
+	[Fact]
+	public void J16_TheSecurityGuardsCatchEndsInACrashThatOffersTheRevive()
+	{
+		BootToLevel("Europe", 43);
+		GameObject guard = new GameObject("SecurityGuy", typeof(BoxCollider2D), typeof(SecurityGuy)) { tag = "SecurityGuy" };
+		guard.At("Security_Guy", typeof(Animator));
+		guard.At("Target");
+		guard.At("Cloud");
+		guard.transform.position = new Vector3(Game.ScrollController.GetGameOffset() + 100f, 0f, 0f);   // past his warning's reach
+		Engine.Step();
+		Runner.Collision("SecurityGuy", PlayerCollisionResponder.BodyPart.Body, guard.GetComponent<BoxCollider2D>());
+		RunUntil(() => Opened(Panels.Revive), 120);
+		Assert.Empty(Engine.Exceptions);
+	}
+
 	[Fact]
 	public void J16_WithoutTheUpgradeARunHasOneReviveAndWithoutHeartsTheOffersOpen()
 	{
