@@ -201,7 +201,7 @@ public class MissionController : MonoBehaviour {
 				continue;
 			
 			// In normal levels, availability false means the mission was already completed.
-			if ( !(lData.missions[idx].priority.availability)) {
+			if (activeMissions[i] != null && !(lData.missions[idx].priority.availability)) {
 				activeMissions[i].CompleteMission();
 			}
 
