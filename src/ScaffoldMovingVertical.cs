@@ -139,6 +139,7 @@ public class ScaffoldMovingVertical : SerializeLevelObject
 	// Update is called once per frame
 	void Update () {
         if (!init) Init();
+        if (!init) return;
 
         if (scaffold == null)
         {
