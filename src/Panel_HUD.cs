@@ -25,8 +25,8 @@ public class Panel_HUD : Panel {
         if (!GameController.Instance.IsEndlessLevel())
         {
             // Find the relevant GameObject and disable it so it doesn't get rendered
-            GameObject feulCounter = transform.Find("Counter_Meters").gameObject;
-            feulCounter.SetActive(false);
+            GameObject metersCounter = transform.Find("Counter_Meters").gameObject;
+            metersCounter.SetActive(false);
         }
         else
         {
