@@ -924,11 +924,11 @@ public class PlayerControl_Default : PlayerControl {
 			} else if (other.CompareTag("Obstacle_GuitarNeck")) {
 				AchievementController.instance.SendInfo(new AchievementInfo.AchievementSendInfo(
 					AchievementInfo.AchievementSendInfo.Target.GuitarSlide,
-					GameController.Instance.ScrollController.GetScrollSpeed() * 0.4f * Time.deltaTime));
+					GameController.Instance.ScrollController.GetScrollSpeed() * ScrollController.distanceToMeter * Time.deltaTime));
 			} else if (other.CompareTag("Obstacle_PianoKeys")) {
 				AchievementController.instance.SendInfo(new AchievementInfo.AchievementSendInfo(
 					AchievementInfo.AchievementSendInfo.Target.PianoKey,
-					GameController.Instance.ScrollController.GetScrollSpeed() * 0.4f * Time.deltaTime));
+					GameController.Instance.ScrollController.GetScrollSpeed() * ScrollController.distanceToMeter * Time.deltaTime));
 			}
 			break;
 		case "Obstacle_Soundbox":
