@@ -981,9 +981,9 @@ public class PlayerControl_Default : PlayerControl {
 			}
 			GameController.Instance.AudioController.PlaySound(SoundClip.Revive);
 			GameController.Instance.ScrollController.SetScrollSpeed(0f);
-			var newFx2 = Instantiate(Resources.Load<GameObject>("Player/Fx_DeadPyro"), myTransform.position,
+			var bombFx = Instantiate(Resources.Load<GameObject>("Player/Fx_DeadPyro"), myTransform.position,
 				Quaternion.identity) as GameObject;
-			newFx2.transform.parent = transform;
+			bombFx.transform.parent = transform;
 			MissionController.instance.SendInfo(new MissionInfo.MissionTouchInfo(MissionInfo.MissionTouchInfo.Target.Bomb));
 			HOFController.instance.SendInfo(new HOFInfo.HOFCollisionInfo(HOFInfo.HOFCollisionInfo.Target.Bomb));
 
