@@ -2016,7 +2016,7 @@ public class GameController : MonoBehaviour
 		{
 				achievementDistanceTracker[0] = stateSwitcher.currentPowerupID;
 		}
-		achievementDistanceTracker[1] = ScrollController.GetScrollSpeed() * 0.4f * Time.deltaTime;
+		achievementDistanceTracker[1] = ScrollController.GetScrollSpeed() * ScrollController.distanceToMeter * Time.deltaTime;
 		AchievementController.instance.SendInfo(new AchievementInfo.AchievementSendInfo(AchievementInfo.AchievementSendInfo.Target.Distance, achievementDistanceTracker));
 		
 	}
