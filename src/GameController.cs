@@ -577,12 +577,12 @@ public class GameController : MonoBehaviour
 		{
 				// This returns slot 0 (the gender) followed by the nine outfit slots of the chosen
 				// gender, always 10 values. Callers that want only outfit items start at index 1.
-				int[] temp = new int[10];
-				for (int i = 0; i < temp.Length; i++)
+				int[] values = new int[10];
+				for (int i = 0; i < values.Length; i++)
 				{
-						temp[i] = currentSaveDataContainer.playerSaveData.customization[GenderIndependentCustomizationID(i, gender)];
+						values[i] = currentSaveDataContainer.playerSaveData.customization[GenderIndependentCustomizationID(i, gender)];
 				}
-				return temp;
+				return values;
 		}
 
 		public void SetCustomizationValues(Customizable cust, int itemCode, bool livetile = true)
@@ -1721,10 +1721,10 @@ public class GameController : MonoBehaviour
 				}
 				Invoke("PlayMenuMusic", 0.1f);
 		string chapter = levelContinent;
-		var item = DB.instance.GetCategory(4).subCategory.FindIndex(x => x == chapter); //4=level, _europe
+		var subCategoryIndex = DB.instance.GetCategory(4).subCategory.FindIndex(x => x == chapter); //4=level, _europe
 		// The level is found from the continent's subcategory plus an offset from the tutorial
 		// code, so index 0 is the tutorial level itself.
-		CurrentLevel = DB.instance.GetCategory(4).getItemsFromSubCategory(item).Find(x => x.code == tutorialLevel + levelIndex);
+		CurrentLevel = DB.instance.GetCategory(4).getItemsFromSubCategory(subCategoryIndex).Find(x => x.code == tutorialLevel + levelIndex);
 		currentSaveDataContainer.playerSaveData.lastPlayedLevel = CurrentLevel.code;
 		started = false;
 				SerializeLevelController.PreloadPatterns();
@@ -1781,9 +1781,9 @@ public class GameController : MonoBehaviour
 				if (CurrentLevel == null || CurrentLevel.code != tutorialLevel + levelIndex)
 				{
 						string chapter = levelContinent;
-						var item = DB.instance.GetCategory(4).subCategory.FindIndex(x => x == chapter); //4=level, _europe
+						var subCategoryIndex = DB.instance.GetCategory(4).subCategory.FindIndex(x => x == chapter); //4=level, _europe
 		                
-						CurrentLevel = DB.instance.GetCategory(4).getItemsFromSubCategory(item).Find(
+						CurrentLevel = DB.instance.GetCategory(4).getItemsFromSubCategory(subCategoryIndex).Find(
 						x => x.code == tutorialLevel + levelIndex);
 		                currentSaveDataContainer.playerSaveData.lastPlayedLevel = CurrentLevel.code;
 				}
@@ -1805,8 +1805,8 @@ public class GameController : MonoBehaviour
 				{
 						// levelTime is stored as "mm:ss", so "01:30" gives 90 seconds. A string in
 						// any other format throws here.
-						DateTime test = DateTime.ParseExact(DB.instance.GetItem(CurrentLevel.code).GetItemType().levelTime, "mm:ss", null);
-						levelTime = (float)new TimeSpan(test.Hour, test.Minute, test.Second).TotalSeconds;
+						DateTime parsedLevelTime = DateTime.ParseExact(DB.instance.GetItem(CurrentLevel.code).GetItemType().levelTime, "mm:ss", null);
+						levelTime = (float)new TimeSpan(parsedLevelTime.Hour, parsedLevelTime.Minute, parsedLevelTime.Second).TotalSeconds;
 				}
 		gameEnded = false;
 		levelTimeTracker = 0;
@@ -2321,7 +2321,7 @@ public class GameController : MonoBehaviour
 	/// </summary>
 	public void Restart()
 	{
-                float test1 = Time.realtimeSinceStartup;
+                float restartStartTime = Time.realtimeSinceStartup;
 
 		// The time scale must be restored first, because an interstitial or pause may have left it
 		// at 0.
@@ -2414,7 +2414,7 @@ public class GameController : MonoBehaviour
         
 			if (Debug.isDebugBuild)
 		{
-                Debug.Log("RestartTime: " + (Time.realtimeSinceStartup - test1));
+                Debug.Log("RestartTime: " + (Time.realtimeSinceStartup - restartStartTime));
 		}
 
         
