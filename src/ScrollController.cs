@@ -407,39 +407,39 @@ public class ScrollController : MonoBehaviour
 
     public ScrollItem AddMiscItem(GameObject scrollItem, float width)
     {
-        var temp = new ScrollItem();
-        temp.gameObject = scrollItem;
-        temp.transform = temp.gameObject.transform;
+        var item = new ScrollItem();
+        item.gameObject = scrollItem;
+        item.transform = item.gameObject.transform;
 		
-		temp.width = width;
-		temp.widthOffset = temp.width;
+		item.width = width;
+		item.widthOffset = item.width;
 		
-		scrollItemsArray[(int) ScrollItemType.Misc].Add(temp);
-        return temp;
+		scrollItemsArray[(int) ScrollItemType.Misc].Add(item);
+        return item;
     }
 
     private ScrollItem AddItem(ScrollHandler handler, GameObject scrollItem, float width, int layer, float offset)
     {
-        var temp = new ScrollItem();
-        temp.scrollHandler = handler;
+        var item = new ScrollItem();
+        item.scrollHandler = handler;
 
-        temp.gameObject = scrollItem;
-        temp.transform = temp.gameObject.transform;
-        temp.scrollableObject = scrollItem.GetComponent<ScrollableObject>();
+        item.gameObject = scrollItem;
+        item.transform = item.gameObject.transform;
+        item.scrollableObject = scrollItem.GetComponent<ScrollableObject>();
 
-        temp.offset = offset;
-        temp.width = width;
+        item.offset = offset;
+        item.width = width;
         // widthOffset is computed once here so the off-screen test in UpdateScrolling avoids an
         // addition for every item each frame.
-        temp.widthOffset = temp.width + temp.offset;
-        temp.layer = layer;
+        item.widthOffset = item.width + item.offset;
+        item.layer = layer;
 
         // The index is the list count at the moment of adding; it is not updated when earlier
         // items are removed.
-        temp.index = scrollItemsArray[(int)handler.handlerType].Count;
+        item.index = scrollItemsArray[(int)handler.handlerType].Count;
 
-        scrollItemsArray[(int)handler.handlerType].Add(temp);
-        return temp;
+        scrollItemsArray[(int)handler.handlerType].Add(item);
+        return item;
     }
 
     public void AddScrollItem(ScrollHandler handler, GameObject scrollItem, float width, int layer = 0, bool registerAsLastItem = true, float outsideScreenOffset = 0)
