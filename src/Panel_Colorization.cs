@@ -98,12 +98,12 @@ public class Panel_Colorization : Panel
         {
             return;
         }
-        float num = 0.85f;
-        base.transform.Find("Panel_ColorizationWindow/Hair").localScale = Vector3.one * num;
-        base.transform.Find("Panel_ColorizationWindow/Beard").localScale = Vector3.one * num;
-        base.transform.Find("Panel_ColorizationWindow/Skin").localScale = Vector3.one * num;
-        base.transform.Find("Panel_ColorizationWindow/Button_Close").localScale = Vector3.one * num;
-        base.transform.Find("Panel_ColorizationWindow/Button_Confirm").localScale = Vector3.one * num;
+        float menuScale = 0.85f;
+        base.transform.Find("Panel_ColorizationWindow/Hair").localScale = Vector3.one * menuScale;
+        base.transform.Find("Panel_ColorizationWindow/Beard").localScale = Vector3.one * menuScale;
+        base.transform.Find("Panel_ColorizationWindow/Skin").localScale = Vector3.one * menuScale;
+        base.transform.Find("Panel_ColorizationWindow/Button_Close").localScale = Vector3.one * menuScale;
+        base.transform.Find("Panel_ColorizationWindow/Button_Confirm").localScale = Vector3.one * menuScale;
     }
 
     private void Update()
@@ -126,19 +126,19 @@ public class Panel_Colorization : Panel
     private void SetPanelActive(Transform trans, bool active)
     {
         Color color = new Color(0.5f, 0.5f, 0.5f);
-        UIButton[] componentsInChildren = trans.GetComponentsInChildren<UIButton>();
-        foreach (UIButton obj in componentsInChildren)
+        UIButton[] buttons = trans.GetComponentsInChildren<UIButton>();
+        foreach (UIButton button in buttons)
         {
-            obj.isEnabled = active;
-            obj.defaultColor = ((!active) ? color : Color.white);
+            button.isEnabled = active;
+            button.defaultColor = ((!active) ? color : Color.white);
         }
-        UISprite[] componentsInChildren2 = trans.GetComponentsInChildren<UISprite>();
-        foreach (UISprite obj2 in componentsInChildren2)
+        UISprite[] sprites = trans.GetComponentsInChildren<UISprite>();
+        foreach (UISprite sprite in sprites)
         {
             // Children named "Icon" keep their own tint when a row is greyed out.
-            if (obj2.transform.name != "Icon")
+            if (sprite.transform.name != "Icon")
             {
-                obj2.color = ((!active) ? color : Color.white);
+                sprite.color = ((!active) ? color : Color.white);
             }
         }
     }
@@ -177,40 +177,40 @@ public class Panel_Colorization : Panel
     private void UpdateColor(string name, int dir)
     {
         Panel_Colorization.ColorizationEnum colorizationEnum = (Panel_Colorization.ColorizationEnum)Enum.Parse(typeof(Panel_Colorization.ColorizationEnum), name);
-        int num = 0;
+        int newColor = 0;
         if (colorizationEnum == Panel_Colorization.ColorizationEnum.Skin)
         {
-            num = (int)GameController.Instance.GetPlayerSkinColor();
+            newColor = (int)GameController.Instance.GetPlayerSkinColor();
             // Values wrap in both directions. With length 5, 4+1 gives 0, and 0-1 gives -1, which
             // is corrected to 4.
-            num = (num + dir) % this.skinColorLength;
-            if (num < 0)
+            newColor = (newColor + dir) % this.skinColorLength;
+            if (newColor < 0)
             {
-                num = this.skinColorLength - 1;
+                newColor = this.skinColorLength - 1;
             }
             // Changes are written straight into save data as a preview; Button_Close undoes them.
-            GameController.Instance.SetPlayerSkinColor((SkinColor)num);
-            this.player.SetSkinColor((SkinColor)num);
+            GameController.Instance.SetPlayerSkinColor((SkinColor)newColor);
+            this.player.SetSkinColor((SkinColor)newColor);
         }
         else
         {
             int[] customizationValues = GameController.Instance.GetCustomizationValues(null);
             int code = customizationValues[GameController.Instance.SavedCustomizableToInt(colorizationEnum == Panel_Colorization.ColorizationEnum.Beard ? Customizable.Beard : Customizable.HairFront)];
-            num = GameController.Instance.GetSpriteColor(code);
-            num = (num + dir) % this.spriteColorLength;
-            if (num < 0)
+            newColor = GameController.Instance.GetSpriteColor(code);
+            newColor = (newColor + dir) % this.spriteColorLength;
+            if (newColor < 0)
             {
-                num = this.spriteColorLength - 1;
+                newColor = this.spriteColorLength - 1;
             }
             int itemIndex = GameController.Instance.GetSaveDataContainer().playerSaveData.customizationColors.FindIndex((CustomizationColors x) => x.code == code);
             // A missing part is not written, though the frame colours still update below.
             if (code > 0)
             {
-                GameController.Instance.GetSaveDataContainer().playerSaveData.customizationColors[itemIndex].color = num;
+                GameController.Instance.GetSaveDataContainer().playerSaveData.customizationColors[itemIndex].color = newColor;
                 this.player.SetSprite(code, GameController.Instance.GetSpriteColor(code));
             }
         }
-        this.UpdateColorizationItem(this.colorizationItems[(int)colorizationEnum], num);
+        this.UpdateColorizationItem(this.colorizationItems[(int)colorizationEnum], newColor);
     }
 
     public void Button_Close()
