@@ -89,33 +89,33 @@ public class PlayerControl_Boat : PlayerControl_Powerup
 
     protected override void Update()
     {
-        bool flag = PlayerControlLayer.isTracking();
-        Vector3 vector = new Vector3();
-        if (flag)
+        bool tracking = PlayerControlLayer.isTracking();
+        Vector3 controlPoint = new Vector3();
+        if (tracking)
         {
-            vector = Camera.main.transform.position + PlayerControlLayer.GetControlAxisXY();
+            controlPoint = Camera.main.transform.position + PlayerControlLayer.GetControlAxisXY();
         }
-        if ((InputController.JumpButtonDown(false) && !flag) || (vector.x > 0f && flag))
+        if ((InputController.JumpButtonDown(false) && !tracking) || (controlPoint.x > 0f && tracking))
         {
             this.animator.SetBool("BoolPaddling", true);
         }
-        else if ((InputController.JumpButtonUp(false) && !flag) || (vector.x < 0f && flag))
+        else if ((InputController.JumpButtonUp(false) && !tracking) || (controlPoint.x < 0f && tracking))
         {
             this.animator.SetBool("BoolPaddling", false);
         }
         // Past the right soft border (85% of screen width) while paddling, the boat brakes toward
         // -2 instead of accelerating.
         if (this.myTransform.position.x >= this.scrollController.GetGameOffset() + this.softBorderRight &&
-                (InputController.JumpButton(false) || (vector.x > 0f && flag)))
+                (InputController.JumpButton(false) || (controlPoint.x > 0f && tracking)))
         {
             this.BrakeAcceleration();
         }
         else if (this.myTransform.position.x <= this.scrollController.GetGameOffset() + this.softBorderLeft &&
-                this.GetVelocity().x < 2f && (!InputController.JumpButton(false) || (vector.x < 0f && flag)))
+                this.GetVelocity().x < 2f && (!InputController.JumpButton(false) || (controlPoint.x < 0f && tracking)))
         {
             this.BrakeDeceleration();
         }
-        else if (InputController.JumpButton(false) || (vector.x > 0f && flag))
+        else if (InputController.JumpButton(false) || (controlPoint.x > 0f && tracking))
         {
             this.Accelerate();
         }
@@ -378,9 +378,9 @@ public class PlayerControl_Boat : PlayerControl_Powerup
             }
             // For example, impact 10 and target 3.5 give 5.5. The lerped value is used only while
             // still negative, so once it turns upward the full target speed applies at once.
-            float num = this.elasticImpact/5f + this.elasticTargetY;
-            float num2 = Mathf.Lerp(this.GetVelocity().y, num, 10f*Time.deltaTime);
-            this.SetVelocityY((num2 < 0f) ? num2 : num);
+            float targetVelocityY = this.elasticImpact/5f + this.elasticTargetY;
+            float lerpedVelocityY = Mathf.Lerp(this.GetVelocity().y, targetVelocityY, 10f*Time.deltaTime);
+            this.SetVelocityY((lerpedVelocityY < 0f) ? lerpedVelocityY : targetVelocityY);
         }
     }
 }
