@@ -134,10 +134,10 @@ public class PlayerControl_Boat : PlayerControl_Powerup
     {
         // Excess ramp speed above 2.5 becomes a vertical launch of rampSpeed * 2.5 (for example 4
         // becomes 10), then rampSpeed is clamped to 2.5.
-        if (this.rampSpeed > 0f && this.rampSpeed > 2.5f)
+        if (this.rampSpeed > 0f && this.rampSpeed > rampThreshold)
         {
             this.SetVelocityY(this.rampSpeed*2.5f);
-            this.rampSpeed = 2.5f;
+            this.rampSpeed = rampThreshold;
         }
         // Ramp speed decays only in the air. The cooldown must first run out, which keeps
         // successive obstacle contacts accumulating.
@@ -314,7 +314,7 @@ public class PlayerControl_Boat : PlayerControl_Powerup
                     GameController.Instance.AudioController.PlaySound(SoundClip.GuitarScrape);
                 }
                 AchievementController.instance.SendInfo(new AchievementInfo.AchievementSendInfo(AchievementInfo.AchievementSendInfo.Target.GuitarSlide, new object[] {
-                    GameController.Instance.ScrollController.GetScrollSpeed()*0.4f*Time.deltaTime
+                    GameController.Instance.ScrollController.GetScrollSpeed()*ScrollController.distanceToMeter*Time.deltaTime
                 }));
                 break;
             case "Obstacle_PianoKeys":
@@ -332,7 +332,7 @@ public class PlayerControl_Boat : PlayerControl_Powerup
                 }
                 this.rampCooldown = 0.15f;
                 AchievementController.instance.SendInfo(new AchievementInfo.AchievementSendInfo(AchievementInfo.AchievementSendInfo.Target.PianoKey, new object[] {
-					GameController.Instance.ScrollController.GetScrollSpeed()*0.4f*Time.deltaTime
+					GameController.Instance.ScrollController.GetScrollSpeed()*ScrollController.distanceToMeter*Time.deltaTime
 				}));
                 // Piano keys can be ridden only on the feet. Any other body part ends the power-up
                 // after the ramp and achievement updates have already run.
@@ -370,11 +370,11 @@ public class PlayerControl_Boat : PlayerControl_Powerup
             if (UnityEngine.Random.value > 0.7f)
             {
                 // 30% of the time the target is random in [3.5, 5). Otherwise it is fixed at 3.5.
-                this.elasticTargetY = UnityEngine.Random.Range(8.125f - 4.625f, 8.125f - 3.125f);
+                this.elasticTargetY = UnityEngine.Random.Range(maxElasticTargetY - 4.625f, maxElasticTargetY - 3.125f);
             }
             else
             {
-                this.elasticTargetY = 8.125f - 4.625f;
+                this.elasticTargetY = maxElasticTargetY - 4.625f;
             }
             // For example, impact 10 and target 3.5 give 5.5. The lerped value is used only while
             // still negative, so once it turns upward the full target speed applies at once.
