@@ -35,8 +35,8 @@ public class CrowdHandler : ScrollHandler
             // screen.
             if (!empty.GetComponent<ScrollableObject>())
             {
-                ScrollableObject obj = empty.AddComponent<ScrollableObject>();
-                obj.loop = false;
+                ScrollableObject scrollable = empty.AddComponent<ScrollableObject>();
+                scrollable.loop = false;
             }
         }
         SeedRowInfo();
@@ -108,17 +108,17 @@ public class CrowdHandler : ScrollHandler
     {
         if (scrollController.GetMetersF() > frontCameraGuyTimer)
         {
-            GameObject obj = AssetLoaderSDL.Instance.GetAsset(1051);
+            GameObject cameraGuy = AssetLoaderSDL.Instance.GetAsset(1051);
             Transform pos = scrollController.GetLastItemPosition(handlerType, 0).transform;
-            obj.transform.position = new Vector3(pos.position.x + 1.5f, pos.position.y, rowInfo[0].depth - 0.3f);
-            scrollController.AddMiscItem(obj, 3f);
+            cameraGuy.transform.position = new Vector3(pos.position.x + 1.5f, pos.position.y, rowInfo[0].depth - 0.3f);
+            scrollController.AddMiscItem(cameraGuy, 3f);
 
             frontCameraGuyTimer = scrollController.GetMetersF() + Random.Range(5f, 10f);
         }
 
         if (scrollController.GetMetersF() > additionalFolkTimer)
         {
-            GameObject obj;
+            GameObject spectator;
             // The int range excludes 3, so extra spectators only go into row 1 or row 2.
             int randomRow = Random.Range(1, 3);
             Transform pos = scrollController.GetLastItemPosition(handlerType, randomRow).transform;
@@ -126,34 +126,34 @@ public class CrowdHandler : ScrollHandler
             float rnd = Random.value;
             if (rnd <= 0.5f)
             {
-                obj = AssetLoaderSDL.Instance.GetAsset(1052);
-                obj.transform.position = new Vector3(pos.position.x + 1.5f, pos.position.y, rowInfo[randomRow].depth + 0.1f);
+                spectator = AssetLoaderSDL.Instance.GetAsset(1052);
+                spectator.transform.position = new Vector3(pos.position.x + 1.5f, pos.position.y, rowInfo[randomRow].depth + 0.1f);
             }
             else if (rnd <= 0.7f)
             {
-                obj = AssetLoaderSDL.Instance.GetAsset(1054);
-                obj.transform.position = new Vector3(pos.position.x + 1.5f, pos.position.y + 1.25f, rowInfo[randomRow].depth + 0.1f);
+                spectator = AssetLoaderSDL.Instance.GetAsset(1054);
+                spectator.transform.position = new Vector3(pos.position.x + 1.5f, pos.position.y + 1.25f, rowInfo[randomRow].depth + 0.1f);
             }
             else
             {
                 if (Random.value > 0.5f)
-                    obj = AssetLoaderSDL.Instance.GetAsset(1053);
+                    spectator = AssetLoaderSDL.Instance.GetAsset(1053);
                 else
-                    obj = AssetLoaderSDL.Instance.GetAsset(1055);
+                    spectator = AssetLoaderSDL.Instance.GetAsset(1055);
 
-                obj.transform.position = new Vector3(pos.position.x + 1.5f, pos.position.y + 0.6f, rowInfo[randomRow].depth + 0.1f);
+                spectator.transform.position = new Vector3(pos.position.x + 1.5f, pos.position.y + 0.6f, rowInfo[randomRow].depth + 0.1f);
             }
 
-            foreach (SpriteRenderer rend in obj.GetComponentsInChildren<SpriteRenderer>())
+            foreach (SpriteRenderer rend in spectator.GetComponentsInChildren<SpriteRenderer>())
             {
                 rend.color = rowInfo[randomRow].color;
             }
 
             // The spectator is added only if it does not land in a gap. When CheckForGap is true,
             // the object is neither added nor returned to the loader here.
-            if (!obj.GetComponent<SpecialCrowd>().CheckForGap())
+            if (!spectator.GetComponent<SpecialCrowd>().CheckForGap())
             {
-                scrollController.AddMiscItem(obj, 3f);
+                scrollController.AddMiscItem(spectator, 3f);
             }
 
             additionalFolkTimer = scrollController.GetMetersF() + Random.Range(5f, 10f);
