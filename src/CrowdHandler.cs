@@ -206,8 +206,8 @@ public class CrowdHandler : ScrollHandler
 
         // The special spectator timers are pushed back by 40% of the gap size, so spectators are
         // less likely to appear over the gap. With the default 7.5 that is 3 units.
-        frontCameraGuyTimer += size * 0.4f;
-        additionalFolkTimer += size * 0.4f;
+        frontCameraGuyTimer += size * ScrollController.distanceToMeter;
+        additionalFolkTimer += size * ScrollController.distanceToMeter;
 
         for (int i = 0; i < 3; i++)
         {
