@@ -123,7 +123,7 @@ public class ThrowObject : SerializeLevelObject {
 
     private void Throw()
     {
-        GameObject obj;
+        GameObject thrownObject;
         int itemId = 0; // Default to an invalid id
         if (ThrowLethalObstacle) // Bomb
         {
@@ -148,21 +148,21 @@ public class ThrowObject : SerializeLevelObject {
                 sum += nonLethalObjects[i];
             }
         }
-        obj = AssetLoaderSDL.Instance.GetAsset(itemId);
-        if (!obj)
+        thrownObject = AssetLoaderSDL.Instance.GetAsset(itemId);
+        if (!thrownObject)
         {
             return;
         }
 
-        obj.transform.position = myTransform.position;
+        thrownObject.transform.position = myTransform.position;
 
         if (ThrowLethalObstacle)
         {
-            obj.GetComponent<ObstacleBomb>().SetVelocity(ThrowForce);
+            thrownObject.GetComponent<ObstacleBomb>().SetVelocity(ThrowForce);
         }
         else
         {
-            obj.GetComponent<ThrownNonLethal>().SetVelocity(ThrowForce);
+            thrownObject.GetComponent<ThrownNonLethal>().SetVelocity(ThrowForce);
         }
 
         animator.SetTrigger("TriggerThrow");
