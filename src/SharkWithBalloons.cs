@@ -23,10 +23,10 @@ public class SharkWithBalloons : MonoBehaviour {
 		// Hangs the shark below the balloons, mirrored to face the opposite way.
 		shark.localPosition = new Vector3(0,-3.97f,0);
 		shark.localEulerAngles = new Vector3(0,-180,0);
-		Transform obj = shark.FindChild ("Sharky");
-		obj.gameObject.SetActive (true);
-		obj.localPosition = Vector3.zero;
-		obj.localEulerAngles = Vector3.zero;
+		Transform sharky = shark.FindChild ("Sharky");
+		sharky.gameObject.SetActive (true);
+		sharky.localPosition = Vector3.zero;
+		sharky.localEulerAngles = Vector3.zero;
 
 		if(myBalloons == null) {
 			// OnEnable can run before Start, so the balloons are looked up here if needed.
