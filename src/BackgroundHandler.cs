@@ -331,45 +331,45 @@ public class BackgroundHandler : ScrollHandler
         }
 
         int number = 1;
-        Array array = Enum.GetValues(typeof(TileTypes));
+        Array tileTypes = Enum.GetValues(typeof(TileTypes));
         // The array is sized for every enum value and indexed by the enum's int value, even when
         // only one type is loaded.
-        endTileBounds = new float[array.Length];
+        endTileBounds = new float[tileTypes.Length];
 
         if (!GameController.Instance.IsEndlessLevel())
         {
-            array = new TileTypes[1] { tileType };
+            tileTypes = new TileTypes[1] { tileType };
         }
 
-        for (int i = 0; i < array.Length; i++)
+        for (int i = 0; i < tileTypes.Length; i++)
         {
             //Wall
-            wallSprites.Add((TileTypes)array.GetValue(i), new List<Sprite>());
-            gallerySprites.Add((TileTypes)array.GetValue(i), new List<Sprite>());
+            wallSprites.Add((TileTypes)tileTypes.GetValue(i), new List<Sprite>());
+            gallerySprites.Add((TileTypes)tileTypes.GetValue(i), new List<Sprite>());
 
-            balconySprite.Add((TileTypes)array.GetValue(i), SpriteLoader.GetSprite("Background", array.GetValue(i) + "Balcony01"));
+            balconySprite.Add((TileTypes)tileTypes.GetValue(i), SpriteLoader.GetSprite("Background", tileTypes.GetValue(i) + "Balcony01"));
 
             number = 1;
             // Numbering starts at "Wall01" and goes on while the next name exists. Only one-digit
             // numbers fit this "0" + n scheme, and at least the 01 sprite is always requested.
             do
             {
-                Sprite wall = SpriteLoader.GetSprite("Background", array.GetValue(i) + "Wall0" + number);
-                wallSprites[(TileTypes)array.GetValue(i)].Add(wall);
+                Sprite wall = SpriteLoader.GetSprite("Background", tileTypes.GetValue(i) + "Wall0" + number);
+                wallSprites[(TileTypes)tileTypes.GetValue(i)].Add(wall);
                 number++;
             }
-            while (SpriteLoader.SpriteExists("Background", array.GetValue(i) + "Wall0" + number));
+            while (SpriteLoader.SpriteExists("Background", tileTypes.GetValue(i) + "Wall0" + number));
 
             number = 1;
             do
             {
-                Sprite gallery = SpriteLoader.GetSprite("Background", array.GetValue(i) + "Gallery0" + number);
-                gallerySprites[(TileTypes)array.GetValue(i)].Add(gallery);
+                Sprite gallery = SpriteLoader.GetSprite("Background", tileTypes.GetValue(i) + "Gallery0" + number);
+                gallerySprites[(TileTypes)tileTypes.GetValue(i)].Add(gallery);
                 number++;
             }
-            while (SpriteLoader.SpriteExists("Background", array.GetValue(i) + "Gallery0" + number));
+            while (SpriteLoader.SpriteExists("Background", tileTypes.GetValue(i) + "Gallery0" + number));
 
-            endTileBounds[(int)array.GetValue(i)] = SpriteLoader.GetSprite("Background", array.GetValue(i) + "End").bounds.size.x;
+            endTileBounds[(int)tileTypes.GetValue(i)] = SpriteLoader.GetSprite("Background", tileTypes.GetValue(i) + "End").bounds.size.x;
         }
 
         LoadPP();
