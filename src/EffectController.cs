@@ -113,8 +113,8 @@ public class EffectController : MonoBehaviour
             }
             myGuiText.text = text;
             // Lerp size from the original size to 1
-            float g = Mathf.Lerp(origX, 1, 1 - (timer / timerDuration));
-            go.transform.localScale = new Vector3(g, g, 1);
+            float scale = Mathf.Lerp(origX, 1, 1 - (timer / timerDuration));
+            go.transform.localScale = new Vector3(scale, scale, 1);
             // Alpha from 1 to 0
             Color col = myGuiText.color;
             col.a = timer/timerDuration;
