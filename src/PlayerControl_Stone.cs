@@ -149,8 +149,8 @@ public class PlayerControl_Stone : PlayerControl_Powerup {
         float bounce = Mathf.Max(8f, curve.Evaluate(-lastImpactVel / 26f) * 15.4f);
 
         if (GetVelocity().y <= 0) {
-            float abs = Mathf.Abs(GetVelocity().y);
-            float target = abs / 5f + bounce;
+            float fallSpeed = Mathf.Abs(GetVelocity().y);
+            float target = fallSpeed / 5f + bounce;
             float velocity = Mathf.Lerp(GetVelocity().y, target, 5f * Time.deltaTime);
             // The lerp result is kept only while still falling faster than -1; otherwise the
             // target is applied directly.
@@ -265,39 +265,39 @@ public class PlayerControl_Stone : PlayerControl_Powerup {
 
             // Disable colliders in order to prevent other behaviour in the obstacle script
             Collider2D[] objCol = other.gameObject.GetComponentsInChildren<Collider2D>();
-            foreach (var coloss in objCol) {
-                coloss.enabled = false;
+            foreach (var childCollider in objCol) {
+                childCollider.enabled = false;
             }
 
-            ObjectSmashAway namethis = null;
+            ObjectSmashAway smashAway = null;
             switch (other.gameObject.tag) {
                 case "Obstacle_Burger":
                     MissionController.instance.SendInfo(new MissionInfo.MissionTouchInfo(MissionInfo.MissionTouchInfo.Target.Burger));
-                    namethis = other.transform.parent.gameObject.AddComponent<ObjectSmashAway>();
+                    smashAway = other.transform.parent.gameObject.AddComponent<ObjectSmashAway>();
                     break;
                 case "Obstacle_BounceToAttic":
                     MissionController.instance.SendInfo(new MissionInfo.MissionTouchInfo(MissionInfo.MissionTouchInfo.Target.BounceToAttic));
-                    namethis = other.transform.parent.parent.gameObject.AddComponent<ObjectSmashAway>();
+                    smashAway = other.transform.parent.parent.gameObject.AddComponent<ObjectSmashAway>();
                     break;
                 case "Obstacle_Drum":
                     MissionController.instance.SendInfo(new MissionInfo.MissionTouchInfo(MissionInfo.MissionTouchInfo.Target.Drum));
-                    namethis = other.transform.parent.parent.gameObject.AddComponent<ObjectSmashAway>();
+                    smashAway = other.transform.parent.parent.gameObject.AddComponent<ObjectSmashAway>();
                     break;
                 case "Obstacle_Walkable":
                     if (other.gameObject.name.Contains("Scaffold"))
                         MissionController.instance.SendInfo(new MissionInfo.MissionTouchInfo(MissionInfo.MissionTouchInfo.Target.Scaffold));
-                    namethis = other.transform.gameObject.AddComponent<ObjectSmashAway>();
+                    smashAway = other.transform.gameObject.AddComponent<ObjectSmashAway>();
                     break;
                 case "Obstacle_PianoKeys":
                     MissionController.instance.SendInfo(new MissionInfo.MissionTouchInfo(MissionInfo.MissionTouchInfo.Target.PianoKeys));
-                    namethis = other.transform.gameObject.AddComponent<ObjectSmashAway>();
+                    smashAway = other.transform.gameObject.AddComponent<ObjectSmashAway>();
                     break;
                 case "SecurityGuy":
                     MissionController.instance.SendInfo(new MissionInfo.MissionTouchInfo(MissionInfo.MissionTouchInfo.Target.Security));
-                    namethis = other.transform.gameObject.AddComponent<ObjectSmashAway>();
+                    smashAway = other.transform.gameObject.AddComponent<ObjectSmashAway>();
                     break;
                 default:
-                    namethis = other.gameObject.AddComponent<ObjectSmashAway>();
+                    smashAway = other.gameObject.AddComponent<ObjectSmashAway>();
                     break;
             }
 
@@ -313,7 +313,7 @@ public class PlayerControl_Stone : PlayerControl_Powerup {
 
             // Scroll speed / 4 is added to the x push so the debris keeps pace with the scrolling
             // level.
-            namethis.SmashAway(other.transform.position.y, new Vector2(str * dir.x + GameController.Instance.ScrollController.GetScrollSpeed() / 4f,
+            smashAway.SmashAway(other.transform.position.y, new Vector2(str * dir.x + GameController.Instance.ScrollController.GetScrollSpeed() / 4f,
                 str * dir.y));
 
 
