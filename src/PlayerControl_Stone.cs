@@ -174,8 +174,8 @@ public class PlayerControl_Stone : PlayerControl_Powerup {
     }
 
     protected override void Init() {
-        ((BoxCollider2D)GameController.Instance.HeightCollider.transform.Find("HeightCol/Rigid").GetComponent<BoxCollider2D>()).isTrigger = true;
-        crowdlvl = ((BoxCollider2D)GameController.Instance.HeightCollider.transform.Find("HeightCol/Elastic").GetComponent<BoxCollider2D>()).bounds.max.y;
+        GameController.Instance.HeightCollider.transform.Find("HeightCol/Rigid").GetComponent<BoxCollider2D>().isTrigger = true;
+        crowdlvl = GameController.Instance.HeightCollider.transform.Find("HeightCol/Elastic").GetComponent<BoxCollider2D>().bounds.max.y;
         base.Init();
 
         this.StopAllCoroutines();
@@ -230,7 +230,7 @@ public class PlayerControl_Stone : PlayerControl_Powerup {
     }
 
     protected override void Cleanup() {
-        ((BoxCollider2D)GameController.Instance.HeightCollider.transform.Find("HeightCol/Rigid").GetComponent<BoxCollider2D>()).isTrigger = false;
+        GameController.Instance.HeightCollider.transform.Find("HeightCol/Rigid").GetComponent<BoxCollider2D>().isTrigger = false;
         AssetLoaderSDL.Instance.RemoveAsset(myStone, true);
 
         EnableCollision();
