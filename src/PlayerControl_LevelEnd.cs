@@ -160,7 +160,7 @@ public class PlayerControl_LevelEnd : PlayerControl_Powerup {
         SetGravityScale(2.5f);
         SetLimitOffset(0, 0, 0, 0.2f);
 
-        cloudFx = Resources.Load<GameObject>("Player/Fx_RunningCloud") as GameObject;
+        cloudFx = Resources.Load<GameObject>("Player/Fx_RunningCloud");
 
         base.Init();
     }
