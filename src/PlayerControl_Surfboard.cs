@@ -324,7 +324,7 @@ public class PlayerControl_Surfboard : PlayerControl_Powerup
                     HOFController.instance.SendInfo(new HOFInfo.HOFGrindingInfo(HOFInfo.HOFGrindingInfo.Target.Piano));
                 }
                 AchievementController.instance.SendInfo(new AchievementInfo.AchievementSendInfo(AchievementInfo.AchievementSendInfo.Target.PianoKey, 
-                    GameController.Instance.ScrollController.GetScrollSpeed() * 0.4f*Time.deltaTime));
+                    GameController.Instance.ScrollController.GetScrollSpeed() * ScrollController.distanceToMeter*Time.deltaTime));
                 break;
             case "Obstacle_GuitarNeck":
                 if (!mySparks.particleSystem.enableEmission)
@@ -342,7 +342,7 @@ public class PlayerControl_Surfboard : PlayerControl_Powerup
                     AudioController.Instance.PlaySound(SoundClip.GuitarScrape);
                 }
                 AchievementController.instance.SendInfo(new AchievementInfo.AchievementSendInfo(AchievementInfo.AchievementSendInfo.Target.GuitarSlide,
-                    GameController.Instance.ScrollController.GetScrollSpeed() * 0.4f * Time.deltaTime));
+                    GameController.Instance.ScrollController.GetScrollSpeed() * ScrollController.distanceToMeter * Time.deltaTime));
                 break;
         }
     }
