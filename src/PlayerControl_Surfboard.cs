@@ -173,18 +173,18 @@ public class PlayerControl_Surfboard : PlayerControl_Powerup
     {
         // Velocity is accumulated each fixed step rather than set, so climbing and sinking ease
         // in.
-        float diff = GetVelocity().y;
+        float velocityY = GetVelocity().y;
 
         float extra;
         // When falling, the climb gets a boost proportional to the fall speed: at vy = -4 the
         // extra is 4 * 5 * 0.015 = 0.3 on top of the base 7.5 * 0.015 = 0.1125, so direction
         // reverses faster.
-        if(diff < 0)
-            extra = Mathf.Abs(diff) * offset * surfStrength;
+        if(velocityY < 0)
+            extra = Mathf.Abs(velocityY) * offset * surfStrength;
         else
             extra = 0;
 
-        SetVelocityY(diff + (SurfForceUp * surfStrength + extra));
+        SetVelocityY(velocityY + (SurfForceUp * surfStrength + extra));
 
         LimitMovement();
     }
