@@ -318,7 +318,7 @@ public class PatternHandler : ScrollHandler
             if (scrollController.useAttic)
             {
                 nextPattern = PatternType.Attic;
-                distance += SpawnAtticBeginPattern()*0.4f;
+                distance += SpawnAtticBeginPattern()*ScrollController.distanceToMeter;
             }
             else
             {
@@ -417,7 +417,7 @@ public class PatternHandler : ScrollHandler
             }
             if (patternCode != -1)
             {
-                distance = newDistance + SpawnPattern(patternCode)*0.4f;
+                distance = newDistance + SpawnPattern(patternCode)*ScrollController.distanceToMeter;
             }
         }
 
@@ -474,7 +474,7 @@ public class PatternHandler : ScrollHandler
             // During the tutorial a new section spawns each time one leaves the screen, with a gap
             // of (50 - speed)/10.
             float newDistance = scrollController.GetMetersF() + Mathf.Clamp((50 - scrollController.GetScrollSpeed()), 0, 50) / 10;
-            distance = newDistance + SpawnPattern() * 0.4f;
+            distance = newDistance + SpawnPattern() * ScrollController.distanceToMeter;
         }
 		AssetLoaderSDL.Instance.RemoveAsset(item.gameObject);
 		scrollController.RemoveScrollItem(handlerType, item);
