@@ -253,7 +253,7 @@ public class PatternHandlerLegacy : ScrollHandler
                 nextPattern = PatternType.Attic;
                 // Spawn offsets are measured in pattern size; 0.4 converts that to the meter
                 // counter's scale.
-                distance += SpawnAtticBeginPattern() * 0.4f;
+                distance += SpawnAtticBeginPattern() * ScrollController.distanceToMeter;
             }
             else
             {
@@ -328,14 +328,14 @@ public class PatternHandlerLegacy : ScrollHandler
                     // power-ups varies.
                     NewPowerUpIncrementer();
 
-                    distance = distanceOffset + SpawnPowerup() * 0.4f;
+                    distance = distanceOffset + SpawnPowerup() * ScrollController.distanceToMeter;
                 }
                 else
-                    distance = distanceOffset + SpawnPattern() * 0.4f;
+                    distance = distanceOffset + SpawnPattern() * ScrollController.distanceToMeter;
             }
             else
             {
-                distance = distanceOffset + SpawnPattern() * 0.4f;
+                distance = distanceOffset + SpawnPattern() * ScrollController.distanceToMeter;
             }
 
 
@@ -354,7 +354,7 @@ public class PatternHandlerLegacy : ScrollHandler
         {
             //we can set the scroll speed lower here so that tutorial items appear faster
             float distanceOffset = scrollController.GetMetersF() + (Mathf.Clamp(50 - scrollController.GetScrollSpeed(), 0, 50) / 10f);
-            distance = distanceOffset + SpawnPattern() * 0.4f;
+            distance = distanceOffset + SpawnPattern() * ScrollController.distanceToMeter;
         }
 
         AssetLoaderSDL.Instance.RemoveAsset(item.gameObject, true);
