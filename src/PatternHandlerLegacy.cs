@@ -373,7 +373,7 @@ public class PatternHandlerLegacy : ScrollHandler
             2143
         };
 
-        int r = patterns[Random.Range(0, patterns.Length)];
+        int patternCode = patterns[Random.Range(0, patterns.Length)];
 
         // The spawn moves further ahead at higher scroll speed, and is raised to the attic height
         // of 12.5.
@@ -383,9 +383,9 @@ public class PatternHandlerLegacy : ScrollHandler
         // distance so the next pattern does not overlap.
         float distanceOffset = patSpawnPos.x - mainCamPos.x;
 
-        GameObject loadThis = sController.Load(r, patSpawnPos);
+        GameObject loadThis = sController.Load(patternCode, patSpawnPos);
 
-        float newDistance = DB.instance.GetItem(r).GetItemType().patternSize;
+        float newDistance = DB.instance.GetItem(patternCode).GetItemType().patternSize;
         loadThis.transform.position = patSpawnPos;
         scrollController.AddScrollItem(this, loadThis, newDistance, 0);
 
