@@ -59,16 +59,16 @@ public class AnimationEvents : MonoBehaviour
 			return;
 		}
 		GameObject walkableObject = GameController.Instance.Player.GetComponent<PlayerCollisionResponder>().walkableObject;
-		GameObject gObject = UnityEngine.Object.Instantiate(smashAnimation, GameController.Instance.Player.transform.position,
+		GameObject cloud = UnityEngine.Object.Instantiate(smashAnimation, GameController.Instance.Player.transform.position,
 		                              Quaternion.identity) as GameObject;
 		// Offset moves the effect from the player's pivot to the guitar position.
-		gObject.transform.position += new Vector3(0.88f, 0, 0.076f);
+		cloud.transform.position += new Vector3(0.88f, 0, 0.076f);
 		// Parenting to the surface underfoot makes the effect scroll with it; the stage is the
 		// fallback.
 		if (walkableObject != null)
-			gObject.transform.parent = walkableObject.transform;
+			cloud.transform.parent = walkableObject.transform;
 		else if (stage != null)
-			gObject.transform.parent = stage.transform;
+			cloud.transform.parent = stage.transform;
 	}
 
 	public void SmashGuitar()
@@ -77,13 +77,13 @@ public class AnimationEvents : MonoBehaviour
 			return;
 		}
 		GameObject walkableObject = GameController.Instance.Player.GetComponent<PlayerCollisionResponder>().walkableObject;
-		GameObject gObject = UnityEngine.Object.Instantiate(brokenGuitar, GameController.Instance.Player.transform.position,
+		GameObject smashedGuitar = UnityEngine.Object.Instantiate(brokenGuitar, GameController.Instance.Player.transform.position,
 		                              Quaternion.Euler(0f, 0f, 90f)) as GameObject;
-		gObject.transform.position += new Vector3(0.7f, 0, 0.075f);
+		smashedGuitar.transform.position += new Vector3(0.7f, 0, 0.075f);
 		if (walkableObject != null)
-			gObject.transform.parent = walkableObject.transform;
+			smashedGuitar.transform.parent = walkableObject.transform;
 		else if (stage != null)
-			gObject.transform.parent = stage.transform;
+			smashedGuitar.transform.parent = stage.transform;
 	}
 
 	public void StartCheer()
