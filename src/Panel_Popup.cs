@@ -39,10 +39,9 @@ public class Panel_Popup : Panel
 		if (GameController.Instance.UseAdjustedMenu())
 		{
 			TweenScale[] components = base.transform.Find("Panel_PopupWindow").GetComponents<TweenScale>();
-			TweenScale[] array = components;
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < components.Length; i++)
 			{
-				TweenScale tweenScale = array[i];
+				TweenScale tweenScale = components[i];
 			}
 		}
 		base.SDLPanel_OnOpen();
