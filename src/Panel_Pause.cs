@@ -38,42 +38,40 @@ public class Panel_Pause : Panel
 	/// </summary>
 	public void InstantOpen()
 	{
-		foreach (UITweener current in this.PanelOpeningTweens)
+		foreach (UITweener tween in this.PanelOpeningTweens)
 		{
-			current.tweenFactor = 1f;
+			tween.tweenFactor = 1f;
 		}
 	}
 
 	private void LoadLevelInfo()
 	{
-		string text = DB.instance.GetItem(GameController.Instance.GetCurrentLevelData().levelCode).name;
+		string levelName = DB.instance.GetItem(GameController.Instance.GetCurrentLevelData().levelCode).name;
 		// Level names map to language keys by upper-casing and swapping spaces for underscores, so
 		// "old town" looks up "T_OLD_TOWN".
-		text = Language.Get("T_" + text.Replace(' ', '_').ToUpper());
-		base.transform.Find("Widget_LevelMissions/LevelName").GetComponent<UILabel>().text = text;
+		levelName = Language.Get("T_" + levelName.Replace(' ', '_').ToUpper());
+		base.transform.Find("Widget_LevelMissions/LevelName").GetComponent<UILabel>().text = levelName;
 		Sprite sprite = SpriteLoader.GetSprite("Map", "spr_Flag_" + CountryCodeConverter.Get(DB.instance.GetItem(GameController.Instance.GetCurrentLevelData().levelCode)) + "01", false);
 		base.transform.Find("Widget_LevelMissions/Sprite_MissionFlag").transform.GetComponent<UI2DSprite>().nextSprite = sprite;
 		// Endless levels in the game scene show mission-done frames instead of star frames.
 		if (GameController.Instance.IsEndlessLevel() && GameController.Instance.sceneLoaded == GameController.Scenes.Game)
 		{
-			UISprite[] array = this.starBGs;
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < this.starBGs.Length; i++)
 			{
-				UISprite uISprite = array[i];
-				uISprite.spriteName = "spr_MissonDoneBg01";
-				uISprite.transform.FindChild("FillStar").GetComponent<UISprite>().spriteName = "spr_MissionDone02";
-				uISprite.transform.FindChild("Star").GetComponent<UISprite>().spriteName = "spr_MissionDone02";
+				UISprite starBG = this.starBGs[i];
+				starBG.spriteName = "spr_MissonDoneBg01";
+				starBG.transform.FindChild("FillStar").GetComponent<UISprite>().spriteName = "spr_MissionDone02";
+				starBG.transform.FindChild("Star").GetComponent<UISprite>().spriteName = "spr_MissionDone02";
 			}
 		}
 		else
 		{
-			UISprite[] array2 = this.starBGs;
-			for (int j = 0; j < array2.Length; j++)
+			for (int j = 0; j < this.starBGs.Length; j++)
 			{
-				UISprite uISprite2 = array2[j];
-				uISprite2.spriteName = "spr_StarFrame01";
-				uISprite2.transform.FindChild("FillStar").GetComponent<UISprite>().spriteName = "spr_Star02";
-				uISprite2.transform.FindChild("Star").GetComponent<UISprite>().spriteName = "spr_Star02";
+				UISprite starBG = this.starBGs[j];
+				starBG.spriteName = "spr_StarFrame01";
+				starBG.transform.FindChild("FillStar").GetComponent<UISprite>().spriteName = "spr_Star02";
+				starBG.transform.FindChild("Star").GetComponent<UISprite>().spriteName = "spr_Star02";
 			}
 		}
 	}
@@ -85,8 +83,8 @@ public class Panel_Pause : Panel
 		{
 			// One second is added so the display does not show 00:00 while time is still left.
 			// 59.4 seconds left shows 01:00.
-			float num = GameController.Instance.GetRemainLevelTime() + 1f;
-			TimeSpan timeSpan = TimeSpan.FromSeconds((double)num);
+			float secondsShown = GameController.Instance.GetRemainLevelTime() + 1f;
+			TimeSpan timeSpan = TimeSpan.FromSeconds(secondsShown);
 			this.title.text = string.Format("{0:D2}:{1:D2}", timeSpan.Minutes, timeSpan.Seconds);
 		}
 		else
@@ -142,14 +140,14 @@ public class Panel_Pause : Panel
 	public void GiveUp()
 	{
 		PanelsController.Instance.OpenPanel(PanelsController.Instance.PopUp, true, 0f);
-		Panel_Popup panel_Popup = (Panel_Popup)PanelsController.Instance.PopUp;
+		Panel_Popup popup = (Panel_Popup)PanelsController.Instance.PopUp;
 		if (GameController.Instance.IsTutorialRun())
 		{
-			panel_Popup.Init(new Panel_Popup.ButtonResult(this.PopupResult_GiveUp), Language.Get("T_SKIP_TUTORIAL"));
+			popup.Init(new Panel_Popup.ButtonResult(this.PopupResult_GiveUp), Language.Get("T_SKIP_TUTORIAL"));
 		}
 		else
 		{
-			panel_Popup.Init(new Panel_Popup.ButtonResult(this.PopupResult_GiveUp), Language.Get("T_GIVE_UP_CONFIRMATION"));
+			popup.Init(new Panel_Popup.ButtonResult(this.PopupResult_GiveUp), Language.Get("T_GIVE_UP_CONFIRMATION"));
 		}
 	}
 
@@ -158,8 +156,8 @@ public class Panel_Pause : Panel
 		if (GameController.Instance.IsTutorialRun())
 		{
 			PanelsController.Instance.OpenPanel(PanelsController.Instance.PopUp, true, 0f);
-			Panel_Popup panel_Popup = (Panel_Popup)PanelsController.Instance.PopUp;
-			panel_Popup.Init(new Panel_Popup.ButtonResult(this.PopupResult_BS), Language.Get("T_SKIP_TUTORIAL"));
+			Panel_Popup popup = (Panel_Popup)PanelsController.Instance.PopUp;
+			popup.Init(new Panel_Popup.ButtonResult(this.PopupResult_BS), Language.Get("T_SKIP_TUTORIAL"));
 		}
 		else
 		{
@@ -172,8 +170,8 @@ public class Panel_Pause : Panel
 		if (GameController.Instance.IsTutorialRun())
 		{
 			PanelsController.Instance.OpenPanel(PanelsController.Instance.PopUp, true, 0f);
-			Panel_Popup panel_Popup = (Panel_Popup)PanelsController.Instance.PopUp;
-			panel_Popup.Init(new Panel_Popup.ButtonResult(this.PopupResult_WM), Language.Get("T_SKIP_TUTORIAL"));
+			Panel_Popup popup = (Panel_Popup)PanelsController.Instance.PopUp;
+			popup.Init(new Panel_Popup.ButtonResult(this.PopupResult_WM), Language.Get("T_SKIP_TUTORIAL"));
 		}
 		else
 		{
@@ -341,21 +339,21 @@ public class Panel_Pause : Panel
 			if (activeMissions[i] != null)
 			{
 				base.transform.Find("Widget_LevelMissions").gameObject.SetActive(true);
-				Transform transform = base.transform.Find("Widget_LevelMissions/SpriteBG_Mission" + (i + 1));
-				transform.Find("Description").GetComponent<UILabel>().text = activeMissions[i].GetName();
+				Transform missionSlot = base.transform.Find("Widget_LevelMissions/SpriteBG_Mission" + (i + 1));
+				missionSlot.Find("Description").GetComponent<UILabel>().text = activeMissions[i].GetName();
 				// A complete mission fills with 100. UISprite fill is clamped to the 0..1 range,
 				// so this shows full.
-				transform.Find("FixedMission/FillStar").GetComponent<UISprite>().fillAmount = ((!activeMissions[i].IsComplete()) ? (activeMissions[i].GetProgress() / 100f) : 100f);
-				transform.Find("IconBG/Icon").GetComponent<UISprite>().spriteName = activeMissions[i].GetIconName();
-				transform.Find("IconBG/Number").GetComponent<UILabel>().text = activeMissions[i].GetIconDescription();
+				missionSlot.Find("FixedMission/FillStar").GetComponent<UISprite>().fillAmount = ((!activeMissions[i].IsComplete()) ? (activeMissions[i].GetProgress() / 100f) : 100f);
+				missionSlot.Find("IconBG/Icon").GetComponent<UISprite>().spriteName = activeMissions[i].GetIconName();
+				missionSlot.Find("IconBG/Number").GetComponent<UILabel>().text = activeMissions[i].GetIconDescription();
 				// The fixed star shows only for missions whose priority is not available.
 				if (!GameController.Instance.GetCurrentLevelData().missions[i].priority.availability)
 				{
-					transform.Find("FixedMission/Star").gameObject.SetActive(true);
+					missionSlot.Find("FixedMission/Star").gameObject.SetActive(true);
 				}
 				else
 				{
-					transform.Find("FixedMission/Star").gameObject.SetActive(false);
+					missionSlot.Find("FixedMission/Star").gameObject.SetActive(false);
 				}
 			}
 		}
