@@ -229,7 +229,7 @@ public class Panel_Score : Panel
 			{
 				CountUpMetersTween.enabled = true;
 			}
-			int num = Mathf.RoundToInt(curve.Evaluate(counter / time) * endDistance);
+			int shownMeters = Mathf.RoundToInt(curve.Evaluate(counter / time) * endDistance);
             if (!soundStarted)
             {
                 soundStarted = true;
@@ -237,17 +237,17 @@ public class Panel_Score : Panel
 
             // The tick sound is throttled to one every 0.1 s, and plays only when the shown number
             // changes.
-            if ((Time.time - lastTimeCountSoundTriggered > 0.1f) && num != oldIntdistance)
+            if ((Time.time - lastTimeCountSoundTriggered > 0.1f) && shownMeters != oldIntdistance)
             {
                 lastTimeCountSoundTriggered = Time.time;
                 AudioController.Instance.PlaySound(SoundClip.CounterIncrease);
             }
-            MetersLabel.text = num + "m";
-            oldIntdistance = num;
+            MetersLabel.text = shownMeters + "m";
+            oldIntdistance = shownMeters;
 
 			// The highscore celebration fires once, as soon as the shown count passes the old
 			// best.
-			if (num > oldHighscore)
+			if (shownMeters > oldHighscore)
 			{
 			    if (hasCrackedHighscore)
 			        return;
