@@ -116,21 +116,21 @@ public class Panel_MiniGameUI : Panel
 	/// </summary>
 	public void Collected(StateSwitcher.PowerUps collectedPU)
 	{
-		string text;
+		string collectSprite;
 		if (collectedPU == StateSwitcher.PowerUps.Magnet)
 		{
-			text = "spr_CollectMagnet";
+			collectSprite = "spr_CollectMagnet";
 		}
 		else if (collectedPU == StateSwitcher.PowerUps.DoubleCoin)
 		{
-			text = "spr_CollectDoubleCoinl";
+			collectSprite = "spr_CollectDoubleCoinl";
 		}
 		else
 		{
-			text = string.Empty;
+			collectSprite = string.Empty;
 		}
 		PowerUp.SetActive(true);
-		PowerUp.GetComponent<UISprite>().spriteName = text;
+		PowerUp.GetComponent<UISprite>().spriteName = collectSprite;
 		StartTweens(collectTweens);
 	}
 
@@ -198,10 +198,10 @@ public class Panel_MiniGameUI : Panel
 	/// </summary>
 	public void StartTweens(List<UITweener> tweens)
 	{
-		foreach (UITweener current in tweens)
+		foreach (UITweener tween in tweens)
 		{
-			current.ResetToBeginning();
-			current.PlayForward();
+			tween.ResetToBeginning();
+			tween.PlayForward();
 		}
 	}
 
@@ -293,10 +293,10 @@ public class Panel_MiniGameUI : Panel
 	/// </summary>
 	public void SetCoinCounter(bool clickable)
 	{
-		BoxCollider component = coinCounter.GetComponent<BoxCollider>();
+		BoxCollider coinCollider = coinCounter.GetComponent<BoxCollider>();
 		// While the shop or offers is open and the collider is already off, the counter is left
 		// unchanged. InApp is read without a null check here.
-		if ((PanelsController.Instance.InApp.gameObject.activeInHierarchy || (PanelsController.Instance.Offers != null && PanelsController.Instance.Offers.gameObject.activeInHierarchy)) && component != null && !component.enabled)
+		if ((PanelsController.Instance.InApp.gameObject.activeInHierarchy || (PanelsController.Instance.Offers != null && PanelsController.Instance.Offers.gameObject.activeInHierarchy)) && coinCollider != null && !coinCollider.enabled)
 		{
 			return;
 		}
@@ -304,16 +304,16 @@ public class Panel_MiniGameUI : Panel
 		{
 			coinCounterSprite.normalSprite = "spr_CounterVinylTotalShop03";
 			coinCounter.GetComponent<UIRect>().rightAnchor.absolute_wrapper = 80;
-			if (component != null)
+			if (coinCollider != null)
 			{
-				component.enabled = false;
+				coinCollider.enabled = false;
 			}
 		}
 		else
 		{
-			if (component != null)
+			if (coinCollider != null)
 			{
-				component.enabled = true;
+				coinCollider.enabled = true;
 			}
 			coinCounterSprite.normalSprite = "spr_CounterVinylTotalShopStandard02";
 			coinCounter.GetComponent<UIRect>().rightAnchor.absolute_wrapper = -10;
