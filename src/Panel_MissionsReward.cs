@@ -89,31 +89,31 @@ public class Panel_MissionsReward : Panel
 			return;
 		}
 		Dictionary<string, string> rewards = new Dictionary<string, string>();
-		int num = 0;
-		foreach (KeyValuePair<string, string> current in rewards)
+		int rewardIndex = 0;
+		foreach (KeyValuePair<string, string> reward in rewards)
 		{
-			if (!(current.Key == "Coins"))
+			if (!(reward.Key == "Coins"))
 			{
-				if (!(current.Key == "Hearts"))
+				if (!(reward.Key == "Hearts"))
 				{
-					if (current.Key == "Start")
+					if (reward.Key == "Start")
 					{
 						gadget.gameObject.SetActive(true);
 						// Enum.Parse throws when the value is not a PowerUps name.
-						StateSwitcher.PowerUps pu = (StateSwitcher.PowerUps)((int)Enum.Parse(typeof(StateSwitcher.PowerUps), current.Value));
+						StateSwitcher.PowerUps pu = (StateSwitcher.PowerUps)((int)Enum.Parse(typeof(StateSwitcher.PowerUps), reward.Value));
 						gadgetLabel.text = galrerel.Language.Get(StateSwitcher.LocalizedPowerupName(pu));
 						gadgetSprite.spriteName = Powerup.PowerupIconSpriteName(pu);
 						GameController.Instance.SetPowerupOnStart(pu);
-						GameController.Instance.AudioController.PlaySound(SoundClip.DoubleCoin, null, (float)num * 0.5f, -1f);
+						GameController.Instance.AudioController.PlaySound(SoundClip.DoubleCoin, null, (float)rewardIndex * 0.5f, -1f);
 					}
 				}
 				else
 				{
-					int num2 = int.Parse(current.Value);
+					int heartCount = int.Parse(reward.Value);
 					hearts.gameObject.SetActive(true);
-					heartLabel.text = num2.ToString();
-					GameController.Instance.IncrementHearts(num2);
-					GameController.Instance.AudioController.PlaySound(SoundClip.Heartbeat, null, (float)num * 0.5f, -1f);
+					heartLabel.text = heartCount.ToString();
+					GameController.Instance.IncrementHearts(heartCount);
+					GameController.Instance.AudioController.PlaySound(SoundClip.Heartbeat, null, (float)rewardIndex * 0.5f, -1f);
 					if (PanelsController.Instance.MenuHUD != null)
 					{
 						PanelsController.Instance.MenuHUD.UpdateHeartLabel(true);
@@ -122,10 +122,10 @@ public class Panel_MissionsReward : Panel
 			}
 			else
 			{
-				int num3 = int.Parse(current.Value);
+				int coinCount = int.Parse(reward.Value);
 				coins.gameObject.SetActive(true);
-				coinLabel.text = num3.ToString();
-				GameController.Instance.IncrementPlayerCoins(num3);
+				coinLabel.text = coinCount.ToString();
+				GameController.Instance.IncrementPlayerCoins(coinCount);
 				// The HUD counter animates from its current label value, which must parse as an
 				// integer.
 				PanelsController.Instance.MenuHUD.StartCounting(int.Parse(PanelsController.Instance.MenuHUD.coinCounterLabel.text));
@@ -133,7 +133,7 @@ public class Panel_MissionsReward : Panel
 			// Clearing the mission inside the loop makes a later call return early and not grant
 			// twice.
 			currentMission = null;
-			num++;
+			rewardIndex++;
 		}
 		HOFController.instance.SendInfo(new HOFInfo.HOFGameInfo(HOFInfo.HOFGameInfo.Target.Missions, new object[0]));
 		PanelsController.Instance.GamepadController.UnFocus();
@@ -151,36 +151,36 @@ public class Panel_MissionsReward : Panel
 		hearts.gameObject.SetActive(false);
 		gadget.gameObject.SetActive(false);
 		Dictionary<string, string> rewards = new Dictionary<string, string>();
-		using (Dictionary<string, string>.Enumerator enumerator = rewards.GetEnumerator())
+		using (Dictionary<string, string>.Enumerator rewardEnumerator = rewards.GetEnumerator())
 		{
-			while (enumerator.MoveNext())
+			while (rewardEnumerator.MoveNext())
 			{
-				int num;
-				KeyValuePair<string, string> current = enumerator.Current;
-				if (!(current.Key == "Coins"))
+				int amount;
+				KeyValuePair<string, string> reward = rewardEnumerator.Current;
+				if (!(reward.Key == "Coins"))
 				{
-					if (!(current.Key == "Hearts"))
+					if (!(reward.Key == "Hearts"))
 					{
-						if (current.Key == "Start")
+						if (reward.Key == "Start")
 						{
 							gadget.gameObject.SetActive(true);
-							StateSwitcher.PowerUps pu = (StateSwitcher.PowerUps)((int)Enum.Parse(typeof(StateSwitcher.PowerUps), current.Value));
+							StateSwitcher.PowerUps pu = (StateSwitcher.PowerUps)((int)Enum.Parse(typeof(StateSwitcher.PowerUps), reward.Value));
 							gadgetLabel.text = galrerel.Language.Get(StateSwitcher.LocalizedPowerupName(pu));
 							gadgetSprite.spriteName = Powerup.PowerupIconSpriteName(pu);
 						}
 					}
 					else
 					{
-						num = int.Parse(current.Value);
+						amount = int.Parse(reward.Value);
 						hearts.gameObject.SetActive(true);
-						heartLabel.text = num.ToString();
+						heartLabel.text = amount.ToString();
 					}
 				}
 				else
 				{
-					num = int.Parse(current.Value);
+					amount = int.Parse(reward.Value);
 					coins.gameObject.SetActive(true);
-					coinLabel.text = num.ToString();
+					coinLabel.text = amount.ToString();
 				}
 			}
 		}
@@ -194,17 +194,17 @@ public class Panel_MissionsReward : Panel
 			Circle.localScale = new Vector3(1f, 1f, 1f);
 		}
 		// Hide tweens are stopped so they cannot fight the show tweens.
-		foreach (UITweener current2 in UnShowRewardTweens)
+		foreach (UITweener tween in UnShowRewardTweens)
 		{
-			current2.enabled = false;
+			tween.enabled = false;
 		}
 		PlayTweens(ShowRewardTweens, true);
 		ResetGrid();
-		Transform transform = base.transform.Find("Overlay/Sphere");
+		Transform sphere = base.transform.Find("Overlay/Sphere");
 		// The sphere's collider is enabled and the sphere focused so it can be tapped or picked by
 		// gamepad.
-		transform.GetComponent<BoxCollider>().enabled = true;
-		PanelsController.Instance.GamepadController.SelectElement(transform.GetComponent<GPSelectableElement>());
+		sphere.GetComponent<BoxCollider>().enabled = true;
+		PanelsController.Instance.GamepadController.SelectElement(sphere.GetComponent<GPSelectableElement>());
 	}
 
 	/// <summary>
@@ -212,18 +212,18 @@ public class Panel_MissionsReward : Panel
 	/// </summary>
 	private void ResetGrid()
 	{
-		Transform transform = grid.transform;
-		Vector2 vector = new Vector2(transform.localPosition.x, transform.localPosition.y);
+		Transform gridTransform = grid.transform;
+		Vector2 gridPosition = new Vector2(gridTransform.localPosition.x, gridTransform.localPosition.y);
 		grid.Reposition();
-		transform.localPosition = new Vector3(vector.x, vector.y, 0f);
+		gridTransform.localPosition = new Vector3(gridPosition.x, gridPosition.y, 0f);
 	}
 
 	public void Hide()
 	{
 		PlayTweens(UnShowRewardTweens, true);
-		foreach (UITweener current in ShowRewardTweens)
+		foreach (UITweener tween in ShowRewardTweens)
 		{
-			current.enabled = false;
+			tween.enabled = false;
 		}
 	}
 
