@@ -70,12 +70,12 @@ public class Panel_Consumables : Panel
 		if (this.unfoldedItem == null)
 		{
 			this.unfoldedItem = this.items[index];
-			TweenPosition component = this.items[index].transform.Find("InfoText/HiddenText").GetComponent<TweenPosition>();
+			TweenPosition hiddenTextTween = this.items[index].transform.Find("InfoText/HiddenText").GetComponent<TweenPosition>();
 			// Offset is the tween travel plus half of how far the label is taller than 100. For
 			// example, from.y 0, to.y -150 and a label height of 300 give 150 + 100 = 250.
-			this.unfoldOffset = component.from.y - component.to.y;
-			float num = this.items[index].transform.Find("InfoText/HiddenText/Sprite/Infotext").GetComponent<UILabel>().height - 100f;
-			this.unfoldOffset += num * 0.5f;
+			this.unfoldOffset = hiddenTextTween.from.y - hiddenTextTween.to.y;
+			float extraHeight = this.items[index].transform.Find("InfoText/HiddenText/Sprite/Infotext").GetComponent<UILabel>().height - 100f;
+			this.unfoldOffset += extraHeight * 0.5f;
 			this.Unfold(index, 1);
 		}
 		else if (this.unfoldedItem == go)
@@ -87,28 +87,28 @@ public class Panel_Consumables : Panel
 		{
 			// Switching items: the old panel closes instantly with no animation, then the new one
 			// unfolds.
-			int num2 = this.items.FindIndex((GameObject x) => x == this.unfoldedItem);
-			Transform transform = this.items[num2].transform.Find("InfoText/HiddenText");
-			transform.GetComponent<TweenPosition>().ResetToBeginning();
-			transform.gameObject.SetActive(false);
-			for (int i = num2 + 1; i < this.items.Count; i++)
+			int oldIndex = this.items.FindIndex((GameObject x) => x == this.unfoldedItem);
+			Transform oldHiddenText = this.items[oldIndex].transform.Find("InfoText/HiddenText");
+			oldHiddenText.GetComponent<TweenPosition>().ResetToBeginning();
+			oldHiddenText.gameObject.SetActive(false);
+			for (int i = oldIndex + 1; i < this.items.Count; i++)
 			{
-				TweenPosition component2 = this.items[i].GetComponent<TweenPosition>();
+				TweenPosition itemTween = this.items[i].GetComponent<TweenPosition>();
 				// A slide that is still running is stopped and jumped to its end, so the undo
 				// below starts from a known position.
-				if (component2.value != component2.to)
+				if (itemTween.value != itemTween.to)
 				{
-					component2.enabled = false;
-					this.items[i].transform.localPosition = component2.to;
+					itemTween.enabled = false;
+					this.items[i].transform.localPosition = itemTween.to;
 				}
 				// Vector3.down is negative y, so subtracting it raises the entries by the old
 				// offset.
 				this.items[i].transform.localPosition -= Vector3.down * this.unfoldOffset;
 			}
-			TweenPosition component3 = this.items[index].transform.Find("InfoText/HiddenText").GetComponent<TweenPosition>();
-			this.unfoldOffset = component3.from.y - component3.to.y;
-			float num3 = this.items[index].transform.Find("InfoText/HiddenText/Sprite/Infotext").GetComponent<UILabel>().height - 100f;
-			this.unfoldOffset += num3 * 0.5f;
+			TweenPosition hiddenTextTween = this.items[index].transform.Find("InfoText/HiddenText").GetComponent<TweenPosition>();
+			this.unfoldOffset = hiddenTextTween.from.y - hiddenTextTween.to.y;
+			float extraHeight = this.items[index].transform.Find("InfoText/HiddenText/Sprite/Infotext").GetComponent<UILabel>().height - 100f;
+			this.unfoldOffset += extraHeight * 0.5f;
 			this.unfoldedItem = this.items[index];
 			this.Unfold(index, 1);
 		}
@@ -120,23 +120,23 @@ public class Panel_Consumables : Panel
 		// repeated folds add up correctly.
 		for (int i = index + 1; i < this.items.Count; i++)
 		{
-			TweenPosition component = this.items[i].GetComponent<TweenPosition>();
-			if (component.enabled)
+			TweenPosition itemTween = this.items[i].GetComponent<TweenPosition>();
+			if (itemTween.enabled)
 			{
-				component.enabled = false;
-				component.transform.localPosition = component.to;
+				itemTween.enabled = false;
+				itemTween.transform.localPosition = itemTween.to;
 			}
-			component.from = component.transform.localPosition;
-			component.to = component.from + Vector3.down * (this.unfoldOffset * (float)direction);
-			component.ResetToBeginning();
-			component.PlayForward();
+			itemTween.from = itemTween.transform.localPosition;
+			itemTween.to = itemTween.from + Vector3.down * (this.unfoldOffset * (float)direction);
+			itemTween.ResetToBeginning();
+			itemTween.PlayForward();
 		}
 		if (direction == 1)
 		{
-			SpringPanel component2 = this.scrollView.GetComponent<SpringPanel>();
+			SpringPanel springPanel = this.scrollView.GetComponent<SpringPanel>();
 			// Scrolls the opened entry to the top, assuming each row is 230 units tall.
-			component2.target = new Vector3(0f, (float)index * 230f, 0f);
-			component2.enabled = true;
+			springPanel.target = new Vector3(0f, (float)index * 230f, 0f);
+			springPanel.enabled = true;
 		}
 	}
 }
