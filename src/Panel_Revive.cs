@@ -274,7 +274,7 @@ public class Panel_Revive : Panel {
             timeLabel.text = levelDuration;
             // Shows the share of the level already used. For example, 31 s left of 120 s gives 1 −
             // 31/120 ≈ 0.74.
-            fillBar.fillAmount = 1 - ((float)runDuration / (float)levelTime);
+            fillBar.fillAmount = 1 - (runDuration / levelTime);
         }
     }
 }
