@@ -100,7 +100,7 @@ public class Panel_MissionsReward : Panel
 					{
 						gadget.gameObject.SetActive(true);
 						// Enum.Parse throws when the value is not a PowerUps name.
-						StateSwitcher.PowerUps pu = (StateSwitcher.PowerUps)((int)Enum.Parse(typeof(StateSwitcher.PowerUps), reward.Value));
+						StateSwitcher.PowerUps pu = (StateSwitcher.PowerUps)Enum.Parse(typeof(StateSwitcher.PowerUps), reward.Value);
 						gadgetLabel.text = galrerel.Language.Get(StateSwitcher.LocalizedPowerupName(pu));
 						gadgetSprite.spriteName = Powerup.PowerupIconSpriteName(pu);
 						GameController.Instance.SetPowerupOnStart(pu);
@@ -164,7 +164,7 @@ public class Panel_MissionsReward : Panel
 						if (reward.Key == "Start")
 						{
 							gadget.gameObject.SetActive(true);
-							StateSwitcher.PowerUps pu = (StateSwitcher.PowerUps)((int)Enum.Parse(typeof(StateSwitcher.PowerUps), reward.Value));
+							StateSwitcher.PowerUps pu = (StateSwitcher.PowerUps)Enum.Parse(typeof(StateSwitcher.PowerUps), reward.Value);
 							gadgetLabel.text = galrerel.Language.Get(StateSwitcher.LocalizedPowerupName(pu));
 							gadgetSprite.spriteName = Powerup.PowerupIconSpriteName(pu);
 						}
