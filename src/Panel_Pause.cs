@@ -361,7 +361,7 @@ public class Panel_Pause : Panel
 
 	public override void Back()
 	{
-		// Back only resumes in state 0, so it is ignored while the panel is mid-transition.
+		// Back only resumes once the panel is Opened, so it is ignored while the panel is mid-transition.
 		if (base.currentState == States.Opened)
 		{
 			this.Button_Continue();
