@@ -177,7 +177,7 @@ public class LevelScoreRewards : MonoBehaviour
                 break;
             case MissionRewardTypes.Hearts:
                 GameController.Instance.IncrementHearts(int.Parse(this.rewardStruct.rewardAmount));
-                if ((UnityEngine.Object)PanelsController.Instance.MenuHUD != (UnityEngine.Object)null)
+                if (PanelsController.Instance.MenuHUD != null)
                 {
                     PanelsController.Instance.MenuHUD.UpdateHeartLabel(true);
                 }
@@ -188,7 +188,7 @@ public class LevelScoreRewards : MonoBehaviour
                 GameController.Instance.IncrementPlayerCoins(coins);
                 // The counter animates from the old balance to the new one: with 150 coins after
                 // adding 50, it counts up from 100.
-                if ((UnityEngine.Object)PanelsController.Instance.MenuHUD != (UnityEngine.Object)null)
+                if (PanelsController.Instance.MenuHUD != null)
                 {
                     PanelsController.Instance.MenuHUD.StartCounting(GameController.Instance.GetPlayerCoins() - coins);
                 }
