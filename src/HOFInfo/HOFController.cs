@@ -139,7 +139,7 @@ public class HOFController : MonoBehaviour
 		switch (info.target) {
 			// Scaffold distance is added on each call rather than measured as a segment, so it is
 			// meant to be sent every frame. For example, speed 10 × 0.4 × 0.02 s adds 0.08.
-			case HOFDistanceInfo.Target.Scaffold: 	tmp = GameController.Instance.ScrollController.GetScrollSpeed() * .4f * Time.deltaTime;
+			case HOFDistanceInfo.Target.Scaffold: 	tmp = GameController.Instance.ScrollController.GetScrollSpeed() * ScrollController.distanceToMeter * Time.deltaTime;
 													saveData.distance[(int)info.target] += tmp; break;
 			default:
 				// Other targets are measured as segments. A call with arguments[0] true records
