@@ -135,12 +135,12 @@ public class HOFController : MonoBehaviour
 	{
 		if(debug) 
 		UnityEngine.Debug.Log("TrackDistance: "+info.target);
-		float tmp = 0;
+		float meters = 0;
 		switch (info.target) {
 			// Scaffold distance is added on each call rather than measured as a segment, so it is
 			// meant to be sent every frame. For example, speed 10 × 0.4 × 0.02 s adds 0.08.
-			case HOFDistanceInfo.Target.Scaffold: 	tmp = GameController.Instance.ScrollController.GetScrollSpeed() * ScrollController.distanceToMeter * Time.deltaTime;
-													saveData.distance[(int)info.target] += tmp; break;
+			case HOFDistanceInfo.Target.Scaffold: 	meters = GameController.Instance.ScrollController.GetScrollSpeed() * ScrollController.distanceToMeter * Time.deltaTime;
+													saveData.distance[(int)info.target] += meters; break;
 			default:
 				// Other targets are measured as segments. A call with arguments[0] true records
 				// the start meters, and the next call for that target closes the segment whatever
@@ -155,13 +155,13 @@ public class HOFController : MonoBehaviour
 				else 
 				{						
 					// For example, a start at 120.5 m and an end at 180.5 m adds 60 m.
-					tmp = ((float)info.arguments[1]) - distanceTracker[info.target];
-					saveData.distance[(int)info.target] += tmp;
+					meters = ((float)info.arguments[1]) - distanceTracker[info.target];
+					saveData.distance[(int)info.target] += meters;
 					distanceTracker.Remove(info.target);	
 						
 					// records[1] keeps the longest single Attic segment, not a sum.
 					if(info.target ==  HOFDistanceInfo.Target.Attic)
-					saveData.records[1] = (saveData.records[1] > tmp ? saveData.records[1] : tmp);
+					saveData.records[1] = (saveData.records[1] > meters ? saveData.records[1] : meters);
 				}break;			
 		}		
 	}
