@@ -253,10 +253,10 @@ public class AchievementController : MonoBehaviour, SocialGamingManager.Delegate
         foreach (var achievementEntry in achievementList)
         {
             // Online entries whose identifier matches no tracker are ignored.
-            AchievementTracker temp = this.achievementList.Find(x => x.GetID() == achievementEntry.AchievementIdentifier);
-            if (temp != null)
+            AchievementTracker tracker = this.achievementList.Find(x => x.GetID() == achievementEntry.AchievementIdentifier);
+            if (tracker != null)
             {
-                temp.LoadOnlineData(achievementEntry);
+                tracker.LoadOnlineData(achievementEntry);
             }
 
 			if(debug)
