@@ -711,7 +711,7 @@ namespace SDLAchievements
 		{
 			if (info.target == AchievementSendInfo.Target.Outfit)
 			{
-				float value = 0;
+				float outfitSum = 0;
 				// Slots 0 and 6 are skipped, and other slot values above 3000 are summed into one
 				// number standing for the outfit.
 				int[] items = (int[]) info.arguments[0];
@@ -721,13 +721,13 @@ namespace SDLAchievements
 					{
 						continue;
 					}
-					value += Mathf.Max(items[i] - 3000, 0);
+					outfitSum += Mathf.Max(items[i] - 3000, 0);
 				}
 				// Distinct outfits are told apart by that sum alone, so two outfits with equal
 				// sums count once.
-				if (!item.Etc.Contains(value))
+				if (!item.Etc.Contains(outfitSum))
 				{
-					item.Etc.Add(value);
+					item.Etc.Add(outfitSum);
 					IncreaseProgress(1);
 				}
 			}
@@ -811,10 +811,10 @@ namespace SDLAchievements
 			if (info.target == AchievementSendInfo.Target.LevelPlayed)
 			{
                 // The int id is stored as a float in Etc, and Contains checks the converted value.
-                int value = (int)info.arguments[0];
-				if (!item.Etc.Contains(value))
+                int levelCode = (int)info.arguments[0];
+				if (!item.Etc.Contains(levelCode))
 				{
-                    item.Etc.Add(value);
+                    item.Etc.Add(levelCode);
 					IncreaseProgress(1);
 				}
 			}
