@@ -147,12 +147,12 @@ public class PanelsController : MonoBehaviour {
             if (GameController.Instance.GetCharacterCustomization())
                 GameController.Instance.LoadMenuRoom(false);
 
-            List<Mission> list = MissionController.instance.GetActiveMissions();
+            List<Mission> activeMissions = MissionController.instance.GetActiveMissions();
             bool activeMissionExists = false;
 
             // A null entry in the list does not count; one non-null mission is enough.
-            foreach (Mission item in list) {
-                if (item != null)
+            foreach (Mission mission in activeMissions) {
+                if (mission != null)
                     activeMissionExists = true;
             }
 
@@ -310,11 +310,11 @@ public class PanelsController : MonoBehaviour {
         if (PanelStack.Count > 0) {
             // Only the top entry stays enabled at first. The loop below then re-enables lower
             // entries downward until it meets a panel with DisableLowerPanels.
-            foreach (Panel x in PanelStack) {
-                if (x != PanelStack[PanelStack.Count - 1])
-                    x.Disable();
+            foreach (Panel panel in PanelStack) {
+                if (panel != PanelStack[PanelStack.Count - 1])
+                    panel.Disable();
                 else
-                    x.Enable();
+                    panel.Enable();
             }
 
             for (int i = PanelStack.Count - 1; i > 0; i--) {
@@ -464,15 +464,15 @@ public class PanelsController : MonoBehaviour {
     }
 
     public void FadeToPlayer() {
-        TweenPosition tP = Camera.main.GetComponent<TweenPosition>();
+        TweenPosition cameraTween = Camera.main.GetComponent<TweenPosition>();
         CancelInvoke("FadeToPlayer");
-        tP.from = Camera.main.transform.position;
-        tP.to = GameObject.Find("Player").transform.position;
+        cameraTween.from = Camera.main.transform.position;
+        cameraTween.to = GameObject.Find("Player").transform.position;
         // Target is 2 units behind the player and 1 above.
-        tP.to.z -= 2;
-        ++tP.to.y;
-        tP.ResetToBeginning();
-        tP.PlayForward();
+        cameraTween.to.z -= 2;
+        ++cameraTween.to.y;
+        cameraTween.ResetToBeginning();
+        cameraTween.PlayForward();
     }
     public void FadeClosePanel(Panel from, Color fadeColor, float delay = 0) {
         CancelInvoke("FadeClosePanel");
