@@ -149,15 +149,15 @@ public class MissionController : MonoBehaviour {
 				endlessLevelMissions[i].Find(x => x.mission.missionID == activeMissions[i].GetID()).prio = 0;
 				
 				List<object> objects = new List<object>();
-				List<object> o = lData.missions[i].progression;
+				List<object> savedProgression = lData.missions[i].progression;
 				
 				
 				// Convert objects into missions
 				//
-				if (o != null ) {
+				if (savedProgression != null ) {
 					// The list is copied so that RemoveAt does not change the saved data. Element
 					// 0 is the progress float, and the rest is the mission's own Save() data.
-					objects = new List<object>(o);
+					objects = new List<object>(savedProgression);
 					if (objects.Count > 0) {
 						// The unboxing cast needs element 0 to be a boxed float, as SaveMission
 						// stores it.
@@ -339,12 +339,12 @@ public class MissionController : MonoBehaviour {
 	private Mission PickNewMission(int id) {
 
 		int idx = 0;
-		float val = 0;
+		float highestPrio = 0;
 		for(int i = 0; i < endlessLevelMissions[id].Count; i++) {
 
-			if(endlessLevelMissions[id][i].prio > val) {
+			if(endlessLevelMissions[id][i].prio > highestPrio) {
 				idx = i;
-				val = endlessLevelMissions[id][i].prio;
+				highestPrio = endlessLevelMissions[id][i].prio;
 			}
 
 		}
@@ -396,10 +396,10 @@ public class MissionController : MonoBehaviour {
 			MissionSaveData.MissionSaveItem item = lData.missions.Find(x => x.GetID() == id);
 
 			// A level may have no save entry for this ID. The mission then loads an empty list.
-			List<object> o = item != null ? item.progression : null;
+			List<object> savedProgression = item != null ? item.progression : null;
 
-			if (o != null)  {
-				objects = new List<object>(o);
+			if (savedProgression != null)  {
+				objects = new List<object>(savedProgression);
 			}
 			
 			// Convert objects into missions
