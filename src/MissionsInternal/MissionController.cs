@@ -1009,7 +1009,7 @@ namespace Missions {
 		/// </summary>
 		public override void Init(int xValue = 0) {
 			goal = xValue;
-			float prog = ((float)electroMissed / (float)goal) * 100f;
+			float prog = ((float)electroMissed / goal) * 100f;
 			SetProgress(Mathf.Ceil(prog),true);
 			
 			SetMissionName(goal.ToString());
@@ -1026,7 +1026,7 @@ namespace Missions {
 				case MissionInfo.MissionMissInfo.Target.Electro:
 				{
 					electroMissed++;
-					float prog = ((float)electroMissed / (float)goal) * 100f;
+					float prog = ((float)electroMissed / goal) * 100f;
 					
 					SetProgress(Mathf.Ceil(prog),true);
 				}
