@@ -26,7 +26,7 @@ namespace Missions
         public override void Init(int xValue = 0)
         {
             goal = xValue;
-            float percent = (float)distance / (float)goal * 100.0f;
+            float percent = distance / (float)goal * 100.0f;
             SetProgress(Mathf.Ceil(percent), true);
             SetMissionName(goal.ToString());
             base.Init();
