@@ -32,11 +32,11 @@ public class Mission96 : Mission
 	{
 		if(info.InfoType == MissionInformation.Type.Touch)
 		{	
-			MissionInfo.MissionTouchInfo info1 = (MissionInfo.MissionTouchInfo)info;
+			MissionInfo.MissionTouchInfo touchInfo = (MissionInfo.MissionTouchInfo)info;
 			
 			// Counts scaffold hits only while the Stone powerup is active and the player is
 			// currently stone.
-			if(info1.target == MissionInfo.MissionTouchInfo.Target.Scaffold && GameController.Instance.Player.transform.GetComponent<StateSwitcher>().GetPowerupName() == "Stone" &&
+			if(touchInfo.target == MissionInfo.MissionTouchInfo.Target.Scaffold && GameController.Instance.Player.transform.GetComponent<StateSwitcher>().GetPowerupName() == "Stone" &&
 				GameController.Instance.Player.transform.GetComponent<PlayerControl_Stone>().isStone()){
 				
 				hit ++;
@@ -112,10 +112,10 @@ public class Mission97 : Mission
 	{		
 		if(info.InfoType == MissionInformation.Type.Touch)
 		{
-			MissionInfo.MissionTouchInfo info1 = (MissionInfo.MissionTouchInfo)info;
+			MissionInfo.MissionTouchInfo touchInfo = (MissionInfo.MissionTouchInfo)info;
 			
 			// Same rule as Mission96, applied to Security targets.
-			if(info1.target == MissionInfo.MissionTouchInfo.Target.Security && GameController.Instance.Player.transform.GetComponent<StateSwitcher>().GetPowerupName() == "Stone" &&
+			if(touchInfo.target == MissionInfo.MissionTouchInfo.Target.Security && GameController.Instance.Player.transform.GetComponent<StateSwitcher>().GetPowerupName() == "Stone" &&
 				GameController.Instance.Player.transform.GetComponent<PlayerControl_Stone>().isStone()){
 				
 				hit ++;
@@ -168,10 +168,10 @@ public class Mission98 : Mission
 	{
 		if(info.InfoType == MissionInformation.Type.Touch)
 		{
-			MissionInfo.MissionTouchInfo info1 = (MissionInfo.MissionTouchInfo)info;
+			MissionInfo.MissionTouchInfo touchInfo = (MissionInfo.MissionTouchInfo)info;
 			
 			// Counts every Stone touch, with no powerup check.
-			if(info1.target == MissionInfo.MissionTouchInfo.Target.Stone){
+			if(touchInfo.target == MissionInfo.MissionTouchInfo.Target.Stone){
 				
 				hit ++;
 				
@@ -240,10 +240,10 @@ public class Mission99 : Mission
 	{
 		if(info.InfoType == MissionInformation.Type.Touch)
 		{
-			MissionInfo.MissionTouchInfo info1 = (MissionInfo.MissionTouchInfo)info;
+			MissionInfo.MissionTouchInfo touchInfo = (MissionInfo.MissionTouchInfo)info;
 			
 			// Touching a drum while turned to stone fails this run.
-			if(info1.target == MissionInfo.MissionTouchInfo.Target.Drum &&
+			if(touchInfo.target == MissionInfo.MissionTouchInfo.Target.Drum &&
 				GameController.Instance.Player.transform.GetComponent<StateSwitcher>().GetPowerupName() == "Stone"){
 
 
@@ -253,7 +253,7 @@ public class Mission99 : Mission
 					failed = true;	
 				}
 			}
-			else if(info1.target == MissionInfo.MissionTouchInfo.Target.TourBus)
+			else if(touchInfo.target == MissionInfo.MissionTouchInfo.Target.TourBus)
 			{
 				// Reaching the tour bus completes the mission unless a drum was already smashed.
 				if(!failed)
