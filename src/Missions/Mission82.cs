@@ -31,8 +31,8 @@ namespace Missions
 			switch (info.InfoType) {
 			case MissionInformation.Type.Touch:
 
-				MissionInfo.MissionTouchInfo miss = (MissionInfo.MissionTouchInfo) info;
-				if(miss.target == MissionInfo.MissionTouchInfo.Target.Revive)
+				MissionInfo.MissionTouchInfo touch = (MissionInfo.MissionTouchInfo) info;
+				if(touch.target == MissionInfo.MissionTouchInfo.Target.Revive)
 				{
 					// The flag is never cleared except by Init, so one revive blocks completion
 					// for the rest of the run.
