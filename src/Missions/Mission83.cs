@@ -31,17 +31,17 @@ namespace Missions
 		{
 			switch (info.InfoType) {
 			case MissionInformation.Type.Touch:
-				MissionInfo.MissionTouchInfo miss = (MissionInfo.MissionTouchInfo) info;
+				MissionInfo.MissionTouchInfo touch = (MissionInfo.MissionTouchInfo) info;
 				// The generic Thrown target is listed along with each specific thrown item, so any
 				// of them sets the flag.
-				if(miss.target == MissionInfo.MissionTouchInfo.Target.Bomb 
-					|| miss.target == MissionInfo.MissionTouchInfo.Target.ThrownBanana
-					|| miss.target == MissionInfo.MissionTouchInfo.Target.ThrownBottle
-					|| miss.target == MissionInfo.MissionTouchInfo.Target.ThrownBowling
-					|| miss.target == MissionInfo.MissionTouchInfo.Target.ThrownRugby
-					|| miss.target == MissionInfo.MissionTouchInfo.Target.ThrownShoe
-					|| miss.target == MissionInfo.MissionTouchInfo.Target.ThrownTomato 
-					|| miss.target == MissionInfo.MissionTouchInfo.Target.Thrown)
+				if(touch.target == MissionInfo.MissionTouchInfo.Target.Bomb 
+					|| touch.target == MissionInfo.MissionTouchInfo.Target.ThrownBanana
+					|| touch.target == MissionInfo.MissionTouchInfo.Target.ThrownBottle
+					|| touch.target == MissionInfo.MissionTouchInfo.Target.ThrownBowling
+					|| touch.target == MissionInfo.MissionTouchInfo.Target.ThrownRugby
+					|| touch.target == MissionInfo.MissionTouchInfo.Target.ThrownShoe
+					|| touch.target == MissionInfo.MissionTouchInfo.Target.ThrownTomato 
+					|| touch.target == MissionInfo.MissionTouchInfo.Target.Thrown)
 				{
 					// The flag stays set until Init, so one hit blocks completion for every later
 					// level too.
