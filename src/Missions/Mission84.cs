@@ -31,8 +31,8 @@ namespace Missions
 			switch (info.InfoType) {
 			case MissionInformation.Type.Touch:
 
-				MissionInfo.MissionTouchInfo miss = (MissionInfo.MissionTouchInfo) info;
-				if(miss.target == MissionInfo.MissionTouchInfo.Target.Burger)
+				MissionInfo.MissionTouchInfo touch = (MissionInfo.MissionTouchInfo) info;
+				if(touch.target == MissionInfo.MissionTouchInfo.Target.Burger)
 				{
 					// The flag is cleared only by Init, so one burger touch blocks completion from
 					// then on.
