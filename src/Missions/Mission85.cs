@@ -31,8 +31,8 @@ namespace Missions
 			switch (info.InfoType) {
 			case MissionInformation.Type.Touch:
 
-				MissionInfo.MissionTouchInfo miss = (MissionInfo.MissionTouchInfo) info;
-				if(miss.target == MissionInfo.MissionTouchInfo.Target.Banana)
+				MissionInfo.MissionTouchInfo touch = (MissionInfo.MissionTouchInfo) info;
+				if(touch.target == MissionInfo.MissionTouchInfo.Target.Banana)
 				{
 					// The flag is cleared only by Init, so a single touch blocks completion.
 					hit = true;
