@@ -51,8 +51,8 @@ namespace Missions
 				switch (info.InfoType) {
 				case MissionInformation.Type.Touch:
 
-					MissionInfo.MissionTouchInfo miss = (MissionInfo.MissionTouchInfo) info;
-					if (miss.target == MissionInfo.MissionTouchInfo.Target.Coin) {
+					MissionInfo.MissionTouchInfo touch = (MissionInfo.MissionTouchInfo) info;
+					if (touch.target == MissionInfo.MissionTouchInfo.Target.Coin) {
 						SetMissionFailed (true);
 					}
 					break;
