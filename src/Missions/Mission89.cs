@@ -45,13 +45,13 @@ namespace Missions
 				switch (info.InfoType) {
 				case MissionInformation.Type.Touch:
 
-					MissionInfo.MissionTouchInfo miss = (MissionInfo.MissionTouchInfo) info;
-					if (miss.target == MissionInfo.MissionTouchInfo.Target.ThrownBanana ||
-						miss.target == MissionInfo.MissionTouchInfo.Target.ThrownShoe ||
-						miss.target == MissionInfo.MissionTouchInfo.Target.ThrownBottle ||
-						miss.target == MissionInfo.MissionTouchInfo.Target.ThrownBowling ||
-						miss.target == MissionInfo.MissionTouchInfo.Target.ThrownTomato ||
-						miss.target == MissionInfo.MissionTouchInfo.Target.ThrownRugby) {
+					MissionInfo.MissionTouchInfo touch = (MissionInfo.MissionTouchInfo) info;
+					if (touch.target == MissionInfo.MissionTouchInfo.Target.ThrownBanana ||
+						touch.target == MissionInfo.MissionTouchInfo.Target.ThrownShoe ||
+						touch.target == MissionInfo.MissionTouchInfo.Target.ThrownBottle ||
+						touch.target == MissionInfo.MissionTouchInfo.Target.ThrownBowling ||
+						touch.target == MissionInfo.MissionTouchInfo.Target.ThrownTomato ||
+						touch.target == MissionInfo.MissionTouchInfo.Target.ThrownRugby) {
 						SetMissionFailed (true);
 					}
 					break;
