@@ -34,7 +34,7 @@ namespace Missions
                 {
                     // Magnet picked up while power-up ID 1 is current; this ID check stands in for
                     // Balloon.
-                    if (GameController.Instance.Player.GetComponent<StateSwitcher>().currentPowerupID == 1)
+                    if (GameController.Instance.Player.GetComponent<StateSwitcher>().currentPowerupID == (int)StateSwitcher.PowerUps.Balloon)
                     {
                         SetProgress(100.0f, true);
                     }
