@@ -39,7 +39,7 @@ namespace Missions
                 {
                     // Magnet picked up while power-up ID 2 is current; this ID check stands in for
                     // Boat.
-                    if (GameController.Instance.Player.GetComponent<StateSwitcher>().currentPowerupID == 2)
+                    if (GameController.Instance.Player.GetComponent<StateSwitcher>().currentPowerupID == (int)StateSwitcher.PowerUps.Boat)
                     {
                         SetProgress(100.0f, true);
                     }
