@@ -34,7 +34,7 @@ namespace Missions
                 {
                     // Magnet picked up while power-up ID 4 is current; this ID check stands in for
                     // Surfing.
-                    if (GameController.Instance.Player.GetComponent<StateSwitcher>().currentPowerupID == 4)
+                    if (GameController.Instance.Player.GetComponent<StateSwitcher>().currentPowerupID == (int)StateSwitcher.PowerUps.Surfing)
                     {
                         SetProgress(100.0f, true);
                     }
