@@ -34,7 +34,7 @@ namespace Missions
                 {
                     // Magnet picked up while power-up ID 3 is current; this ID check stands in for
                     // Boost.
-                    if (GameController.Instance.Player.GetComponent<StateSwitcher>().currentPowerupID == 3)
+                    if (GameController.Instance.Player.GetComponent<StateSwitcher>().currentPowerupID == (int)StateSwitcher.PowerUps.Boost)
                     {
                         SetProgress(100.0f, true);
                     }
