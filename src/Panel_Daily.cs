@@ -52,12 +52,12 @@ public class Panel_Daily : Panel
 	}
 
 	/// <summary>
-	/// Fills the day table with keys 1 to 7, one list of containers per day. It adds to the same
-	/// dictionary on every open, so a second open of the same instance throws on the duplicate key
-	/// 1.
+	/// Fills the day table with keys 1 to 7, one list of containers per day. It is emptied first,
+	/// as every open fills it again.
 	/// </summary>
 	private void Init()
 	{
+		rewards.Clear();
 		int i = 1;
 
 		//DAY 1: 50 Coins

@@ -306,6 +306,11 @@ public class JobsFTests : GameTest
 		PlayerSaveData saved = Saved;
 		Assert.Equal(new[] { 50, 26, 2 }, new[] { saved.coins, saved.hearts, saved.dailyIndex });
 		Assert.False(Panels.Daily.gameObject.activeSelf);
+
+		// Opened again in the same launch, the calendar is set up again.
+		Panels.OpenPanel(Panels.Daily);
+		RunUntil(() => Opened(Panels.Daily));
+		Assert.True(Panels.Daily.transform.Find("Background/Day 2/Sphere").gameObject.activeSelf);
 		Assert.Empty(Engine.Exceptions);
 	}
 }
