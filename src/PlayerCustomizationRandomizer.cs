@@ -101,7 +101,9 @@ class PlayerCustomizationRandomizer
         
         foreach( var item in randomizedCustomization )
         {
-            if( item.code == -1 )   
+            if( item.cust == Customizable.TopSkin )
+                playerCustomization.SetSkinColor((SkinColor)item.color);
+            else if( item.code == -1 )   
                 playerCustomization.SetSprite(item.cust, null);
             else if ( item.code < 0 )                             
                 playerCustomization.UnsetSprite(Mathf.Abs(item.code));
